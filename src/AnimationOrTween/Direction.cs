@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+    public enum Direction
+    {
+        /// <summary>
+        /// Reverse and Forward are negatives of each other; Toggle is zero, the default.
+        /// </summary>
+        Reverse = -1,
+        Toggle = 0,
+        Forward = 1
+    }
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+using System;
+using S;
+
+
+/// <summary>
+/// Panel for a car the player owns, with a change button and a sell button.
+/// </summary>
+public class CarChangePanel : BaseBuyPanel
+{
+    public string   changeCarKey;
+    public string   sellCarKey;
+    public GameObject changeButtonObj;
+    public GameObject sellButtonObj;
+
+    private InstallButton   changeBtn;
+    private InstallButton   sellBtn;
+    private Action<InstallButton>   onChangeButtonClick;
+    private Action<InstallButton>   onSellButtonClick;
+
+
+    protected override void Awake()
+    {
+        base.Awake();
+        changeBtn = changeButtonObj.GetComponent<InstallButton>();
+        sellBtn   = sellButtonObj.GetComponent<InstallButton>();
+    }
+
+    public override void SetEntity(S.CarModel mdl)
+    {
+        base.SetEntity(mdl);
+        // The change button is only enabled for an owned car that is not the active one. For a car
+        // that is not owned and not active, its state stays as it was.
+        if (carManager.IsCarOwned(mdl) && mdl != Global.UserProfile.activeCar)
+        {
+            changeBtn.Enable(true);
+            changeBtn.SetCaption(changeCarKey);
+        }
+        else if (mdl == Global.UserProfile.activeCar)
+        {
+            changeBtn.Enable(false);
+            changeBtn.SetCaption(changeCarKey);
+        }
+
+        sellBtn.Enable(true);
+        sellBtn.SetCaption(sellCarKey);
+    }
+    
+
+    public override void EnableButtons(bool isEnable)
+    {
+        base.EnableButtons(isEnable);
+        changeBtn.Enable(isEnable);
+        sellBtn.Enable(isEnable);
+    }
+
+    protected override void SetCarButtonsID(S.CarModel id)
+    {
+        changeBtn.SetID(id);
+        sellBtn.SetID(id);
+    }
+
+    /// <summary>
+    /// Existing handlers are cleared first, so repeated subscriptions replace each other instead of
+    /// stacking.
+    /// </summary>
+    public void SubscribeOnButton(Action<InstallButton> change, Action<InstallButton> sell)
+    {
+        ClearSubscribers();
+        onChangeButtonClick += change;
+        onSellButtonClick += sell;
+    }
+
+    protected override void ClearSubscribers()
+    {
+        // If either delegate is null, neither is cleared, so handlers on the other one stay.
+        if (onChangeButtonClick == null || onSellButtonClick == null)
+        {
+            RacingLog.Log("ClearSubscribers onChangeButtonClick or onSellButtonClick == null");
+            return;
+        }
+        var changeSubscriptions = onChangeButtonClick.GetInvocationList();
+        foreach (Action<InstallButton> subscribFunc in changeSubscriptions)
+        {
+            onChangeButtonClick -= subscribFunc;
+        }
+
+        var sellSubscriptions = onSellButtonClick.GetInvocationList();
+        foreach (Action<InstallButton> subscribFunc in sellSubscriptions)
+        {
+            onSellButtonClick -= subscribFunc;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+
+public class CardsManager : CardsManagerBase
+{
+	public CardsManager () : base()
+	{
+
+	}
+
+	public override void ChooseCard (CardButton card)
+	{
+		base.ChooseCard (card);
+		ScreensManager.instance.ToggleBackButton (false);
+		DiscardCards ();
+		// Discarded cards open after 0.15 s, then the chosen one 2 s later.
+		Invoke ("OpenDiscarded", 0.15f);
+	}
+
+	protected override CARD_TYPE GetCardsType()
+	{
+		return CARD_TYPE.LEVEL_UP;
+	}
+
+	protected override void OpenDiscarded ()
+	{
+		base.OpenDiscarded ();
+		Invoke ("OpenChosed", 2.0f);
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using S;
+
+public class MenuTrackInfo : MonoBehaviour 
+{
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies only on the base pop-up behaviour.
+/// </summary>
+public class NewsWindowManager : BasePopUpScreenManager
+{
+
+	public NewsWindowManager ()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// NITRO_MIN is zero, so unset pickups default to it.
+/// </summary>
+public enum PICKUP_TYPE
+{
+	NITRO_MIN,
+	NITRO_MAX,
+	MONEY_MED
+}

@@ -1,0 +1,6 @@
+public class SocialNetworkIos : SocialNetworkMobile
+{
+	public override S.Header.NetworkType NetworkId {
+		get	{ return S.Header.NetworkType.SOC_SERV_MOBILE; }
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using S;
+using System;
+
+public class SocialUser
+{
+	public string uid;
+	public string firstname;
+	public string lastname;
+	public string username;
+	public string thumbnailurl;
+	public Gender gender;
+	public DateTime registerDate;
+
+	public string FullName {
+		get { return username; }
+	}
+
+	public string GetClampedFullName (int length)
+	{
+		string fullname = string.Empty;
+		fullname = username;
+		if (fullname.Length > 26) {
+			fullname = fullname.Substring (0, 26);
+		}
+		return fullname;
+	}
+}

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Sets up an offline quick race: one recording of the player from the start lights to race
+/// completion.
+/// </summary>
+public class TrackManagerQuickRace : MonoBehaviour
+{
+    public GameObject playerPrototype;
+    public WaypointAgent playerCar;
+    public TrackPlayer trackPlayerPrototype;
+    public RaceController raceController;
+    public TrackRecorder trackRecorder;
+    public ResultsScreen resultsScreen;
+
+    List<TrackPlayer> trackPlayers = new List<TrackPlayer>();
+    TrackData currentTrack = new TrackData();
+
+    void Start()
+    {
+        if (Global.instance.mode == GameMode.QUICK_RACE)
+        {
+            Global.CallAfterInit(Init);
+
+            // Turning off autoStart lets OnRaceControllerReady start the ghosts and the recorder
+            // before StartRace.
+            raceController.autoStart = false;
+            raceController.OnStartLightDone += OnRaceControllerReady;
+            raceController.OnRaceComplete += OnRaceComplete;
+
+            // Offline mode lets PhotonNetwork.Instantiate and CreateRoom work with no server
+            // connection.
+            PhotonNetwork.offlineMode = true;
+            PhotonNetwork.CreateRoom(null);
+        }
+        else
+        {
+            // In any other mode this component stays inactive, but OnDestroy still runs and
+            // unsubscribes.
+            this.enabled = false;
+        }
+
+    }
+
+    void OnDestroy()
+    {
+        raceController.OnStartLightDone -= OnRaceControllerReady;
+        raceController.OnRaceComplete -= OnRaceComplete;
+    }
+
+
+    void Init()
+    {
+    }
+
+    void onReplayReady(List<TrackData> replays)
+    {
+        var player = PhotonNetwork.Instantiate("player_car", Vector3.zero, Quaternion.identity, 0);
+        playerCar = player.GetComponent<WaypointAgent>();
+
+        var carData = player.GetComponent<CarData>();
+        carData.Car = Global.Server.GetOrCreatePlayerCar();
+
+        Main.instance.Player = player;
+
+        raceController.RunStartLight();
+
+        // Select is lazy; ToList below runs it after the player car has been assigned.
+        var carTransforms = raceController.Cars.Select(car => car.transform);
+
+        raceController.routeSwitcher.activeRoute.SetupCarPositions(carTransforms.ToList());
+    }
+
+    void OnRaceControllerReady()
+    {
+        for (int i = 0; i < trackPlayers.Count; ++i)
+        {
+            trackPlayers[i].Play();
+        }
+
+        // The same TrackData is reused, so a second start would add samples after the earlier
+        // ones.
+        trackRecorder.currentTrack = currentTrack;
+        trackRecorder.StartTrack(Main.instance.player.transform);
+        raceController.StartRace();
+    }
+
+    void OnRaceComplete()
+    {
+        trackRecorder.StopTrack();
+
+        Global.Server.WriteReplay(currentTrack);
+        // Time is stored in milliseconds for the profile, while totalTime elsewhere is in seconds.
+        Global.UserProfile.UpdateRaceTime(currentTrack.trackName, currentTrack.totalTimeMsec);
+        Global.Server.Save();
+    }
+}
