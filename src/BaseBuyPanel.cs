@@ -70,6 +70,17 @@ public class BaseBuyPanel : MonoBehaviour
         ClearSubscribers();
     }
 
+    /// <summary>
+    /// Click on one of the panel's buttons; the subscribers get that button.
+    /// </summary>
+    public void OnShopBtnClick(GameObject go)
+    {
+        if (onButtonClick != null)
+        {
+            onButtonClick(go.GetComponent<InstallButton>());
+        }
+    }
+
     public bool IsActive()
     {
         return panel.enabled;

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 using C = Coherent.Supremacy.Client;
-using S = Coherent.Supremacy.Server;
+using SS = Coherent.Supremacy.Server;
 
 /// <summary>
 /// Flyover effect. OnAnimBegin is expected to be called by name, for example from an animation

@@ -14,5 +14,6 @@ public enum BodySlotType
 	SIDE,
 	WHEEL,
 	BRAKES,
-	PAINT
+	PAINT,
+	CAR
 }

@@ -1,6 +1,6 @@
 using System;
 using EZData;
-using S = Server;
+using Sv = Server;
 using UnityEngine;
 
 /// <summary>

@@ -182,7 +182,7 @@ public class CustomStepper : MonoBehaviour
         transform.localPosition = new Vector3( -(step * newPos), transform.localPosition.y, transform.localPosition.z );
     }
 
-    public void SetDispatcher( GameObject newDispatcher, string startCallback, string finishCallback )
+    public void SetDispatcher( GameObject newDispatcher, string startCallback, string finishCallback = null )
     {
         dispatcher = newDispatcher;
         onStartDrag = startCallback;

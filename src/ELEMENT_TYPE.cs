@@ -8,5 +8,7 @@
 		CONSUMABLE=2,
 		VISUAL=3,
 		PAINT=4,
-		DECALS=5	
+		DECALS=5,
+		DEFAULT=6,
+		BRAKE=7
 	}

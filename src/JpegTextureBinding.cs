@@ -13,13 +13,13 @@ public class JpegTextureBinding : NguiBinding
 	
 	private Property<string> _textureName;
 	
-	private JpegTextures	_uiTexture;
+	private JpgTextures	_uiTexture;
 	
 	public override void Awake()
 	{
 		base.Awake();
 		
-		_uiTexture = this.gameObject.GetComponent<JpegTextures>();
+		_uiTexture = this.gameObject.GetComponent<JpgTextures>();
 	}
 
     protected override void Unbind()

@@ -45,6 +45,24 @@ public class LevelLoader : MonoBehaviour
         StartCoroutine(LoadLevelMobile(sceneName));
     }
 
+    /// <summary>
+    /// The menu is a built-in scene, so it is loaded directly rather than from a level bundle.
+    /// </summary>
+    public void LoadMenu()
+    {
+        CleanUp();
+        SetLevelName("menu_01");
+        Application.LoadLevel("menu_01");
+    }
+
+    /// <summary>
+    /// The loading screen has finished showing. Loading does not wait for it: LoadLevel has
+    /// already started, so there is nothing more to do.
+    /// </summary>
+    public void OnShowLoadingScreen()
+    {
+    }
+
     static void CleanUp()
     {
         // Collecting and unloading assets before the next scene lowers peak memory during the
@@ -99,7 +117,7 @@ public class LevelLoader : MonoBehaviour
         // The scene name is the level name plus "Scene".
         yield return StartCoroutine("LoadScene", sceneName + "Scene");
 
-        if ( null != ScreensManager.instance && Global.instance.mode == GameMode.QUICK_RACE)
+        if ( null != ScreensManager.instance && Global.instance.mode == RacingMode.QUICK_RACE)
         {
             ScreensManager.instance.HideAll();
             ScreensManager.instance.ShowScreen(ScreensManager.SCREEN.HUD);

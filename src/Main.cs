@@ -87,6 +87,14 @@ public class Main : MonoBehaviour
 		{
 			return player;
 		}
+		set
+		{
+			player = value;
+			if (OnPlayerSet != null)
+			{
+				OnPlayerSet(value);
+			}
+		}
 	}
 
 	public void SetCameraTarget(Transform target)

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using S = Server;
+using Sv = Server;
 
 /// <summary>
 /// Base for one news entry, pairing the saved server record with its bound context.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using S = Server;
+using Sv = Server;
 using UnityEngine;
 
 /// <summary>

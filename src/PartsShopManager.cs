@@ -59,7 +59,7 @@ public class PartsShopManager : BaseShopManager
 		}
 
 		UpdateControls(element);
-		car.OnPartStageChanged(element, curStageSelected);
+		if (car.OnChangePartsStage != null) car.OnChangePartsStage(element);
 	}
 
 	public override void	HideAll()
@@ -77,7 +77,7 @@ public class PartsShopManager : BaseShopManager
 		if(activeElement != null)
 		{
 			UpdateControls(activeElement);
-			car.OnPartStageChanged(activeElement, curStageSelected);
+			if (car.OnChangePartsStage != null) car.OnChangePartsStage(activeElement);
 		}
 	}
 

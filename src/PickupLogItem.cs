@@ -77,4 +77,17 @@ public class PickupLogItem : MonoBehaviour
     {
 		label.color = new Color(label.color.r, label.color.g, label.color.b, val);
     }
+
+	/// <summary>
+	/// Reports OnDie and removes the item; the fade's end or PickupLog (when too many) calls it.
+	/// </summary>
+	public void Die()
+	{
+		isAlive = false;
+		if (OnDie != null)
+		{
+			OnDie(this);
+		}
+		Destroy(gameObject);
+	}
 }

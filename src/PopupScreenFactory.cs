@@ -25,6 +25,15 @@ public static class PopupScreenFactory
 	}
 
 	/// <summary>
+	/// Buy with premium currency only, e.g. fast delivery or a garage slot; the in-game option stays
+	/// empty.
+	/// </summary>
+	public static BuyPopupWindow ShowBuyScreen(string title, string info, string buttonLabel, int price, Action onBuy)
+	{
+		return ShowBuyScreen(title, info, buttonLabel, price, onBuy, string.Empty, 0, null);
+	}
+
+	/// <summary>
 	/// Single-currency buy; the unused option gets an empty label, zero amount and no callback.
 	/// Other money types leave the popup uninitialised.
 	/// </summary>

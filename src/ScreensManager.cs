@@ -52,7 +52,9 @@ public partial class ScreensManager : MonoBehaviour
         NITRO_SHOP,
         TUTORIAL_WINDOW_TEXT_FIELD,
         CAMPAIGN,
-        UPDATE_SCREEN
+        UPDATE_SCREEN,
+        HUD,
+        NONE
     };
 
     /// <summary>
@@ -148,8 +150,7 @@ public partial class ScreensManager : MonoBehaviour
     {
         get
         {
-            // Goes up for every popup added and is never lowered in the code shown, so after one
-            // popup it stays true.
+            // Counts the popups on the stack: up when one is added, down when one is hidden.
             return popUpIndex > 0;
         }
     }

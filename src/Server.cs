@@ -9,7 +9,7 @@ using System.IO;
 using UnityEngine;
 
 using C = Coherent.Supremacy.Client;
-using S = Coherent.Supremacy.Server;
+using SS = Coherent.Supremacy.Server;
 using Coherent.Supremacy.Server;
 
 /// <summary>
@@ -716,7 +716,7 @@ public class ServerOnline : Server
 
             for (int i = 0; i < count; i++)
             {
-                var service = Global.instance.socialNetworks.GetService(result.networkType[i]);
+                var service = Global.instance.socialNetwork.NetworkId == result.networkType[i] ? Global.instance.socialNetwork : null;
                 // Users on networks with no registered service are left out, so the list can be
                 // shorter than uids.
                 if (service != null)

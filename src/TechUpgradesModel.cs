@@ -1,5 +1,5 @@
 using UnityEngine;
-using S = Server;
+using Sv = Server;
 
 /// <summary>
 /// Refreshes the tuning-part panel whenever the selected part, its update or the parts stage

@@ -58,6 +58,28 @@ public class TimeDependentPartsManager : MonoBehaviour
         enabled = true;
     }
 
+    /// <summary>
+    /// Tracks the car's owned entry for the part, so later changes to its timestamps are seen.
+    /// </summary>
+    public void AddToList(S.Car car, S.TuningCat partType)
+    {
+        S.TuningElementData element = car.ownedParts.Find(part => part.category == partType);
+        if (element == null)
+        {
+            RacingLog.LogError("Can't find " + partType + " in owned parts of " + car.model);
+            return;
+        }
+        if (!elementsInList.ContainsKey(car))
+        {
+            elementsInList[car] = new List<S.TuningElementData>();
+        }
+        elementsInList[car].Add(element);
+        if (OnElementAdd != null)
+        {
+            OnElementAdd(partType);
+        }
+    }
+
     public bool IsPartInList(S.CarModel mdl, S.TuningCat partType)
     {
         Dictionary<S.Car, List<S.TuningElementData>>.KeyCollection cars = elementsInList.Keys;

@@ -20,7 +20,7 @@ public class TrackManagerQuickRace : MonoBehaviour
 
     void Start()
     {
-        if (Global.instance.mode == GameMode.QUICK_RACE)
+        if (Global.instance.mode == RacingMode.QUICK_RACE)
         {
             Global.CallAfterInit(Init);
 

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 using C = Coherent.Supremacy.Client;
-using S = Coherent.Supremacy.Server;
+using SS = Coherent.Supremacy.Server;
 using Coherent.Supremacy.Server;
 
 public static class UserProfileExtensions
@@ -82,23 +82,23 @@ public static class UserProfileExtensions
 			(int)(newRaceTimeMsec * newKoeff + oldTotalTime * oldKoeff);
 	}
 
-    public static UnityEngine.Vector2 ToUnityVector2(this S.Vector2 input)
+    public static UnityEngine.Vector2 ToUnityVector2(this SS.Vector2 input)
     {
         return new UnityEngine.Vector2(input.x, input.y);
     }
 
-    public static S.Vector2 ToSVector2(this UnityEngine.Vector2 input)
+    public static SS.Vector2 ToSVector2(this UnityEngine.Vector2 input)
     {
-        return new S.Vector2()
+        return new SS.Vector2()
         {
             x = input.x,
             y = input.y
         };
     }
 
-    public static S.Vector3 ToServerVector3(this UnityEngine.Vector3 input)
+    public static SS.Vector3 ToServerVector3(this UnityEngine.Vector3 input)
     {
-        return new S.Vector3()
+        return new SS.Vector3()
         {
             x = input.x,
             y = input.y,
@@ -106,14 +106,14 @@ public static class UserProfileExtensions
         };
     }
 
-    public static UnityEngine.Vector3 ToClientVector3(this S.Vector3 input)
+    public static UnityEngine.Vector3 ToClientVector3(this SS.Vector3 input)
     {
         return new UnityEngine.Vector3(input.x, input.y, input.z);
     }
 
-    public static S.Quaternion ToServerQuaterion(this UnityEngine.Quaternion input)
+    public static SS.Quaternion ToServerQuaterion(this UnityEngine.Quaternion input)
     {
-        return new S.Quaternion()
+        return new SS.Quaternion()
         {
             x = input.x,
             y = input.y,
@@ -122,7 +122,7 @@ public static class UserProfileExtensions
         };
     }
 
-    public static UnityEngine.Quaternion ToClientQuaternion(this S.Quaternion input)
+    public static UnityEngine.Quaternion ToClientQuaternion(this SS.Quaternion input)
     {
         return new UnityEngine.Quaternion(input.x, input.y, input.z, input.w);
     }

@@ -1,0 +1,90 @@
+// The start: plays the Unity player's part. It builds the first scene's Global object, runs frames and
+// hands each typed line to the game's DebugConsole ("key NAME" presses that key for one frame).
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+public static class GamePlayer
+{
+	/// <summary>
+	/// Creates the Global object as the first scene holds it: its components with their inspector values.
+	/// </summary>
+	public static Global CreateGlobal(string dataPath)
+	{
+		Directory.CreateDirectory(dataPath);
+		Application.persistentDataPath = Path.GetFullPath(dataPath);
+		Application.LoadLevel("menu_01");
+
+		GameObject go = new GameObject("Global");
+		// Inactive while the components are added, so that each Awake finds the others as in a scene.
+		go.SetActive(false);
+		Global global = go.AddComponent<Global>();
+		go.AddComponent<Server>();
+		go.AddComponent<InitManager>();
+		go.AddComponent<LevelLoader>();
+		go.AddComponent<SlotsManager>();
+		global.isServerDebug = false;
+		global.assetBundleManager = go.AddComponent<AssetBundleManager>();
+		global.moneySystem = go.AddComponent<MoneySystem>();
+		global.musicPlayer = go.AddComponent<MusicPlayer>();
+		global.matchMaking = go.AddComponent<MatchMaking>();
+		global.deliveryManager = go.AddComponent<DeliveryDataManager>();
+		global.consumableManager = go.AddComponent<ConsumableDataManager>();
+		global.tutorialMng = go.AddComponent<RacingTutorial>();
+		global.carParametersStorage = go.AddComponent<CarParametersStorage>();
+		global.seasonsModel = go.AddComponent<SeasonsModel>();
+		global.gasModel = go.AddComponent<GasModel>();
+		global.expModel = go.AddComponent<ExpModel>();
+		global.qualitySettingsManager = go.AddComponent<QualitySettingsManager>();
+		global.dbgInputDispatcher = go.AddComponent<DebugInputDispatcher>();
+		global.adsController = go.AddComponent<AdsController>();
+		global.plrVisitRegister = go.AddComponent<PlayerVisitRegister>();
+		go.SetActive(true);
+		return global;
+	}
+
+	public static void Main(string[] args)
+	{
+		CreateGlobal(args.Length > 0 ? args[0] : "gamedata");
+		string line = null;
+		bool endOfInput = false;
+		Thread reader = null;
+		while (!EngineLoop.QuitRequested)
+		{
+			if (reader == null && !endOfInput)
+			{
+				reader = new Thread(() => { line = Console.ReadLine(); endOfInput = line == null; });
+				reader.Start();
+			}
+			if (reader != null && reader.Join(0))
+			{
+				reader = null;
+				if (line != null)
+				{
+					RunLine(line.Trim());
+				}
+			}
+			EngineLoop.Step();
+			if (endOfInput)
+			{
+				// Lets pending work (a save waits 3 s of game time) finish, then stops as the player would.
+				EngineLoop.Step(300);
+				break;
+			}
+			Thread.Sleep((int)(Time.deltaTime * 1000));
+		}
+	}
+
+	static void RunLine(string line)
+	{
+		if (line.StartsWith("key "))
+		{
+			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), line.Substring(4).Trim(), true));
+		}
+		else if (line.Length > 0)
+		{
+			Console.WriteLine(DebugConsole.Execute(line));
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The camera of a drag race.
+/// </summary>
+public class DragRacingCamera : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A pickup that gives money.
+/// </summary>
+public class MoneyPickup : PickupItem
+{
+	public float moneyToAdd;
+}

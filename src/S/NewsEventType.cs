@@ -1,0 +1,7 @@
+namespace S
+{
+	public enum NewsEventType
+	{
+		windSeasonEvent = 0
+	}
+}

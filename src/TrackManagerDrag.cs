@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets up a drag race track.
+/// </summary>
+public class TrackManagerDrag : MonoBehaviour
+{
+}

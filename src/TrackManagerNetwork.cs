@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets up a network race track.
+/// </summary>
+public class TrackManagerNetwork : MonoBehaviour
+{
+}

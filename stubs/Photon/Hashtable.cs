@@ -1,0 +1,7 @@
+// Stand-in for Photon PUN: ExitGames.Client.Photon.Hashtable (also makes namespace ExitGames.Client)
+namespace ExitGames.Client.Photon
+{
+	public class Hashtable : System.Collections.Hashtable
+	{
+	}
+}

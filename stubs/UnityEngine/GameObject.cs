@@ -1,0 +1,406 @@
+// Stand-in for the Unity engine: GameObject, a scene object holding components
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool keepOnLoad;
+		internal bool isAsset;
+		bool active = true;
+		readonly Transform ownTransform;
+
+		public string tag = "Untagged";
+		public int layer;
+		public bool isStatic;
+
+		public GameObject(string name) : this(name, false)
+		{
+		}
+
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			this.isAsset = asset;
+			this.ownTransform = new Transform();
+			this.ownTransform.owner = this;
+			this.components.Add(this.ownTransform);
+			if (!asset)
+			{
+				EngineLoop.objects.Add(this);
+			}
+		}
+
+		public Transform transform
+		{
+			get { return this.ownTransform; }
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public bool activeSelf
+		{
+			get { return this.active; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (!this.active || this.isAsset || this.destroyed)
+				{
+					return false;
+				}
+				Transform parent = this.ownTransform.parent;
+				return parent == null || parent.gameObject.activeInHierarchy;
+			}
+		}
+
+		public Renderer renderer
+		{
+			get { return this.GetComponent<Renderer>(); }
+		}
+
+		public Collider collider
+		{
+			get { return this.GetComponent<Collider>(); }
+		}
+
+		public AudioSource audio
+		{
+			get { return this.GetComponent<AudioSource>(); }
+		}
+
+		public Animation animation
+		{
+			get { return this.GetComponent<Animation>(); }
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return this.tag == tag;
+		}
+
+		public void SetActive(bool value)
+		{
+			if (this.active == value)
+			{
+				return;
+			}
+			bool was = this.activeInHierarchy;
+			this.active = value;
+			if (was != this.activeInHierarchy)
+			{
+				this.PropagateActive(!was);
+			}
+		}
+
+		internal void PropagateActive(bool nowActive)
+		{
+			foreach (Component c in this.components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.destroyed)
+				{
+					if (nowActive)
+					{
+						mb.HierarchyActivated();
+					}
+					else
+					{
+						mb.HierarchyDeactivated();
+					}
+				}
+			}
+			foreach (Transform child in this.ownTransform.children.ToArray())
+			{
+				if (child.gameObject.active)
+				{
+					child.gameObject.PropagateActive(nowActive);
+				}
+			}
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)this.AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				if (this.GetComponent(r.requiredType) == null)
+				{
+					this.AddComponent(r.requiredType);
+				}
+			}
+			Component c = (Component)Activator.CreateInstance(componentType, true);
+			c.owner = this;
+			this.components.Add(c);
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null && this.activeInHierarchy)
+			{
+				mb.HierarchyActivated();
+			}
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (Component c in this.components)
+			{
+				if (c is T && !c.destroyed)
+				{
+					return (T)(object)c;
+				}
+			}
+			return default(T);
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in this.components)
+			{
+				if (type.IsInstanceOfType(c) && !c.destroyed)
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in this.components)
+			{
+				for (Type t = c.GetType(); t != null && !c.destroyed; t = t.BaseType)
+				{
+					if (t.Name == type)
+					{
+						return c;
+					}
+				}
+			}
+			return null;
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			this.Collect(found, false, false);
+			return found.ToArray();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			T[] found = this.GetComponentsInChildren<T>();
+			return found.Length > 0 ? found[0] : default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			List<T> found = new List<T>();
+			this.Collect(found, true, false);
+			return found.ToArray();
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = this.ownTransform; t != null; t = t.parent)
+			{
+				if (t.gameObject.activeInHierarchy)
+				{
+					T c = t.gameObject.GetComponent<T>();
+					if (c != null)
+					{
+						return c;
+					}
+				}
+			}
+			return default(T);
+		}
+
+		void Collect<T>(List<T> found, bool children, bool includeInactive)
+		{
+			if (children && !includeInactive && !this.activeInHierarchy)
+			{
+				return;
+			}
+			foreach (Component c in this.components)
+			{
+				if (c is T && !c.destroyed)
+				{
+					found.Add((T)(object)c);
+				}
+			}
+			if (children)
+			{
+				foreach (Transform child in this.ownTransform.children)
+				{
+					child.gameObject.Collect(found, true, includeInactive);
+				}
+			}
+		}
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			if (!this.Receive(methodName, value) && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			this.SendMessage(methodName, null, options);
+		}
+
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool received = false;
+			for (Transform t = this.ownTransform; t != null; t = t.parent)
+			{
+				received |= t.gameObject.Receive(methodName, value);
+			}
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		bool Receive(string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in this.components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.destroyed)
+				{
+					received |= mb.Message(methodName, value, value != null);
+				}
+			}
+			return received;
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in EngineLoop.objects)
+			{
+				if (go.tag == tag && go.activeInHierarchy)
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return EngineLoop.objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
+		}
+
+		internal override void DestroyNow()
+		{
+			if (this.destroyed)
+			{
+				return;
+			}
+			foreach (Transform child in this.ownTransform.children.ToArray())
+			{
+				child.gameObject.DestroyNow();
+			}
+			foreach (Component c in this.components.ToArray())
+			{
+				if (!c.destroyed)
+				{
+					c.OnRemove();
+					c.destroyed = true;
+				}
+			}
+			if (this.ownTransform.parent != null)
+			{
+				this.ownTransform.parentTransform.children.Remove(this.ownTransform);
+			}
+			EngineLoop.objects.Remove(this);
+			this.destroyed = true;
+		}
+
+		internal GameObject Clone(Transform parent)
+		{
+			GameObject clone = new GameObject(parent == null ? this.name + "(Clone)" : this.name, true);
+			clone.tag = this.tag;
+			clone.layer = this.layer;
+			clone.isStatic = this.isStatic;
+			clone.active = this.active;
+			Transform t = clone.ownTransform;
+			t.localPosition = this.ownTransform.localPosition;
+			t.localRotation = this.ownTransform.localRotation;
+			t.localScale = this.ownTransform.localScale;
+			foreach (Component c in this.components)
+			{
+				if (c is Transform || c.destroyed)
+				{
+					continue;
+				}
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.owner = clone;
+				CopyFields(c, copy);
+				clone.components.Add(copy);
+			}
+			foreach (Transform child in this.ownTransform.children)
+			{
+				child.gameObject.Clone(t);
+			}
+			if (parent != null)
+			{
+				t.parentTransform = parent;
+				parent.children.Add(t);
+				return clone;
+			}
+			clone.Register();
+			if (clone.activeInHierarchy)
+			{
+				clone.PropagateActive(true);
+			}
+			return clone;
+		}
+
+		void Register()
+		{
+			this.isAsset = false;
+			EngineLoop.objects.Add(this);
+			foreach (Transform child in this.ownTransform.children)
+			{
+				child.gameObject.Register();
+			}
+		}
+
+		static void CopyFields(Component from, Component to)
+		{
+			bool engineType = from.GetType().Namespace == "UnityEngine";
+			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+					if (engineType || (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)))
+					{
+						f.SetValue(to, f.GetValue(from));
+					}
+				}
+			}
+			Behaviour b = from as Behaviour;
+			if (b != null)
+			{
+				((Behaviour)to).enabled = b.enabled;
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine: Random
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static readonly System.Random rng = new System.Random();
+
+		public static float value => (float)rng.NextDouble();
+
+		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+
+		// max is exclusive; a reversed range gives (max, min]
+		public static int Range(int min, int max) => min < max ? rng.Next(min, max) : max < min ? rng.Next(max + 1, min + 1) : min;
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: SendMessageOptions
+namespace UnityEngine
+{
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+}
