@@ -2,6 +2,7 @@
 // hands each typed line to the game's DebugConsole ("key NAME" presses that key for one frame).
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -27,7 +28,10 @@ public static class GamePlayer
 		global.isServerDebug = false;
 		global.assetBundleManager = go.AddComponent<AssetBundleManager>();
 		global.moneySystem = go.AddComponent<MoneySystem>();
+		go.AddComponent<AudioSource>();
 		global.musicPlayer = go.AddComponent<MusicPlayer>();
+		global.musicPlayer.menuMusic = new MusicData[] { new MusicData { filename = "menu.ogg" } };
+		global.musicPlayer.songs = new MusicData[] { new MusicData { filename = "race.ogg" } };
 		global.matchMaking = go.AddComponent<MatchMaking>();
 		global.deliveryManager = go.AddComponent<DeliveryDataManager>();
 		global.consumableManager = go.AddComponent<ConsumableDataManager>();
@@ -39,6 +43,7 @@ public static class GamePlayer
 		global.qualitySettingsManager = go.AddComponent<QualitySettingsManager>();
 		global.dbgInputDispatcher = go.AddComponent<DebugInputDispatcher>();
 		global.adsController = go.AddComponent<AdsController>();
+		typeof(AdsController).GetField("_levelLoader", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(global.adsController, go.GetComponent<LevelLoader>());
 		global.plrVisitRegister = go.AddComponent<PlayerVisitRegister>();
 		go.SetActive(true);
 		return global;
@@ -47,6 +52,11 @@ public static class GamePlayer
 	public static void Main(string[] args)
 	{
 		CreateGlobal(args.Length > 0 ? args[0] : "gamedata");
+		// Typed commands are registered during init, so input is read once init is done.
+		bool initDone = false;
+		Global.CallAfterInit(() => initDone = true);
+		EngineLoop.RunUntil(() => initDone, 1000);
+		Console.WriteLine("Profile: level " + Global.UserProfile.player.Level + ", exp " + Global.UserProfile.player.Exp);
 		string line = null;
 		bool endOfInput = false;
 		Thread reader = null;
@@ -84,7 +94,7 @@ public static class GamePlayer
 		}
 		else if (line.Length > 0)
 		{
-			Console.WriteLine(DebugConsole.Execute(line));
+			DebugConsole.Execute(line);
 		}
 	}
 }
