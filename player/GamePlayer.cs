@@ -49,14 +49,22 @@ public static class GamePlayer
 		return global;
 	}
 
-	public static void Main(string[] args)
+	/// <summary>
+	/// Starts the game and runs frames until its init is done (typed commands are registered during init).
+	/// </summary>
+	public static bool Boot(string dataPath)
 	{
-		CreateGlobal(args.Length > 0 ? args[0] : "gamedata");
-		// Typed commands are registered during init, so input is read once init is done.
+		CreateGlobal(dataPath);
 		bool initDone = false;
 		Global.CallAfterInit(() => initDone = true);
 		EngineLoop.RunUntil(() => initDone, 1000);
 		Console.WriteLine("Profile: level " + Global.UserProfile.player.Level + ", exp " + Global.UserProfile.player.Exp);
+		return initDone;
+	}
+
+	public static void Main(string[] args)
+	{
+		Boot(args.Length > 0 ? args[0] : "gamedata");
 		string line = null;
 		bool endOfInput = false;
 		Thread reader = null;

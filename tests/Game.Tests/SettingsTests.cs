@@ -1,0 +1,21 @@
+using System.Linq;
+using Xunit;
+
+public class SettingsTests
+{
+	[Fact]
+	public void LookupsAnswerFromTheShippedFile()
+	{
+		GameSettings settings = GameSettings.instance;
+		TuningEntityLevelsData[] tuning = settings.GetCarTuningData(S.CarModel.NUM1_PLAYER_CLASS1);
+		Assert.NotEmpty(tuning);
+		Assert.All(tuning, row => Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, row.car));
+		Assert.Contains(tuning, row => row.partType == S.TuningCat.engine);
+
+		S.CarModel[] newbies = settings.GetCarsByClass(S.CarClass.Newbie);
+		Assert.Contains(S.CarModel.MERCEDES_S65_AMG_COUPE, newbies);
+		Assert.DoesNotContain(S.CarModel.NUM1_PLAYER_CLASS2, newbies);
+		Assert.Equal(S.CarClass.Standard, settings.GetBaseCarParams(S.CarModel.NUM1_PLAYER_CLASS2).carClass);
+		Assert.Contains(settings.RaceData, race => race.sceneName == "track_sandy");
+	}
+}
