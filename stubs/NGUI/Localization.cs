@@ -22,7 +22,6 @@ public class Localization : MonoBehaviour
 		}
 	}
 
-	// The chosen language is kept in PlayerPrefs, as the settings window's choice is meant to last.
 	public string currentLanguage
 	{
 		get
@@ -33,7 +32,6 @@ public class Localization : MonoBehaviour
 		{
 			if (value != this.mLanguage)
 			{
-				PlayerPrefs.SetString("Language", value);
 				this.Load(value);
 			}
 		}
@@ -45,7 +43,7 @@ public class Localization : MonoBehaviour
 		{
 			mInstance = this;
 		}
-		this.Load(PlayerPrefs.GetString("Language", "English"));
+		this.Load("English");
 	}
 
 	public string Get(string key)
