@@ -36,6 +36,9 @@ public static class GamePlayer
 		global.deliveryManager = go.AddComponent<DeliveryDataManager>();
 		global.consumableManager = go.AddComponent<ConsumableDataManager>();
 		global.tutorialMng = go.AddComponent<RacingTutorial>();
+		global.tutorialMng.tutorialCar = S.CarModel.MERCEDES_S65_AMG_COUPE;
+		global.tutorialMng.tutorialCarTuning = new S.TuningCat[] { S.TuningCat.engine, S.TuningCat.turbo };
+		global.tutorialMng.firstUpgrade = S.TuningCat.engine;
 		global.carParametersStorage = go.AddComponent<CarParametersStorage>();
 		global.seasonsModel = go.AddComponent<SeasonsModel>();
 		global.gasModel = go.AddComponent<GasModel>();

@@ -2,7 +2,8 @@ namespace S
 {
 	/// <summary>
 	/// Car classes. They start at 1 (campaign cup index = class - 1) and rise from Newbie to
-	/// Ranking; E and CLASS_MULTIPLAYER stand apart.
+	/// Ranking. E is the entry class of the first car the tutorial pays for, the same as Newbie;
+	/// CLASS_MULTIPLAYER stands apart.
 	/// </summary>
 	public enum CarClass
 	{
@@ -13,7 +14,7 @@ namespace S
 		Professional = 5,
 		SuperSport = 6,
 		Ranking = 7,
-		E = 8,
+		E = Newbie,
 		CLASS_MULTIPLAYER = 9
 	}
 }
