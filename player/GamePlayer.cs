@@ -71,14 +71,14 @@ public static class GamePlayer
 		string line = null;
 		bool endOfInput = false;
 		Thread reader = null;
-		while (!EngineLoop.QuitRequested)
+		while (!endOfInput)
 		{
-			if (reader == null && !endOfInput)
+			if (reader == null)
 			{
 				reader = new Thread(() => { line = Console.ReadLine(); endOfInput = line == null; });
 				reader.Start();
 			}
-			if (reader != null && reader.Join(0))
+			if (reader.Join(0))
 			{
 				reader = null;
 				if (line != null)
@@ -87,14 +87,10 @@ public static class GamePlayer
 				}
 			}
 			EngineLoop.Step();
-			if (endOfInput)
-			{
-				// Lets pending work (a save waits 3 s of game time) finish, then stops as the player would.
-				EngineLoop.Step(300);
-				break;
-			}
 			Thread.Sleep((int)(Time.deltaTime * 1000));
 		}
+		// Lets pending work finish (a save waits 3 s of game time), then stops as the player would.
+		EngineLoop.Step(300);
 	}
 
 	static void RunLine(string line)

@@ -27,8 +27,6 @@ namespace UnityEngine
 		static readonly List<Object> pendingDestroys = new List<Object>();
 		internal static string pendingLevel;
 
-		public static bool QuitRequested { get; internal set; }
-
 		public static void Step()
 		{
 			Time.Advance();
@@ -122,7 +120,6 @@ namespace UnityEngine
 			downloads.Clear();
 			pendingDestroys.Clear();
 			pendingLevel = null;
-			QuitRequested = false;
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();
