@@ -25,6 +25,15 @@ public class ConsumableDataManager : TimeDependentPartsManager
         }
     }
 
+    protected override void ProcessPart(Car curCar, TuningElementData element)
+    {
+        base.ProcessPart(curCar, element);
+        if (OnPartTimeExpired != null)
+        {
+            OnPartTimeExpired(element.category);
+        }
+    }
+
     protected override void ShowInfo(KeyValuePair<Car, TuningElementData> element)
     {
         base.ShowInfo(element);

@@ -56,6 +56,18 @@ public class DeliveryDataManager : TimeDependentPartsManager
 		return true;
 	}
 	
+	/// <summary>
+	/// The garage car installs what is delivered, so only a part of the active car is reported.
+	/// </summary>
+	protected override void ProcessPart(Car curCar, TuningElementData element)
+	{
+		base.ProcessPart(curCar, element);
+		if (curCar.model == Global.UserProfile.activeCar && OnPartDelivered != null)
+		{
+			OnPartDelivered(element.category);
+		}
+	}
+
 	protected override void ShowInfo(KeyValuePair<Car, TuningElementData> element)
 	{
 		base.ShowInfo(element);

@@ -43,6 +43,41 @@ public class TimeDependentPartsManager : MonoBehaviour
         isInited = true;
     }
 
+    /// <summary>
+    /// Every updateTime seconds, each listed part whose time has passed leaves the list, is
+    /// processed and reported; infos that could not be shown before are tried again.
+    /// </summary>
+    private void Update()
+    {
+        if (!isInited) return;
+
+        timePassed += Time.deltaTime;
+        if (timePassed < updateTime) return;
+        timePassed = 0;
+
+        foreach (KeyValuePair<S.Car, S.TuningElementData> element in delayedParts.ToList())
+        {
+            TryShowInfo(element);
+        }
+
+        foreach (KeyValuePair<S.Car, List<S.TuningElementData>> pair in elementsInList.ToList())
+        {
+            foreach (S.TuningElementData element in pair.Value.ToList())
+            {
+                if (IsElementTimePassed(element))
+                {
+                    pair.Value.Remove(element);
+                    if (OnElementRemove != null)
+                    {
+                        OnElementRemove(element.category);
+                    }
+                    ProcessPart(pair.Key, element);
+                    TryShowInfo(new KeyValuePair<S.Car, S.TuningElementData>(pair.Key, element));
+                }
+            }
+        }
+    }
+
     public Dictionary<S.Car, List<S.TuningElementData>> ElementsInList
     {
         get { return elementsInList; }

@@ -16,5 +16,10 @@ namespace S
 		public int sessionId;
 		[ProtoMember(4)]
 		public int buildVersion;
+		/// <summary>
+		/// The server clock when it answered, as a Unix timestamp in seconds.
+		/// </summary>
+		[ProtoMember(5)]
+		public long serverTime;
 	}
 }

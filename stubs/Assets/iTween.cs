@@ -15,12 +15,11 @@ public class iTween : MonoBehaviour
 	private float _from;
 	private float _to;
 	private float _time;
-	private float _delay;
 	private float _elapsed;
 	private LoopType _loopType;
 	private bool _stopped;
 
-	// Keys are read in any case ("onUpdate" is "onupdate"); easetype is ignored, the value moves linearly.
+	// Keys are read in any case ("onUpdate" is "onupdate"); the value moves linearly.
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		iTween tween = target.AddComponent<iTween>();
@@ -28,7 +27,6 @@ public class iTween : MonoBehaviour
 		tween._from = Convert.ToSingle(tween._args["from"]);
 		tween._to = Convert.ToSingle(tween._args["to"]);
 		tween._time = tween._args.Contains("time") ? Convert.ToSingle(tween._args["time"]) : 1f;
-		tween._delay = tween._args.Contains("delay") ? Convert.ToSingle(tween._args["delay"]) : 0f;
 		tween._loopType = tween._args.Contains("looptype") ? (LoopType)tween._args["looptype"] : LoopType.none;
 	}
 
@@ -55,11 +53,6 @@ public class iTween : MonoBehaviour
 	{
 		if (_stopped)
 			return;
-		if (_delay > 0f)
-		{
-			_delay -= Time.deltaTime;
-			return;
-		}
 		_elapsed += Time.deltaTime;
 		float t = _time > 0f ? Mathf.Clamp01(_elapsed / _time) : 1f;
 		Send("onupdate", Mathf.Lerp(_from, _to, t));
@@ -77,7 +70,7 @@ public class iTween : MonoBehaviour
 			_stopped = true;
 			Destroy(this);
 		}
-		Send("oncomplete", _args["oncompleteparams"]);
+		Send("oncomplete", null);
 	}
 
 	private void Send(string key, object value)

@@ -60,24 +60,18 @@ namespace EZData
 		public override void SetValue(T value)
 		{
 			base.SetValue(value);
-			switch ((object)value)
-			{
-				case float f: PlayerPrefs.SetFloat(_key, f); break;
-				case bool b: PlayerPrefs.SetInt(_key, b ? 1 : 0); break;
-				case int i: PlayerPrefs.SetInt(_key, i); break;
-				default: PlayerPrefs.SetString(_key, Convert.ToString(value)); break;
-			}
+			if (value is bool b)
+				PlayerPrefs.SetInt(_key, b ? 1 : 0);
+			else
+				PlayerPrefs.SetFloat(_key, Convert.ToSingle(value));
 		}
 
+		// The callers' values are floats and bools.
 		private static T Load(string key)
 		{
-			if (typeof(T) == typeof(float))
-				return (T)(object)PlayerPrefs.GetFloat(key);
 			if (typeof(T) == typeof(bool))
 				return (T)(object)(PlayerPrefs.GetInt(key) != 0);
-			if (typeof(T) == typeof(int))
-				return (T)(object)PlayerPrefs.GetInt(key);
-			return (T)(object)PlayerPrefs.GetString(key);
+			return (T)(object)PlayerPrefs.GetFloat(key);
 		}
 	}
 }

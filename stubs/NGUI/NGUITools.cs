@@ -56,7 +56,7 @@ public static class NGUITools
 	// Both ends included.
 	public static int RandomRange(int min, int max)
 	{
-		return (min == max) ? min : UnityEngine.Random.Range(min, max + 1);
+		return UnityEngine.Random.Range(min, max + 1);
 	}
 
 	public static void SetActive(GameObject go, bool state)

@@ -64,7 +64,7 @@ public class UISlider : MonoBehaviour
 {
 	public Transform foreground;
 	public GameObject eventReceiver;
-	public string functionName = "OnSliderChange";
+	public string functionName;
 	public int numberOfSteps;
 	private float mValue = 1f;
 

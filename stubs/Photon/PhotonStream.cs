@@ -6,11 +6,6 @@ public class PhotonStream
 	private Queue<object> data = new Queue<object>();
 	public bool isWriting;
 
-	public PhotonStream(bool write)
-	{
-		this.isWriting = write;
-	}
-
 	public bool isReading
 	{
 		get { return !this.isWriting; }

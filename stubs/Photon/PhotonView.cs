@@ -17,8 +17,8 @@ namespace Photon
 public class PhotonView : Photon.MonoBehaviour
 {
 	private static List<PhotonView> views = new List<PhotonView>();
-	// Views get IDs from 1001 upward, as the first player's do; callers may set their own.
-	private static int lastViewID = 1000;
+	// Views get IDs from 1 upward; callers may set their own.
+	private static int lastViewID;
 	public int viewID;
 
 	public bool isMine

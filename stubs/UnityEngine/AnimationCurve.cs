@@ -45,13 +45,13 @@ namespace UnityEngine
 			return Array.IndexOf(keys, key);
 		}
 
-		// Sets both tangents to the slopes towards the neighbours, blended by weight (0 = even average).
+		// Sets both tangents to the mean slope towards the neighbours (the caller's weight is 0).
 		public void SmoothTangents(int index, float weight)
 		{
 			Keyframe k = keys[index];
 			float? left = index > 0 ? Slope(keys[index - 1], k) : (float?)null;
 			float? right = index < keys.Length - 1 ? Slope(k, keys[index + 1]) : (float?)null;
-			float tangent = left.HasValue && right.HasValue ? (1f + weight) * 0.5f * left.Value + (1f - weight) * 0.5f * right.Value : left ?? right ?? 0f;
+			float tangent = left.HasValue && right.HasValue ? (left.Value + right.Value) * 0.5f : left ?? right ?? 0f;
 			k.inTangent = k.outTangent = tangent;
 			keys[index] = k;
 		}

@@ -103,11 +103,11 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		XBOX360 = 10,
-		Android = 11,
-		WindowsPlayer = 2,
-		WindowsWebPlayer = 5
+		WindowsEditor,
+		IPhonePlayer,
+		XBOX360,
+		Android,
+		WindowsPlayer,
+		WindowsWebPlayer
 	}
 }

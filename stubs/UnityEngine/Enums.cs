@@ -1,11 +1,11 @@
-// Stand-in for the Unity engine: enums of rendering, physics, audio and animation (Unity's numbers)
+// Stand-in for the Unity engine: enums of rendering, physics, audio and animation
 using System;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0 }
+	public enum Space { World }
 
-	public enum ForceMode { Force = 0, VelocityChange = 2 }
+	public enum ForceMode { Force, VelocityChange }
 
 	[Flags]
 	public enum RigidbodyConstraints
@@ -14,17 +14,17 @@ namespace UnityEngine
 		FreezeRotationY = 32, FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public enum FilterMode { Trilinear = 2 }
+	public enum FilterMode { Trilinear }
 
-	public enum TextureWrapMode { Repeat = 0 }
+	public enum TextureWrapMode { Repeat }
 
-	public enum TextureFormat { RGB24 = 3, ARGB32 = 5, DXT1 = 10 }
+	public enum TextureFormat { RGB24, ARGB32, DXT1 }
 
-	public enum RenderTextureFormat { ARGB32 = 0, RGB565 = 4 }
+	public enum RenderTextureFormat { ARGB32, RGB565 }
 
-	public enum RenderTextureReadWrite { Default = 0 }
+	public enum RenderTextureReadWrite { Default }
 
-	public enum AudioRolloffMode { Linear = 1 }
+	public enum AudioRolloffMode { Linear }
 
-	public enum PlayMode { StopAll = 4 }
+	public enum PlayMode { StopAll }
 }

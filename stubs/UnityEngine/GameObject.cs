@@ -82,11 +82,6 @@ namespace UnityEngine
 			get { return this.GetComponent<Animation>(); }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
-
 		public void SetActive(bool value)
 		{
 			if (this.active == value)
@@ -194,7 +189,7 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
-			this.Collect(found, false, false);
+			this.Collect(found, false);
 			return found.ToArray();
 		}
 
@@ -207,7 +202,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> found = new List<T>();
-			this.Collect(found, true, false);
+			this.Collect(found, true);
 			return found.ToArray();
 		}
 
@@ -227,9 +222,9 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		void Collect<T>(List<T> found, bool children, bool includeInactive)
+		void Collect<T>(List<T> found, bool children)
 		{
-			if (children && !includeInactive && !this.activeInHierarchy)
+			if (children && !this.activeInHierarchy)
 			{
 				return;
 			}
@@ -244,7 +239,7 @@ namespace UnityEngine
 			{
 				foreach (Transform child in this.ownTransform.children)
 				{
-					child.gameObject.Collect(found, true, includeInactive);
+					child.gameObject.Collect(found, true);
 				}
 			}
 		}
@@ -253,13 +248,8 @@ namespace UnityEngine
 		{
 			if (!this.Receive(methodName, value) && options == SendMessageOptions.RequireReceiver)
 			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("SendMessage: nothing receives " + methodName);
 			}
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			this.SendMessage(methodName, null, options);
 		}
 
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -271,7 +261,7 @@ namespace UnityEngine
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("SendMessage: nothing receives " + methodName);
 			}
 		}
 

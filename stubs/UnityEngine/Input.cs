@@ -78,20 +78,20 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Return = 13,
-		Escape = 27,
-		D = 100,
-		R = 114,
-		LeftBracket = 91,
-		RightBracket = 93,
-		KeypadMinus = 269,
-		KeypadPlus = 270,
-		KeypadEnter = 271,
-		F2 = 283,
-		F8 = 289,
-		F12 = 293,
-		LeftShift = 304,
-		Mouse0 = 323
+		None,
+		Return,
+		Escape,
+		D,
+		R,
+		LeftBracket,
+		RightBracket,
+		KeypadMinus,
+		KeypadPlus,
+		KeypadEnter,
+		F2,
+		F8,
+		F12,
+		LeftShift,
+		Mouse0
 	}
 }

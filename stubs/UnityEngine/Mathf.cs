@@ -10,7 +10,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int i) => Math.Abs(i);
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Sin(float f) => (float)Math.Sin(f);
@@ -31,8 +30,9 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 
+		// Equal to about six significant digits (absolute near zero).
 		public static bool Approximately(float a, float b) =>
-			Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
+			Math.Abs(a - b) <= 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
 
 		public static float DeltaAngle(float current, float target)
 		{
@@ -42,23 +42,15 @@ namespace UnityEngine
 			return d > 180f ? d - 360f : d;
 		}
 
-		// Critically damped spring towards target over about smoothTime seconds of game time.
+		// Critically damped spring towards target over about smoothTime seconds of game time, stepped by
+		// its exact solution: x(t) = (x0 + (v0 + w x0) t) e^(-w t), w = 2 / smoothTime.
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			float dt = Time.deltaTime;
-			smoothTime = Math.Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime, x = omega * dt;
-			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = current - target;
-			float temp = (currentVelocity + omega * change) * dt;
-			currentVelocity = (currentVelocity - omega * temp) * exp;
-			float output = target + (change + temp) * exp;
-			if (target - current > 0f == output > target)
-			{
-				output = target;
-				currentVelocity = 0f;
-			}
-			return output;
+			float dt = Time.deltaTime, omega = 2f / Math.Max(0.0001f, smoothTime);
+			float offset = current - target, k = (currentVelocity + omega * offset) * dt;
+			float decay = (float)Math.Exp(-omega * dt);
+			currentVelocity = (currentVelocity - omega * k) * decay;
+			return target + (offset + k) * decay;
 		}
 	}
 }

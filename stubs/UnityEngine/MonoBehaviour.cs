@@ -138,7 +138,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(this.GetType(), methodName, true);
 			if (m == null)
 			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				Debug.LogError("StartCoroutine: no method " + methodName);
 				return null;
 			}
 			IEnumerator routine;
@@ -158,7 +158,7 @@ namespace UnityEngine
 		{
 			if (!this.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + this.name + "' is inactive!");
+				Debug.LogError("StartCoroutine: " + this.name + " is inactive");
 				return null;
 			}
 			Coroutine c = new Coroutine(this, methodName, routine);

@@ -101,10 +101,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			if (!original)
-			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
 			GameObject go = original as GameObject;
 			if (go != null)
 			{

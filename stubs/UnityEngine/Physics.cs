@@ -47,7 +47,7 @@ namespace UnityEngine
 		public float mass = 1f, angularDrag = 0.05f;
 		public RigidbodyConstraints constraints;
 
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+		public Quaternion rotation => transform.rotation;
 
 		// A force acts for one fixed step; the velocity changes at once (torque ignores inertia).
 		Vector3 Change(Vector3 f, ForceMode mode) => mode == ForceMode.VelocityChange ? f : f * (Time.fixedDeltaTime / mass);

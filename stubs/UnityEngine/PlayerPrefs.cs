@@ -74,16 +74,16 @@ namespace UnityEngine
 			Set(key, value);
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
+		public static int GetInt(string key)
 		{
 			object value;
-			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+			return Values.TryGetValue(key, out value) && value is int ? (int)value : 0;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
+		public static float GetFloat(string key)
 		{
 			object value;
-			return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
+			return Values.TryGetValue(key, out value) && value is float ? (float)value : 0f;
 		}
 
 		public static string GetString(string key, string defaultValue = "")

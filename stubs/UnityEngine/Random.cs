@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 
-		// max is exclusive; a reversed range gives (max, min]
-		public static int Range(int min, int max) => min < max ? rng.Next(min, max) : max < min ? rng.Next(max + 1, min + 1) : min;
+		// max is exclusive
+		public static int Range(int min, int max) => rng.Next(min, max);
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -65,30 +64,7 @@ namespace UnityEngine
 
 		internal static Object Placeholder(string name, Type type)
 		{
-			Object asset;
-			if (type == typeof(GameObject) || type == typeof(Object))
-			{
-				asset = new GameObject(name, true);
-			}
-			else if (typeof(Component).IsAssignableFrom(type))
-			{
-				asset = new GameObject(name, true).AddComponent(type);
-			}
-			else if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
-			{
-				return null;
-			}
-			else
-			{
-				try
-				{
-					asset = (Object)Activator.CreateInstance(type, true);
-				}
-				catch (MissingMethodException)
-				{
-					asset = (Object)RuntimeHelpers.GetUninitializedObject(type);
-				}
-			}
+			Object asset = type == typeof(GameObject) || type == typeof(Object) ? new GameObject(name, true) : (Object)Activator.CreateInstance(type, true);
 			asset.name = name;
 			return asset;
 		}

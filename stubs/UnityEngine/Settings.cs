@@ -6,9 +6,7 @@ namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-
-		public int value;
+		static readonly List<string> layers = new List<string> { "Default" };
 
 		public static int NameToLayer(string layerName)
 		{
@@ -17,16 +15,6 @@ namespace UnityEngine
 				layers.Add(layerName);
 			}
 			return layers.IndexOf(layerName);
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
-
-		public static implicit operator LayerMask(int value)
-		{
-			return new LayerMask { value = value };
 		}
 	}
 

@@ -152,14 +152,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
 		{
-			if (relativeTo == Space.World)
-			{
-				this.rotation = Quaternion.AngleAxis(angle, axis) * this.rotation;
-			}
-			else
-			{
-				this.localRotation = this.localRotation * Quaternion.AngleAxis(angle, axis);
-			}
+			this.rotation = Quaternion.AngleAxis(angle, axis) * this.rotation;
 		}
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)

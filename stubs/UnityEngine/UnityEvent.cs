@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Events (UnityEvent calls its listeners in order)
+// Stand-in for the Unity engine: UnityEngine.Events (UnityEvent keeps its listeners; no UI here calls them)
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -11,11 +11,5 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) => listeners.Add(call);
 		public void RemoveAllListeners() => listeners.Clear();
-
-		public void Invoke()
-		{
-			foreach (UnityAction call in listeners.ToArray())
-				call();
-		}
 	}
 }
