@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -14,8 +13,29 @@ public class CarCameras : MonoBehaviour
 
 	public float rotationDamping;
 
+	private Transform target;
+
 	public void SetTarget(Transform target)
 	{
-		throw new NotImplementedException();
+		this.target = target;
+	}
+
+	/// <summary>
+	/// Runs after the cars have moved. The camera turns toward the car's heading by rotationDamping
+	/// per second (0 keeps its own heading), stands distance behind and height above the car, looks
+	/// at it and tilts by pitchAngle.
+	/// </summary>
+	private void LateUpdate()
+	{
+		if (this.target == null)
+		{
+			return;
+		}
+		float yaw = base.transform.eulerAngles.y;
+		yaw += Mathf.DeltaAngle(yaw, this.target.eulerAngles.y) * Mathf.Clamp01(this.rotationDamping * Time.deltaTime);
+		Quaternion heading = Quaternion.Euler(0f, yaw, 0f);
+		base.transform.position = this.target.position - heading * Vector3.forward * this.distance + Vector3.up * this.height;
+		base.transform.LookAt(this.target);
+		base.transform.rotation = base.transform.rotation * Quaternion.Euler(this.pitchAngle, 0f, 0f);
 	}
 }

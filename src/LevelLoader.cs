@@ -107,12 +107,10 @@ public class LevelLoader : MonoBehaviour
                 Debug.Log("Started level loading");
                 loadedBundels.Add(sceneName, www.assetBundle);
             }
-        }
 
-        // Throws KeyNotFoundException when resources are embedded, since nothing is added to
-        // loadedBundels then.
-        AssetBundle myLoadedAssetBundle = loadedBundels[sceneName];
-        myLoadedAssetBundle.LoadAll();
+            AssetBundle myLoadedAssetBundle = loadedBundels[sceneName];
+            myLoadedAssetBundle.LoadAll();
+        }
 
         // The scene name is the level name plus "Scene".
         yield return StartCoroutine("LoadScene", sceneName + "Scene");

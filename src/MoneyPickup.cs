@@ -4,4 +4,9 @@
 public class MoneyPickup : PickupItem
 {
 	public float moneyToAdd;
+
+	public override string ToPickupLog()
+	{
+		return "+" + (int)this.moneyToAdd;
+	}
 }

@@ -324,7 +324,15 @@ namespace UnityEngine
 
 		internal GameObject Clone(Transform parent)
 		{
+			return this.Clone(parent, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
+		}
+
+		// map: each original object of the hierarchy with its copy.
+		GameObject Clone(Transform parent, Dictionary<Object, Object> map)
+		{
 			GameObject clone = new GameObject(parent == null ? this.name + "(Clone)" : this.name, true);
+			map[this] = clone;
+			map[this.ownTransform] = clone.ownTransform;
 			clone.tag = this.tag;
 			clone.layer = this.layer;
 			clone.isStatic = this.isStatic;
@@ -343,16 +351,25 @@ namespace UnityEngine
 				copy.owner = clone;
 				CopyFields(c, copy);
 				clone.components.Add(copy);
+				map[c] = copy;
 			}
 			foreach (Transform child in this.ownTransform.children)
 			{
-				child.gameObject.Clone(t);
+				child.gameObject.Clone(t, map);
 			}
 			if (parent != null)
 			{
 				t.parentTransform = parent;
 				parent.children.Add(t);
 				return clone;
+			}
+			// As in Unity, a copied reference to an object inside the copied hierarchy points at its copy.
+			foreach (Object copy in map.Values)
+			{
+				if (copy is Component && !(copy is Transform))
+				{
+					Remap((Component)copy, map);
+				}
 			}
 			clone.Register();
 			if (clone.activeInHierarchy)
@@ -369,6 +386,34 @@ namespace UnityEngine
 			foreach (Transform child in this.ownTransform.children)
 			{
 				child.gameObject.Register();
+			}
+		}
+
+		static void Remap(Component c, Dictionary<Object, Object> map)
+		{
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					object value = f.GetValue(c);
+					Object mapped;
+					if (value is Object && map.TryGetValue((Object)value, out mapped))
+					{
+						f.SetValue(c, mapped);
+					}
+					else if (value is Object[])
+					{
+						Object[] items = (Object[])((Object[])value).Clone();
+						for (int i = 0; i < items.Length; i++)
+						{
+							if (items[i] != null && map.TryGetValue(items[i], out mapped))
+							{
+								items[i] = mapped;
+							}
+						}
+						f.SetValue(c, items);
+					}
+				}
 			}
 		}
 

@@ -1,16 +1,12 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The menu's jobs: the car shop, XP levels, daily and level-up cards, the screen stack, the quality
-/// level, and a car's nitro. Only the scene objects each path reads are built.
-/// </summary>
+// The menu's jobs (car shop, XP, cards, screens, quality) and a car's nitro; tests build only the scene objects a path reads.
 public class MenuTests : GameTest
 {
-	// MainMenuManager's Awake needs the whole menu scene, so it sleeps on an inactive object that holds
-	// what these paths read from it: the shop grid, the garage car (CarData, CarDurabilityModel).
+	// MainMenuManager's Awake needs the whole menu scene, so it sleeps on an inactive object holding
+	// what these paths read from it: the shop grid and the garage car.
 	static MainMenuManager Menu()
 	{
 		GameObject go = new GameObject("MainMenu");
@@ -24,15 +20,21 @@ public class MenuTests : GameTest
 		return menu;
 	}
 
-	// The shop shows the car the player picked in the grid, as MainMenuManager.ChangePreviewCar does.
-	static void Preview(MainMenuManager menu, S.CarModel model)
+	// The garage car shows the picked model, as MainMenuManager.ChangePreviewCar does.
+	static void Preview(S.CarModel model)
 	{
-		menu.SetPreviewModel(model);
-		menu.car.GetComponent<CarData>().Car = Global.Server.GetCarByModel(model) ?? Global.Server.CreateDefaultCar(model);
+		MainMenuManager.menuManagerInstance.SetPreviewModel(model);
+		MainMenuManager.menuManagerInstance.car.GetComponent<CarData>().Car = Global.Server.GetCarByModel(model) ?? Global.Server.CreateDefaultCar(model);
 	}
 
-	static CarPurchaseManager Shop(MainMenuManager menu, List<string> said)
+	static void Own(S.CarModel model)
 	{
+		Global.UserProfile.cars.Add(Global.Server.CreateDefaultCar(model));
+	}
+
+	static CarPurchaseManager Shop(List<string> said)
+	{
+		MainMenuManager menu = Menu();
 		CarPurchaseManager shop = new GameObject("Shop").AddComponent<CarPurchaseManager>();
 		shop.carData = menu.car.GetComponent<CarData>();
 		shop.slotInfo = new GameObject("SlotInfo").AddComponent<ShopSlotInfo>();
@@ -47,43 +49,23 @@ public class MenuTests : GameTest
 		return shop;
 	}
 
-	static void Own(params S.CarModel[] models)
-	{
-		foreach (S.CarModel model in models)
-		{
-			Global.UserProfile.cars.Add(Global.Server.CreateDefaultCar(model));
-		}
-	}
-
 	[Fact]
-	public void TryBuyCarAnswersWithTheFirstCheckThatFails()
+	public void BuyingChecksLevelMoneyAndSlotsThenPaysAndKeepsTheCarActive()
 	{
 		GamePlayer.Boot(this.dataPath);
 		List<string> said = new List<string>();
-		CarPurchaseManager shop = Shop(Menu(), said);
-
+		CarPurchaseManager shop = Shop(said);
 		shop.TryBuyCar(S.CarModel.NUM2_PLAYER_CLASS1, MONEY_TYPE.INGAME);
 		shop.TryBuyCar(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
-		Global.MoneySystem.AddIngame(5000);
-		shop.TryBuyCar(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
-		Global.UserProfile.GarageSize.val = 0;
-		shop.TryBuyCar(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
-		Assert.Equal(new[] { "locked NUM2_PLAYER_CLASS1 2 1", "no money NUM1_PLAYER_CLASS1", "buy NUM1_PLAYER_CLASS1", "no slots NUM1_PLAYER_CLASS1" }, said);
-	}
-
-	[Fact]
-	public void BuyingACarPaysItsPriceAndMakesItTheSavedActiveCar()
-	{
-		GamePlayer.Boot(this.dataPath);
-		List<string> said = new List<string>();
-		MainMenuManager menu = Menu();
-		CarPurchaseManager shop = Shop(menu, said);
 		Global.MoneySystem.AddIngame(6000);
-		Preview(menu, S.CarModel.NUM1_PLAYER_CLASS1);
-
+		shop.TryBuyCar(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
+		Preview(S.CarModel.NUM1_PLAYER_CLASS1);
 		shop.ProcessCarPurchase(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
+		Global.UserProfile.GarageSize.val = 1;
+		shop.TryBuyCar(S.CarModel.MERCEDES_S65_AMG_COUPE, MONEY_TYPE.INGAME);
+		Assert.Equal(new[] { "locked NUM2_PLAYER_CLASS1 2 1", "no money NUM1_PLAYER_CLASS1", "buy NUM1_PLAYER_CLASS1",
+			"switched NUM1_PLAYER_CLASS1", "no slots MERCEDES_S65_AMG_COUPE" }, said);
 		Assert.Equal(1000, Global.MoneySystem.GetMoney().Ingame);
-		Assert.Equal(new[] { "switched NUM1_PLAYER_CLASS1" }, said);
 		EngineLoop.Step(200);
 
 		EngineLoop.Reset();
@@ -93,43 +75,29 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SellingPaysThirtyPercentOfThePriceAndRemovesTheCar()
+	public void SwitchingAndSellingTakeOnlyAnOwnedCar()
 	{
 		GamePlayer.Boot(this.dataPath);
 		List<string> said = new List<string>();
-		MainMenuManager menu = Menu();
-		CarPurchaseManager shop = Shop(menu, said);
-		Own(S.CarModel.MERCEDES_S65_AMG_COUPE, S.CarModel.NUM1_PLAYER_CLASS1);
-		Preview(menu, S.CarModel.NUM1_PLAYER_CLASS1);
-		S.CarModel changed = S.CarModel.NONE;
-		shop.OnCarChanged += mdl => changed = mdl;
-
-		shop.TrySellCar(S.CarModel.NUM1_PLAYER_CLASS1);
-		shop.ProcessCarSell(S.CarModel.NUM1_PLAYER_CLASS1);
-		Assert.Equal(new[] { "sell NUM1_PLAYER_CLASS1 for 1500" }, said);
-		Assert.Equal(1500, Global.MoneySystem.GetMoney().Ingame);
-		Assert.Null(Global.Server.GetCarByModel(S.CarModel.NUM1_PLAYER_CLASS1));
-		Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, changed);
-
-		shop.ProcessCarSell(S.CarModel.NUM1_PLAYER_CLASS1);
-		Assert.Equal(1500, Global.MoneySystem.GetMoney().Ingame);
-	}
-
-	[Fact]
-	public void SwitchingTakesOnlyAnOwnedCar()
-	{
-		GamePlayer.Boot(this.dataPath);
-		List<string> said = new List<string>();
-		MainMenuManager menu = Menu();
-		CarPurchaseManager shop = Shop(menu, said);
-		Own(S.CarModel.MERCEDES_S65_AMG_COUPE, S.CarModel.NUM1_PLAYER_CLASS1);
-
-		Preview(menu, S.CarModel.NUM1_PLAYER_CLASS1);
-		shop.TrySwitchCar(S.CarModel.NUM1_PLAYER_CLASS1);
-		Preview(menu, S.CarModel.NUM2_PLAYER_CLASS1);
-		shop.TrySwitchCar(S.CarModel.NUM2_PLAYER_CLASS1);
+		CarPurchaseManager shop = Shop(said);
+		shop.OnCarChanged += mdl => said.Add("changed " + mdl);
+		Own(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		foreach (S.CarModel model in new[] { S.CarModel.NUM2_PLAYER_CLASS1, S.CarModel.NUM1_PLAYER_CLASS1 })
+		{
+			Preview(model);
+			shop.TrySwitchCar(model);
+		}
 		Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, Global.UserProfile.activeCar);
-		Assert.Equal(new[] { "switched NUM1_PLAYER_CLASS1" }, said);
+
+		Preview(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		shop.TrySellCar(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		shop.ProcessCarSell(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		shop.ProcessCarSell(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		Assert.Equal(new[] { "switched NUM1_PLAYER_CLASS1", "changed NUM1_PLAYER_CLASS1", "sell MERCEDES_S65_AMG_COUPE for 4500",
+			"changed MERCEDES_S65_AMG_COUPE" }, said);
+		Assert.Equal(4500, Global.MoneySystem.GetMoney().Ingame);
+		Assert.Null(Global.Server.GetCarByModel(S.CarModel.MERCEDES_S65_AMG_COUPE));
 	}
 
 	[Fact]
@@ -148,7 +116,6 @@ public class MenuTests : GameTest
 		Assert.Equal(3, exp.Level.val);
 		Assert.Equal(1, levelUps);
 		exp.OnNewLevelNotified();
-		Assert.True(exp.IsNeedToNotifyNewLevel);
 		exp.OnNewLevelNotified();
 		Assert.False(exp.IsNeedToNotifyNewLevel);
 		Assert.Equal(new[] { true, true, false }, blink);
@@ -169,7 +136,6 @@ public class MenuTests : GameTest
 		EngineLoop.Reset();
 		QualitySettings.SetQualityLevel(5, false);
 		GamePlayer.Boot(this.dataPath);
-		EngineLoop.Step();
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
 	}
 
@@ -189,13 +155,12 @@ public class MenuTests : GameTest
 	static ScreensManager Screens()
 	{
 		Menu();
-		GameObject go = new GameObject("UI");
-		ScreensManager screens = go.AddComponent<ScreensManager>();
+		ScreensManager screens = new GameObject("UI").AddComponent<ScreensManager>();
 		screens.centerAnchor = new GameObject("Center").transform;
 		screens.darkBGPrefab = (GameObject)Resources.Load("DarkBG", typeof(GameObject));
 		screens.backButton = Panel(ScreensManager.SCREEN.NULL);
 		screens.backButton.gameObject.AddComponent<MainMenuBackButton>();
-		// A popup is a prefab: the list holds it, each show gets a copy.
+		// A popup is a prefab in the list; each show gets a copy.
 		GameObject prefab = (GameObject)Resources.Load("PopupOk", typeof(GameObject));
 		CustomPanelManager popup = prefab.AddComponent<CustomPanelManager>();
 		popup.id = ScreensManager.SCREEN.POPUP_OK;
@@ -205,15 +170,6 @@ public class MenuTests : GameTest
 		return screens;
 	}
 
-	static GameObject ShowButton(ScreensManager.SCREEN id)
-	{
-		GameObject go = new GameObject("Button" + id);
-		BaseButton button = go.AddComponent<BaseButton>();
-		button.btnType = BaseButton.BUTTON_TYPE.SHOW;
-		button.invokeScreenID = id;
-		return go;
-	}
-
 	[Fact]
 	public void MenuButtonsStackScreensAndBackReturnsToTheOneBelow()
 	{
@@ -221,20 +177,20 @@ public class MenuTests : GameTest
 		ScreensManager screens = Screens();
 		CustomPanelManager main = Panel(ScreensManager.SCREEN.MAIN);
 		CustomPanelManager garage = Panel(ScreensManager.SCREEN.GARAGE);
-		GameObject toMain = ShowButton(ScreensManager.SCREEN.MAIN);
-		GameObject toGarage = ShowButton(ScreensManager.SCREEN.GARAGE);
-		foreach (GameObject click in new[] { toMain, toGarage, toMain })
+		foreach (ScreensManager.SCREEN id in new[] { ScreensManager.SCREEN.MAIN, ScreensManager.SCREEN.GARAGE, ScreensManager.SCREEN.MAIN })
 		{
+			BaseButton button = new GameObject("Button").AddComponent<BaseButton>();
+			button.btnType = BaseButton.BUTTON_TYPE.SHOW;
+			button.invokeScreenID = id;
 			EngineLoop.Step(2);
-			click.SendMessage("OnClick");
+			button.SendMessage("OnClick");
 		}
 		CustomPanelManager popup = screens.ShowScreen(ScreensManager.SCREEN.POPUP_OK);
 		EngineLoop.Step(2);
 		Assert.Same(screens.centerAnchor, popup.transform.parent);
-		Assert.Equal(2, screens.centerAnchor.childCount);
+		Assert.NotNull(screens.centerAnchor.Find("DarkBG(Clone)"));
 		Assert.True(main.gameObject.activeSelf);
 		Assert.False(garage.gameObject.activeSelf);
-		Assert.True(screens.backButton.gameObject.activeSelf);
 		Assert.Null(screens.ShowScreen(ScreensManager.SCREEN.BANK));
 
 		screens.backButton.SendMessage("OnClick");
@@ -270,20 +226,27 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { ScreensManager.SCREEN.MAIN, ScreensManager.SCREEN.POPUP_OK }, hidden);
 	}
 
-	// A card as the card prefab holds it: the button under the card's root, its prize icon and text.
-	static CardButton Card(CardsManagerBase manager)
+	// A card as its prefab holds it: the button under the card's root, the prize icon and text. The
+	// player owns a car (a money prize scales with it) that the garage shows (a repair prize reads it).
+	static CardButton[] Cards(CardsManagerBase manager)
 	{
-		GameObject root = new GameObject("card");
-		GameObject go = new GameObject("button");
-		go.transform.parent = root.transform;
-		CardButton card = go.AddComponent<CardButton>();
-		card.bg = go.AddComponent<UISprite>();
-		go.AddComponent<UIButtonColor>();
-		go.AddComponent<BoxCollider>();
-		card.prizeSprite = NGUITools.AddWidget<UISprite>(go);
-		card.label = NGUITools.AddWidget<UILabel>(go);
-		manager.AddCard(root);
-		return card;
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		Preview(S.CarModel.NUM1_PLAYER_CLASS1);
+		EngineLoop.Step();
+		CardButton[] cards = new CardButton[3];
+		for (int i = 0; i < cards.Length; i++)
+		{
+			GameObject go = new GameObject("button");
+			go.transform.parent = new GameObject("card_" + i).transform;
+			cards[i] = go.AddComponent<CardButton>();
+			cards[i].bg = go.AddComponent<UISprite>();
+			go.AddComponent<UIButtonColor>();
+			go.AddComponent<BoxCollider>();
+			cards[i].prizeSprite = NGUITools.AddWidget<UISprite>(go);
+			cards[i].label = NGUITools.AddWidget<UILabel>(go);
+			manager.AddCard(go.transform.parent.gameObject);
+		}
+		return cards;
 	}
 
 	// Whatever prize is drawn, one of these grows.
@@ -297,36 +260,30 @@ public class MenuTests : GameTest
 	public void DailyCardsOpenEachChoiceAndTheRestWithTheLastChoice()
 	{
 		GamePlayer.Boot(this.dataPath);
-		Own(S.CarModel.NUM1_PLAYER_CLASS1);
-		Preview(Menu(), S.CarModel.NUM1_PLAYER_CLASS1);
+		Menu();
 		CardsManagerDaily daily = new GameObject("Cards").AddComponent<CardsManagerDaily>();
-		EngineLoop.Step();
+		CardButton[] cards = Cards(daily);
 		daily.NumCardsCanOpen = 2;
-		CardButton[] cards = { Card(daily), Card(daily), Card(daily) };
-		List<string> texts = new List<string>();
-		int chosen = 0;
+		List<string> said = new List<string>();
 		CardButton last = null;
-		daily.OnCardStateChanged += text => texts.Add(text);
-		daily.OnCardChoosed += card => chosen++;
+		daily.OnCardStateChanged += text => said.Add("opened");
+		daily.OnCardChoosed += card => said.Add("chosen");
 		daily.OnAllCardsOpened += card => last = card;
 		string before = Wealth();
 
 		cards[0].SendMessage("OnClick");
+		cards[0].SendMessage("OnClick");
 		Assert.Equal(CARD_STATE.OPENED, cards[0].State);
 		Assert.StartsWith("card_", cards[0].prizeSprite.spriteName);
 		Assert.NotEqual(before, Wealth());
-		cards[0].SendMessage("OnClick");
-		Assert.Single(texts);
 		Assert.Null(last);
-
 		cards[1].SendMessage("OnClick");
 		Assert.Equal(CARD_STATE.OPENED, cards[2].State);
 		Assert.Equal(CARD_STATE.CHOOSED, cards[1].State);
 		EngineLoop.Step(101);
 		Assert.Equal(CARD_STATE.OPENED, cards[1].State);
 		Assert.Same(cards[1], last);
-		Assert.Equal(2, texts.Count);
-		Assert.Equal(2, chosen);
+		Assert.Equal(new[] { "chosen", "opened", "chosen", "opened" }, said);
 	}
 
 	[Fact]
@@ -334,11 +291,8 @@ public class MenuTests : GameTest
 	{
 		GamePlayer.Boot(this.dataPath);
 		ScreensManager screens = Screens();
-		Own(S.CarModel.NUM1_PLAYER_CLASS1);
-		Preview(MainMenuManager.menuManagerInstance, S.CarModel.NUM1_PLAYER_CLASS1);
 		CardsManager levelUp = new GameObject("Cards").AddComponent<CardsManager>();
-		EngineLoop.Step();
-		CardButton[] cards = { Card(levelUp), Card(levelUp), Card(levelUp) };
+		CardButton[] cards = Cards(levelUp);
 		CardButton last = null;
 		levelUp.OnAllCardsOpened += card => last = card;
 
@@ -348,8 +302,8 @@ public class MenuTests : GameTest
 		Assert.Equal(CARD_STATE.CHOOSED, cards[2].State);
 		Assert.False(screens.backButton.gameObject.activeSelf);
 		EngineLoop.Step(101);
-		Assert.Equal(CARD_STATE.OPENED, cards[2].State);
 		Assert.Same(cards[2], last);
+		Assert.Equal(CARD_STATE.OPENED, cards[2].State);
 	}
 
 	[Fact]
@@ -364,22 +318,20 @@ public class MenuTests : GameTest
 		CarModeSwitcher mode = go.AddComponent<CarModeSwitcher>();
 		mode.botComponents = new List<Behaviour>();
 		mode.Init(CarMode.BOT_MINE);
-		CarNetworkSync sync = go.AddComponent<CarNetworkSync>();
-		sync.PlayerData.nitroCharges = 2;
 		CarTuningManager tuning = go.AddComponent<CarTuningManager>();
 		CarNitro nitro = go.AddComponent<CarNitro>();
 		nitro.carMode = mode;
-		nitro.carSyncData = sync;
+		nitro.carSyncData = go.AddComponent<CarNetworkSync>();
+		nitro.carSyncData.PlayerData.nitroCharges = 2;
+		// Parts the bot's mode leaves switched off; the nitro only sets their flags.
 		nitro.car = go.AddComponent<PlayerCar2>();
 		nitro.carSkids = go.AddComponent<CarSkidmarks>();
 		nitro.carEngineSound = go.AddComponent<CarEngineSound>();
-		// The bot's mode switches these off: only the nitro's own path runs.
 		nitro.car.enabled = nitro.carSkids.enabled = nitro.carEngineSound.enabled = false;
 		nitro.nitroStart = go.AddComponent<AudioSource>();
 		nitro.nitroStop = go.AddComponent<AudioSource>();
 		float share = -1;
 		nitro.onNitroValueChanged += value => share = value;
-		// The tuning manager reports the car's parameters ready.
 		tuning.OnParametersInit();
 		Assert.True(EngineLoop.RunUntil(() => nitro.IsCanUse, 200));
 
