@@ -27,6 +27,7 @@ public static class GamePlayer
 		go.AddComponent<SlotsManager>();
 		global.isServerDebug = false;
 		global.assetBundleManager = go.AddComponent<AssetBundleManager>();
+		go.GetComponent<LevelLoader>().assetBundleManager = global.assetBundleManager;
 		global.moneySystem = go.AddComponent<MoneySystem>();
 		go.AddComponent<AudioSource>();
 		global.musicPlayer = go.AddComponent<MusicPlayer>();
@@ -48,6 +49,8 @@ public static class GamePlayer
 		global.adsController = go.AddComponent<AdsController>();
 		typeof(AdsController).GetField("_levelLoader", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(global.adsController, go.GetComponent<LevelLoader>());
 		global.plrVisitRegister = go.AddComponent<PlayerVisitRegister>();
+		go.AddComponent<PhotonView>();
+		global.globalPhotonConnector = go.AddComponent<GlobalPhotonConnector>();
 		go.SetActive(true);
 		return global;
 	}

@@ -7,13 +7,11 @@ using Xunit;
 // Starting races through MatchMaking, lap results, track pickups and the server clock.
 public class RaceTests : GameTest
 {
-	// Boots the game as a phone runs it (scenes built in, no level bundles to download), with the
-	// first scene's link from the LevelLoader to the AssetBundleManager.
+	// Boots the game as a phone runs it (scenes built in, no level bundles to download).
 	static void BootPhone(string dataPath)
 	{
 		Application.platform = RuntimePlatform.Android;
 		Assert.True(GamePlayer.Boot(dataPath));
-		Global.LevelLoader.assetBundleManager = Global.AssetBundleManager;
 	}
 
 	[Fact]
@@ -30,8 +28,6 @@ public class RaceTests : GameTest
 		Assert.Equal(2, Global.instance.activeRace.id);
 
 		// The Global object's PhotonView carries the lap result to every player, this one too.
-		Global.instance.gameObject.AddComponent<PhotonView>();
-		Global.instance.globalPhotonConnector = Global.instance.gameObject.AddComponent<GlobalPhotonConnector>();
 		Global.instance.globalPhotonConnector.CallRegisterFinish(new RaceResult { userId = "me", name = "Me", time = 61.5f, viewId = 1001, lap = 1, lapTime = 61.5f });
 		RaceResult registered = Assert.Single(Global.instance.lastResults);
 		Assert.Equal(("me", 61.5f, 1001, 1), (registered.userId, registered.time, registered.viewId, registered.lap));
