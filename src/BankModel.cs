@@ -75,8 +75,8 @@ public class BankModel : BaseNDataModel
 	}
 
 	/// <summary>
-	/// The view is built once, on the first switch to the bank screen, so later changes to offers
-	/// are not rebuilt into it.
+	/// The view is built on the first switch to the bank screen, and again on the next one after
+	/// the active offer changed.
 	/// </summary>
 	void OnScreenChanged(ScreensManager.SCREEN screen)
 	{
@@ -118,7 +118,7 @@ public class BankModel : BaseNDataModel
 		{
 			TimeSpan time = TimeTillOfferEnds;
 
-			if (time.Minutes < 1)
+			if (time.TotalMinutes < 1)
 			{
 				return String.Format("{0:D1}:{1:D2}", time.Minutes, time.Seconds);
 			}
@@ -138,6 +138,7 @@ public class BankModel : BaseNDataModel
 			Global.UserProfile.player.activeBankOffer			= BankSpecialOffers.Null;
 		}
 
+		needRebuild |= viewModel.ActiveOfferId != (int)ActiveOffer;
 		viewModel.ActiveOfferId		= (int)ActiveOffer;
 		viewModel.TimeOfferActive	= TimeOfferActive;
 	}

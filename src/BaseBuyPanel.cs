@@ -73,7 +73,7 @@ public class BaseBuyPanel : MonoBehaviour
     /// <summary>
     /// Click on one of the panel's buttons; the subscribers get that button.
     /// </summary>
-    public void OnShopBtnClick(GameObject go)
+    public virtual void OnShopBtnClick(GameObject go)
     {
         if (onButtonClick != null)
         {

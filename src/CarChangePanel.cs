@@ -54,6 +54,14 @@ public class CarChangePanel : BaseBuyPanel
         sellBtn.Enable(isEnable);
     }
 
+    /// <summary>
+    /// The change button runs the change handler, the sell button the sell handler.
+    /// </summary>
+    public override void OnShopBtnClick(GameObject go)
+    {
+        ActionsUtil.TryCall(go == changeButtonObj ? onChangeButtonClick : onSellButtonClick, go.GetComponent<InstallButton>());
+    }
+
     protected override void SetCarButtonsID(S.CarModel id)
     {
         changeBtn.SetID(id);

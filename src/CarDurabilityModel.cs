@@ -347,9 +347,11 @@ public class CarDurabilityModel : MonoBehaviour
 	{
 		Log("Restoring damage " + amount);
 		// Both values are clamped at 0, so over-repairing simply ends at zero and then clears the
-		// repair timestamp.
+		// repair timestamp. The damage is read before the repair's start value is lowered, since
+		// during a repair it is computed from that value.
+		float damage = CurDamage - amount;
 		DamageBeforeRepairStart -= amount;
-		CurDamage -= amount;
+		CurDamage = damage;
 		if (CurDamage == 0)
 		{
 			Log("Damage is fully restored");

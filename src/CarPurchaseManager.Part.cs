@@ -1,13 +1,18 @@
 public partial class CarPurchaseManager
 {
 	/// <summary>
-	/// Checks a purchase in order: the player's level, a free garage slot, then the money for the
+	/// An owned car is switched to (the owned-car panel's change button comes here). Otherwise checks
+	/// a purchase in order: the player's level, a free garage slot, then the money for the
 	/// price of mdl in the chosen currency. The first check that fails raises its event; when all
 	/// pass, OnTryBuy asks for confirmation and the view then calls ProcessCarPurchase.
 	/// </summary>
 	public void TryBuyCar(S.CarModel mdl, MONEY_TYPE btnType)
 	{
-		if (this.IsCarLevelLocked(mdl))
+		if (this.IsCarOwned(mdl))
+		{
+			this.TrySwitchCar(mdl);
+		}
+		else if (this.IsCarLevelLocked(mdl))
 		{
 			if (this.OnLevelLocked != null)
 			{

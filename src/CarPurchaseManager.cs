@@ -153,14 +153,15 @@ public partial class CarPurchaseManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The slot is taken before the car is paid for; if the car payment then fails, the slot stays
-	/// bought.
+	/// The slot is taken before the car is paid for, and the car is bought only when the slot was;
+	/// if the car payment then fails, the slot stays bought.
 	/// </summary>
 	public void ProcessCarAndSlotPurchase (S.CarModel mdl, MONEY_TYPE btnType)
 	{
 		if (Global.SlotsManager.IsCanBuySlot ()) {
 			Global.SlotsManager.OnBuySlot ();
-			ProcessCarPurchase (mdl, btnType);
+			if (Global.SlotsManager.IsHaveEmptySlot ())
+				ProcessCarPurchase (mdl, btnType);
 		} else {
 			RacingLog.LogError ("Trying to buy slot, when limit is reached");
 		}

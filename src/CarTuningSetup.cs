@@ -47,8 +47,7 @@ public class CarTuningSetup : MonoBehaviour
 
     public List<SellingTuningElement> GetAllParts()
     {
-        // The live list is returned, not a copy; SetDecals appends to it, so callers holding it
-        // see those additions.
+        // The live list is returned, not a copy.
         return tuningData;
     }
 
@@ -263,8 +262,7 @@ public class CarTuningSetup : MonoBehaviour
     }
 
     /// <summary>
-    /// Decals are initialised again and appended to tuningData, so calling this twice, or after
-    /// InitTuningData, lists each decal more than once.
+    /// Decals are initialised again with the customization; InitTuningData has already listed them.
     /// </summary>
     public void SetDecals(DecalCustomization decals)
     {
@@ -272,7 +270,6 @@ public class CarTuningSetup : MonoBehaviour
         {
             current.Init(carData, this);
             current.SetCustomization(decals);
-            this.tuningData.Add(current);
         }
     }
 

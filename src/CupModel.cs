@@ -126,7 +126,8 @@ public class CupModel
 	}
 
 	/// <summary>
-	/// Reads the star total from the main menu context, not from CampaignStateHelper.Stars.
+	/// Reads the star total from the main menu context, which CampaignModel sets from
+	/// CampaignStateHelper.Stars.
 	/// </summary>
 	private bool IsRaceLockedByStars(CampaignData race)
 	{

@@ -53,6 +53,8 @@ public class LevelLoader : MonoBehaviour
         CleanUp();
         SetLevelName("menu_01");
         Application.LoadLevel("menu_01");
+        ActionsUtil.TryCall(OnLoadComplete, "menu_01");
+        ActionsUtil.TryCall(OnMenuLoadComplete);
     }
 
     /// <summary>
@@ -122,6 +124,7 @@ public class LevelLoader : MonoBehaviour
         }
 
         Debug.Log("Loading time = " + (Time.time - loadBeginTime));
+        ActionsUtil.TryCall(OnLoadComplete, sceneName);
     }
 
 

@@ -27,8 +27,7 @@ public class OptionsContext : Context {
 	}
     
     /// <summary>
-    /// Stored under "mute_music", default false; OptionsModel also copies it from MusicPlayer on
-    /// start.
+    /// Stored under "mute_music", default false; OptionsModel hands it to MusicPlayer on start.
     /// </summary>
     private readonly PersistentProperty<bool> _privateMuteMusicProperty = new PersistentProperty<bool>("mute_music", false);
 	public PersistentProperty<bool> MuteMusicProperty {

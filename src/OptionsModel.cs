@@ -24,7 +24,7 @@ public class OptionsModel : BaseNDataModel {
         OnChangeQualityInManager((QualityLevel)(byte)qualitySettingsManager.CurrentQuality);
         
         context.Model = this;
-        context.MuteMusic = MusicPlayer.muteMusic;
+        MusicPlayer.muteMusic = context.MuteMusic;
         
         context.VolumeProperty.OnChange += OnChangeVolume;
         context.QualityProperty.OnChange += OnChangeQuality;
