@@ -16,6 +16,8 @@ public static class GamePlayer
 		Directory.CreateDirectory(dataPath);
 		Application.persistentDataPath = Path.GetFullPath(dataPath);
 		Application.LoadLevel("menu_01");
+		// The player loads the first scene before its objects wake; the stand-in finishes a load at the frame's end.
+		EngineLoop.Step();
 
 		GameObject go = new GameObject("Global");
 		// Inactive while the components are added, so that each Awake finds the others as in a scene.
@@ -40,6 +42,16 @@ public static class GamePlayer
 		global.tutorialMng.tutorialCar = S.CarModel.MERCEDES_S65_AMG_COUPE;
 		global.tutorialMng.tutorialCarTuning = new S.TuningCat[] { S.TuningCat.engine, S.TuningCat.turbo };
 		global.tutorialMng.firstUpgrade = S.TuningCat.engine;
+		global.tutorialMng.tutorialCarMessages = new string[] { "UI_TUTORIAL_FIRST_GREETING_INFO_1", "UI_TUTORIAL_FIRST_GREETING_INFO_2" };
+		global.tutorialMng.firstRaceDoneMessages = new string[] { "UI_TUTORIAL_FIRST_RACE_COMPLETE_INFO_1" };
+		global.tutorialMng.carShopMessages = new string[] { "UI_TUTORIAL_CAR_SHOP_INFO_1" };
+		global.tutorialMng.firstCarMessages = new string[] { "UI_TUTORIAL_CAR_FIRST_INFO_1" };
+		global.tutorialMng.consumableMessages = new string[] { "UI_TUTORIAL_CONSUMABLE_INFO_1" };
+		global.tutorialMng.secondRaceStartMessages = new string[] { "UI_TUTORIAL_SECOND_RACE_INFO_1" };
+		global.tutorialMng.upgradeShopMessages = new string[] { "UI_TUTORIAL_UPGRADE_INFO_1", "UI_TUTORIAL_UPGRADE_INFO_2" };
+		global.tutorialMng.tutorialCompleteMessages = new string[] { "UI_TUTORIAL_COMPLETE_INFO_1" };
+		global.tutorialMng.gasTutorialMessages = new string[] { "UI_TUTORIAL_REFILL_GAS_INFO_1" };
+		global.tutorialMng.carClassUnlockTutorialMessages = new string[] { "UI_TUTORIAL_CAR_CLASS_UNLOCK_INFO_1" };
 		global.carParametersStorage = go.AddComponent<CarParametersStorage>();
 		global.seasonsModel = go.AddComponent<SeasonsModel>();
 		global.gasModel = go.AddComponent<GasModel>();

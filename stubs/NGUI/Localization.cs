@@ -33,6 +33,14 @@ public class Localization : MonoBehaviour
 			if (value != this.mLanguage)
 			{
 				this.Load(value);
+				// Tells the UI, as NGUI does, so that each label takes the new language.
+				foreach (GameObject go in EngineLoop.objects.ToArray())
+				{
+					if (go.activeInHierarchy)
+					{
+						go.SendMessage("OnLocalize", this, SendMessageOptions.DontRequireReceiver);
+					}
+				}
 			}
 		}
 	}
@@ -88,6 +96,11 @@ public class UILocalize : MonoBehaviour
 	private void Start()
 	{
 		this.mStarted = true;
+		this.Localize();
+	}
+
+	private void OnLocalize(Localization loc)
+	{
 		this.Localize();
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Camera (renders nothing; maps screen and world points through its transform)
+// Stand-in for the Unity engine: Camera (renders nothing; maps screen and world points through its transform) and its FlareLayer
 using System;
 
 namespace UnityEngine
@@ -43,5 +43,9 @@ namespace UnityEngine
 			float k = (r.height / 2f) / HalfHeight(local.z);
 			return new Vector3(r.center.x + local.x * k, r.center.y + local.y * k, local.z);
 		}
+	}
+
+	public sealed class FlareLayer : Behaviour
+	{
 	}
 }

@@ -226,6 +226,51 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { ScreensManager.SCREEN.MAIN, ScreensManager.SCREEN.POPUP_OK }, hidden);
 	}
 
+	// A tutorial window as its prefab holds it: header, text and the OK button with its caption.
+	static T TutorialWindow<T>(ScreensManager screens, ScreensManager.SCREEN id) where T : OkPopupWindow
+	{
+		GameObject prefab = (GameObject)Resources.Load(id.ToString(), typeof(GameObject));
+		T window = prefab.AddComponent<T>();
+		window.headerText = NGUITools.AddWidget<UILabel>(prefab);
+		window.infoText = NGUITools.AddWidget<UILabel>(prefab);
+		window.okButton = NGUITools.AddWidget<UISprite>(prefab).gameObject;
+		NGUITools.AddWidget<UILabel>(window.okButton);
+		CustomPanelManager popup = prefab.AddComponent<CustomPanelManager>();
+		popup.id = id;
+		popup.isPopUp = true;
+		popup.windowRoot = prefab;
+		screens.popups.Add(popup);
+		return window;
+	}
+
+	[Fact]
+	public void TutorialGreetingAfterTheNameShowsItsPagesThenStartsTheFirstRace()
+	{
+		GamePlayer.Boot(this.dataPath);
+		ScreensManager screens = Screens();
+		TutorialUsernamePopupWindow naming = TutorialWindow<TutorialUsernamePopupWindow>(screens, ScreensManager.SCREEN.TUTORIAL_WINDOW_TEXT_FIELD);
+		naming.textField = NGUITools.AddWidget<UILabel>(naming.gameObject);
+		naming.warningTextfield = NGUITools.AddWidget<UILabel>(naming.gameObject);
+		TutorialWindow<TutorialPopupWindow>(screens, ScreensManager.SCREEN.TUTORIAL_WINDOW);
+		// As the garage does for a new profile: it gets the tutorial car, then shows the main screen.
+		Global.Server.GetOrCreatePlayerCar();
+		Global.TutorialManager.UpdateTutorial();
+		EngineLoop.Step(2);
+		naming = screens.centerAnchor.GetComponentInChildren<TutorialUsernamePopupWindow>();
+		naming.textField.text = "Racer";
+		naming.okButton.SendMessage("OnClick");
+		EngineLoop.Step(2);
+
+		TutorialPopupWindow greeting = screens.centerAnchor.GetComponentInChildren<TutorialPopupWindow>();
+		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_LABEL", greeting.headerText.text);
+		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_INFO_1", greeting.infoText.text);
+		greeting.okButton.SendMessage("OnClick");
+		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_INFO_2", greeting.infoText.text);
+		greeting.okButton.SendMessage("OnClick");
+		Assert.Equal(RacingMode.TUTORIAL_RACE, Global.instance.mode);
+		Assert.True(Global.TutorialManager.IsFirstRace());
+	}
+
 	// A card as its prefab holds it: the button under the card's root, the prize icon and text. The
 	// player owns a car (a money prize scales with it) that the garage shows (a repair prize reads it).
 	static CardButton[] Cards(CardsManagerBase manager)
