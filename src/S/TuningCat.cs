@@ -17,7 +17,12 @@ namespace S
 		RIM_DEFAULT = 7,
 		SPOILER_DEFAULT = 8,
 		TIRE_DEFAULT = 9,
-		DECAL_1 = 10,
-		DECAL_2 = 11
+		COLOR_RED = 10,
+		COLOR_WHITE = 11,
+		ET_BUMPER_SPORT = 12,
+		DECAL_1 = 13,
+		DECAL_2 = 14,
+		DECAL_3 = 15,
+		DECAL_4 = 16
 	}
 }
