@@ -155,6 +155,11 @@ public class MenuTests : GameTest
 	static ScreensManager Screens()
 	{
 		Menu();
+		return Ui();
+	}
+
+	static ScreensManager Ui()
+	{
 		ScreensManager screens = new GameObject("UI").AddComponent<ScreensManager>();
 		screens.centerAnchor = new GameObject("Center").transform;
 		screens.darkBGPrefab = (GameObject)Resources.Load("DarkBG", typeof(GameObject));
@@ -390,5 +395,109 @@ public class MenuTests : GameTest
 		Assert.Equal(0f, share);
 		Assert.True(EngineLoop.RunUntil(() => nitro.IsCanUse, 100));
 		Assert.Equal(1, nitro.NitroAmount);
+	}
+
+	// A button of a shop panel: its clicks go to the panel.
+	static GameObject ShopButton(BaseBuyPanel panel, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = panel.transform;
+		InstallButton button = go.AddComponent<InstallButton>();
+		button.btnDispatcher = panel;
+		button.label = NGUITools.AddWidget<UILabel>(go);
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	static T ShopPanel<T>(string name) where T : BaseBuyPanel
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<UIPanel>();
+		return go.AddComponent<T>();
+	}
+
+	// The car shop as the menu scene holds it: the dispatcher with the car shop and its panels, and the
+	// garage car's controller on the object MainMenuManager.instance names, beside the car purchases
+	// (the menu object itself sleeps, see Menu).
+	static CarChangePanel CarShop(CarPurchaseManager purchases)
+	{
+		MainMenuManager.instance = purchases.gameObject;
+		grgCar garage = purchases.gameObject.AddComponent<grgCar>();
+		garage.carData = purchases.carData;
+		garage.carTuningMng = purchases.carData.gameObject.AddComponent<CarTuningManager>();
+
+		BuyEntityPanel buy = ShopPanel<BuyEntityPanel>("BuyPanel");
+		buy.ingameBtnObj = ShopButton(buy, "Ingame");
+		buy.realBtnObj = ShopButton(buy, "Real");
+		buy.freeBtnObj = ShopButton(buy, "Free");
+		DeliverEntityPanel deliver = ShopPanel<DeliverEntityPanel>("DeliverPanel");
+		deliver.getNowButtonObj = ShopButton(deliver, "GetNow");
+		ConsumableEntityPanel consumable = ShopPanel<ConsumableEntityPanel>("ConsumablePanel");
+		InstallPartsPanel parts = ShopPanel<InstallPartsPanel>("PartsPanel");
+		parts.handlerButtonObj = ShopButton(parts, "Install");
+		CarChangePanel owned = ShopPanel<CarChangePanel>("CarChangePanel");
+		owned.changeButtonObj = ShopButton(owned, "Change");
+		owned.sellButtonObj = ShopButton(owned, "Sell");
+		owned.changeCarKey = "UI_BUTTON_CHANGE_CAR";
+		owned.sellCarKey = "UI_BUTTON_SELL_CAR";
+		InstallPanelsManager install = new GameObject("InstallPanels").AddComponent<InstallPanelsManager>();
+		install.partsPanelObj = parts.gameObject;
+		install.carChangePanelObj = owned.gameObject;
+
+		GameObject go = new GameObject("Shop");
+		go.SetActive(false);
+		go.AddComponent<ShopDispatcher>();
+		CarShopManager carShop = go.AddComponent<CarShopManager>();
+		carShop.buyPanel = buy.gameObject;
+		carShop.installMng = install;
+		carShop.deliverPanel = deliver;
+		carShop.consumablePanel = consumable;
+		foreach (BaseBuyPanel panel in new BaseBuyPanel[] { buy, deliver, consumable, parts, owned })
+		{
+			panel.gameObject.SetActive(true);
+		}
+		go.SetActive(true);
+		EngineLoop.Step();
+		return owned;
+	}
+
+	// The shop grid's pick of a car: the garage shows it and the car shop shows its controls.
+	static void Pick(S.CarModel model)
+	{
+		Preview(model);
+		ShopDispatcher.instance.GetShopManager(model).SetEntity(model);
+	}
+
+	[Fact]
+	public void OwnedCarPanelButtonsChangeAndSellAndACarWithASlotWaitsForTheSlot()
+	{
+		GamePlayer.Boot(this.dataPath);
+		List<string> said = new List<string>();
+		CarPurchaseManager shop = Shop(said);
+		CarChangePanel owned = CarShop(shop);
+		Own(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+
+		Pick(S.CarModel.NUM1_PLAYER_CLASS1);
+		owned.changeButtonObj.SendMessage("OnClick");
+		Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, Global.UserProfile.activeCar);
+		Pick(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		owned.sellButtonObj.SendMessage("OnClick");
+		Assert.Equal(new[] { "switched NUM1_PLAYER_CLASS1", "sell MERCEDES_S65_AMG_COUPE for 4500" }, said);
+		shop.ProcessCarSell(S.CarModel.MERCEDES_S65_AMG_COUPE);
+
+		// A full garage: the no-slot offer buys a slot with real money, then the car.
+		Global.UserProfile.GarageSize.val = 1;
+		Preview(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		Global.MoneySystem.AddIngame(10500);
+		shop.ProcessCarAndSlotPurchase(S.CarModel.MERCEDES_S65_AMG_COUPE, MONEY_TYPE.INGAME);
+		Assert.Single(Global.UserProfile.cars);
+		Assert.Equal(15000, Global.MoneySystem.GetMoney().Ingame);
+		Global.MoneySystem.AddReal(30);
+		shop.ProcessCarAndSlotPurchase(S.CarModel.MERCEDES_S65_AMG_COUPE, MONEY_TYPE.INGAME);
+		Assert.Equal(2, Global.UserProfile.cars.Count);
+		Assert.Equal(2, Global.UserProfile.GarageSize.val);
+		Assert.Equal((0, 0), (Global.MoneySystem.GetMoney().Ingame, Global.MoneySystem.GetMoney().Real));
 	}
 }
