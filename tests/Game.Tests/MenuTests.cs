@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -499,5 +502,142 @@ public class MenuTests : GameTest
 		Assert.Equal(2, Global.UserProfile.cars.Count);
 		Assert.Equal(2, Global.UserProfile.GarageSize.val);
 		Assert.Equal((0, 0), (Global.MoneySystem.GetMoney().Ingame, Global.MoneySystem.GetMoney().Real));
+	}
+
+	// The menu scene's view model, which builds the panels' models once the game's init is done; they
+	// read the screens, the car shop, the garage car and the player's car (the tutorial car here).
+	static MainMenuContext MenuModels()
+	{
+		Own(S.CarModel.MERCEDES_S65_AMG_COUPE);
+		CarShop(Shop(new List<string>()));
+		Ui();
+		GameObject go = new GameObject("UI Root");
+		go.SetActive(false);
+		MainMenuViewModel models = go.AddComponent<MainMenuViewModel>();
+		models.View = go.AddComponent<NguiRootContext>();
+		go.SetActive(true);
+		EngineLoop.Step();
+		return models.Context;
+	}
+
+	[Fact]
+	public void CampaignStarsOpenTheRacesThatNeedThemAndTheActiveCarsTierIsSelected()
+	{
+		GamePlayer.Boot(this.dataPath);
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		// The profile as race 1 won with 3 stars left it.
+		Global.UserProfile.campaign.Add(new S.CampaignRaceState { id = 1, stars = 3 });
+		MainMenuContext menu = MenuModels();
+		CupContext newbie = menu.CampaignCups.GetItem(0);
+		Assert.Equal(new[] { false, false, true }, new[] { 0, 1, 2 }.Select(i => newbie.Races.GetItem(i).IsLocked));
+		Assert.Equal(6, menu.Competitions.Tiers.Count);
+		Assert.Equal(S.CarClass.Newbie, menu.Competitions.Tiers.SelectedItem.carClass);
+	}
+
+	[Fact]
+	public void MutedMusicStaysMutedAfterARestart()
+	{
+		GamePlayer.Boot(this.dataPath);
+		MenuModels().Options.ToggleMusic();
+		Assert.True(MusicPlayer.muteMusic);
+
+		EngineLoop.Reset();
+		// A new process starts with the music on.
+		MusicPlayer.muteMusic = false;
+		GamePlayer.Boot(this.dataPath);
+		MainMenuContext menu = MenuModels();
+		Assert.True(menu.Options.MuteMusic);
+		Assert.True(MusicPlayer.muteMusic);
+		MusicPlayer.muteMusic = false;
+	}
+
+	[Fact]
+	public void BankOfferCountsDownAndAnOfferWonAfterTheBankOpenedListsItsPacks()
+	{
+		GamePlayer.Boot(this.dataPath);
+		MainMenuContext menu = MenuModels();
+		ScreensManager screens = ScreensManager.instance;
+		Panel(ScreensManager.SCREEN.MAIN);
+		Panel(ScreensManager.SCREEN.BANK);
+		screens.ShowScreen(ScreensManager.SCREEN.BANK);
+		Assert.Equal(3, menu.Bank.BankRealArticles.Count);
+
+		CardsData offer = GameSettings.instance.CardsData.First(card => card.prizeType == "CardPrizeBankOffer");
+		offer.Init();
+		offer.Process();
+		EngineLoop.Step(60);
+		screens.ShowScreen(ScreensManager.SCREEN.MAIN);
+		screens.ShowScreen(ScreensManager.SCREEN.BANK);
+		Assert.Equal(5, menu.Bank.BankRealArticles.Count);
+
+		Global.UserProfile.player.bankSpecialOfferTimeStamp = TimeUtils.ConvertToUnixTimestamp(Global.Server.ServerTime + new System.TimeSpan(2, 0, 30));
+		EngineLoop.Step(60);
+		Assert.Equal("2:00", menu.Bank.TimeOfferActive);
+	}
+
+	// The garage car as the menu scene holds it, its durability model in the garage's mode.
+	static CarDurabilityModel GarageDurability()
+	{
+		GameObject car = new GameObject("car");
+		car.AddComponent<Rigidbody>();
+		car.AddComponent<BoxCollider>();
+		CarDurabilityModel durability = car.AddComponent<CarDurabilityModel>();
+		durability.carData = car.AddComponent<CarData>();
+		durability.carTuningMng = car.AddComponent<CarTuningManager>();
+		durability.carModeSwitcher = car.AddComponent<CarModeSwitcher>();
+		durability.carModeSwitcher.garageComponents = new List<Behaviour>();
+		durability.carModeSwitcher.Init(CarMode.GARAGE);
+		Menu().car = car;
+		EngineLoop.Step();
+		durability.carData.Car = Global.Server.GetCarByModel(S.CarModel.NUM1_PLAYER_CLASS1);
+		return durability;
+	}
+
+	[Fact]
+	public void RepairByCardDuringATimedRepairTakesItsShareOnceAcrossARestart()
+	{
+		GamePlayer.Boot(this.dataPath);
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		CarDurabilityModel durability = GarageDurability();
+		durability.DamageCar(64f);
+		Global.MoneySystem.AddIngame(100);
+		durability.StartRepair();
+		CardsData repair = GameSettings.instance.CardsData.First(card => card.prizeType == "CardPrizeRepair");
+		repair.Init();
+		repair.Process();
+		Assert.InRange(durability.CurDamage, 33f, 34f);
+		System.Console.WriteLine("stored " + durability.carData.Car.curDamage);
+		Global.Server.Save();
+		EngineLoop.Step(200);
+
+		EngineLoop.Reset();
+		GamePlayer.Boot(this.dataPath);
+		durability = GarageDurability();
+		System.Console.WriteLine("after " + durability.CurDamage + " stored " + durability.carData.Car.curDamage);
+		Assert.InRange(durability.CurDamage, 32f, 34f);
+	}
+
+	[Fact]
+	public void TheMenuLoadedAfterARaceTriesAnAdAndTheMusicFollowsTheScenes()
+	{
+		Application.platform = RuntimePlatform.Android;
+		GamePlayer.Boot(this.dataPath);
+		FieldInfo activeTrack = typeof(MusicPlayer).GetField("activeTrack", BindingFlags.NonPublic | BindingFlags.Instance);
+		Global.instance.mode = RacingMode.DAILY_RACE;
+		Global.MatchMaking.StartRaceImmediately("track_nascar");
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
+		EngineLoop.Step();
+		Assert.Equal("race.ogg", ((MusicData)activeTrack.GetValue(Global.instance.musicPlayer)).filename);
+
+		// The results screen's button, then the menu's main screen.
+		Global.LevelLoader.LoadMenu();
+		EngineLoop.Step();
+		Assert.Equal("menu.ogg", ((MusicData)activeTrack.GetValue(Global.instance.musicPlayer)).filename);
+		StringWriter output = new StringWriter();
+		System.Console.SetOut(output);
+		Global.AdsController.TryShowAds();
+		EngineLoop.Step();
+		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		Assert.Contains("Trying to show ads", output.ToString());
 	}
 }
