@@ -606,15 +606,14 @@ public class MenuTests : GameTest
 		repair.Init();
 		repair.Process();
 		Assert.InRange(durability.CurDamage, 33f, 34f);
-		System.Console.WriteLine("stored " + durability.carData.Car.curDamage);
 		Global.Server.Save();
 		EngineLoop.Step(200);
 
+		// The saved car holds the damage left, as the garage shows it again.
 		EngineLoop.Reset();
 		GamePlayer.Boot(this.dataPath);
-		durability = GarageDurability();
-		System.Console.WriteLine("after " + durability.CurDamage + " stored " + durability.carData.Car.curDamage);
-		Assert.InRange(durability.CurDamage, 32f, 34f);
+		Assert.InRange(Global.Server.GetCarByModel(S.CarModel.NUM1_PLAYER_CLASS1).curDamage, 33f, 34f);
+		Assert.InRange(GarageDurability().CurDamage, 32f, 34f);
 	}
 
 	[Fact]
