@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,10 @@ public class TuningTests : GameTest
 		CarTuningSetup setup = body.AddComponent<CarTuningSetup>();
 		setup.carModel = carData.Car.model;
 		setup.Init(carData);
+		DecalCustomization decals = car.AddComponent<DecalCustomization>();
+		decals.body = body.AddComponent<MeshRenderer>();
+		decals.decals = new List<Texture> { null, new Texture2D(64, 64), new Texture2D(64, 64), new Texture2D(64, 64) };
+		setup.SetDecals(decals);
 		manager.SetCar(body);
 		return manager;
 	}
@@ -129,6 +134,17 @@ public class TuningTests : GameTest
 		Assert.True(bumper.IsDemoInstalled());
 		Assert.Equal(1, bumper.GetDemoInstalledLevel());
 		Assert.Contains(bumper, manager.GetTuningData().GetDemoParts());
+
+		// The decals screen's grid holds the place a decal goes to (the hood at first).
+		new GameObject("DecalsGrid").AddComponent<DecalGridManager>();
+		SellingTuningElement decal = manager.GetTuningElement(S.TuningCat.DECAL_3);
+		manager.SelectTuningElement(S.TuningCat.DECAL_3);
+		Assert.Equal(new[] { decal, bumper }, manager.GetTuningData().GetDemoParts());
+		// One body part a slot, one paint: the next choice takes the place of the one tried before.
+		manager.SelectTuningElement(S.TuningCat.ET_BUMPER_SPORT);
+		manager.SelectTuningElement(S.TuningCat.COLOR_RED);
+		Assert.Equal(new[] { decal, manager.GetTuningElement(S.TuningCat.ET_BUMPER_SPORT), manager.GetTuningElement(S.TuningCat.COLOR_RED) },
+			manager.GetTuningData().GetDemoParts());
 
 		manager.ResetDemo();
 		Assert.False(bumper.IsDemoInstalled());
