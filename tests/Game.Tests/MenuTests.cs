@@ -251,20 +251,134 @@ public class MenuTests : GameTest
 		return window;
 	}
 
-	[Fact]
-	public void TutorialGreetingAfterTheNameShowsItsPagesThenStartsTheFirstRace()
+	// The level-up window as its prefab holds it: the cards to pick from and the OK that opens once
+	// they are open.
+	static void LevelUpWindowPrefab(ScreensManager screens)
 	{
-		GamePlayer.Boot(this.dataPath);
-		ScreensManager screens = Screens();
+		GameObject card = new GameObject("card");
+		GameObject button = new GameObject("button");
+		button.transform.parent = card.transform;
+		CardButton cardButton = button.AddComponent<CardButton>();
+		cardButton.bg = button.AddComponent<UISprite>();
+		button.AddComponent<UIButtonColor>();
+		button.AddComponent<BoxCollider>();
+		cardButton.prizeSprite = NGUITools.AddWidget<UISprite>(button);
+		cardButton.label = NGUITools.AddWidget<UILabel>(button);
+
+		GameObject prefab = (GameObject)Resources.Load(ScreensManager.SCREEN.POPUP_LEVEL_UP.ToString(), typeof(GameObject));
+		LevelUpWindow window = prefab.AddComponent<LevelUpWindow>();
+		window.headerText = NGUITools.AddWidget<UILabel>(prefab);
+		window.infoText = NGUITools.AddWidget<UILabel>(prefab);
+		window.levelInfo = NGUITools.AddWidget<UILabel>(prefab);
+		window.tellFriendsCheckbox = prefab.AddComponent<UICheckbox>();
+		window.tellFriendsCheckbox.isChecked = false;
+		window.okButton = NGUITools.AddWidget<UISprite>(prefab).gameObject.AddComponent<UIEventListener>();
+		window.okButton.gameObject.AddComponent<BoxCollider>();
+		window.cardsManager = prefab.AddComponent<CardsManager>();
+		window.cardBtnPrefab = card;
+		window.cardBtnPlace = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			window.cardBtnPlace[i] = new GameObject("place_" + i).transform;
+			window.cardBtnPlace[i].parent = prefab.transform;
+		}
+		CustomPanelManager popup = prefab.AddComponent<CustomPanelManager>();
+		popup.id = ScreensManager.SCREEN.POPUP_LEVEL_UP;
+		popup.isPopUp = true;
+		popup.windowRoot = prefab;
+		screens.popups.Add(popup);
+	}
+
+	// The menu scene as the tutorial meets it at each load: the screens with the tutorial and level-up
+	// windows, the car purchases, the garage car with the tuning of the active car (the garage gives a
+	// new profile the tutorial car), the level-up view and the panels' models. The garage car's
+	// controller sleeps on the menu object as well (its Start needs the garage's panels).
+	static ScreensManager TutorialMenu()
+	{
+		CarPurchaseManager purchases = Shop(new List<string>());
+		grgCar.instance = MainMenuManager.menuManagerInstance.gameObject.AddComponent<grgCar>();
+		grgCar.instance.carData = purchases.carData;
+		grgCar.instance.carTuningMng = purchases.carData.gameObject.AddComponent<CarTuningManager>();
+		MainMenuManager.instance = MainMenuManager.menuManagerInstance.gameObject;
+		// The garage's parts shop, which keeps the chosen upgrade stage.
+		GameObject shop = new GameObject("Shop");
+		shop.SetActive(false);
+		shop.AddComponent<ShopDispatcher>();
+		PartsShopManager parts = shop.AddComponent<PartsShopManager>();
+		parts.buyPanel = new GameObject("BuyPanel");
+		parts.stageStepper = new GameObject("StageStepper");
+		shop.SetActive(true);
+		ScreensManager screens = Ui();
 		TutorialUsernamePopupWindow naming = TutorialWindow<TutorialUsernamePopupWindow>(screens, ScreensManager.SCREEN.TUTORIAL_WINDOW_TEXT_FIELD);
 		naming.textField = NGUITools.AddWidget<UILabel>(naming.gameObject);
 		naming.warningTextfield = NGUITools.AddWidget<UILabel>(naming.gameObject);
 		TutorialWindow<TutorialPopupWindow>(screens, ScreensManager.SCREEN.TUTORIAL_WINDOW);
-		// As the garage does for a new profile: it gets the tutorial car, then shows the main screen.
-		Global.Server.GetOrCreatePlayerCar();
+		LevelUpWindowPrefab(screens);
+		foreach (ScreensManager.SCREEN id in new[] { ScreensManager.SCREEN.MAIN, ScreensManager.SCREEN.GARAGE, ScreensManager.SCREEN.CAR_SWITCH, ScreensManager.SCREEN.NITRO_SHOP })
+		{
+			Panel(id);
+		}
+		new GameObject("LevelUpView").AddComponent<LevelUpView>();
+
+		Preview(Global.Server.GetOrCreatePlayerCar().model);
+		GameObject body = new GameObject("body");
+		CarTuningSetup setup = body.AddComponent<CarTuningSetup>();
+		setup.carModel = Global.UserProfile.activeCar;
+		setup.Init(purchases.carData);
+		grgCar.instance.carTuningMng.SetCar(body);
+
+		GameObject root = new GameObject("UI Root");
+		root.SetActive(false);
+		MainMenuViewModel models = root.AddComponent<MainMenuViewModel>();
+		models.View = root.AddComponent<NguiRootContext>();
+		root.SetActive(true);
+		EngineLoop.Step(2);
+		return screens;
+	}
+
+	// A tutorial race as its scene ends it: the player's car crosses the line first, the race controller
+	// reports the race complete to the results processor, and the results screen loads the menu.
+	static void WinTutorialRace(string track)
+	{
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
+		Main main = RaceTests.RaceMain();
+		main.gameObject.AddComponent<RaceResultsProcessor>();
+		GameObject car = new GameObject("car");
+		car.AddComponent<CarData>().Car = Global.Server.GetActiveCar();
+		int viewId = car.AddComponent<PhotonView>().viewID;
+		EngineLoop.Step();
+		Global.instance.globalPhotonConnector.CallRegisterFinish(new RaceResult { userId = Global.SocialNetwork.Owner.uid, name = "Racer", time = 60f, viewId = viewId, lap = 1, lapTime = 60f });
+		Global.instance.lastResults.Add(new RaceResult { userId = "bot", name = "Bot", time = 70f, viewId = viewId + 100, lap = 1, lapTime = 70f });
+		main.raceController.OnRaceComplete();
+		Global.LevelLoader.LoadMenu();
+		EngineLoop.Step();
+	}
+
+	// Clicks through the tutorial window's pages; the last click runs the stage's callback.
+	static TutorialPopupWindow ReadTutorialWindow(ScreensManager screens, string label)
+	{
+		EngineLoop.Step(2);
+		TutorialPopupWindow window = screens.centerAnchor.GetComponentsInChildren<TutorialPopupWindow>().Last();
+		Assert.Equal(label, window.headerText.text);
+		string page = null;
+		while (window && window.infoText.text != page)
+		{
+			page = window.infoText.text;
+			window.okButton.SendMessage("OnClick");
+		}
+		return window;
+	}
+
+	[Fact]
+	public void TutorialFromANewProfileRunsToItsEndAndTheProfileIsSaved()
+	{
+		Application.platform = RuntimePlatform.Android;
+		GamePlayer.Boot(this.dataPath);
+		ScreensManager screens = TutorialMenu();
+		// The main screen shows the tutorial's stage.
 		Global.TutorialManager.UpdateTutorial();
 		EngineLoop.Step(2);
-		naming = screens.centerAnchor.GetComponentInChildren<TutorialUsernamePopupWindow>();
+		TutorialUsernamePopupWindow naming = screens.centerAnchor.GetComponentInChildren<TutorialUsernamePopupWindow>();
 		naming.textField.text = "Racer";
 		naming.okButton.SendMessage("OnClick");
 		EngineLoop.Step(2);
@@ -277,6 +391,48 @@ public class MenuTests : GameTest
 		greeting.okButton.SendMessage("OnClick");
 		Assert.Equal(RacingMode.TUTORIAL_RACE, Global.instance.mode);
 		Assert.True(Global.TutorialManager.IsFirstRace());
+
+		WinTutorialRace("track_nascar");
+		screens = TutorialMenu();
+		Global.TutorialManager.UpdateTutorial();
+		ReadTutorialWindow(screens, "UI_TUTORIAL_FIRST_RACE_COMPLETE_LABEL");
+		ReadTutorialWindow(screens, "UI_TUTORIAL_CAR_SHOP_LABEL");
+		// The shop's pick and the confirm window of its buy button.
+		Preview(S.CarModel.NUM1_PLAYER_CLASS1);
+		CarPurchaseManager.instance.ProcessCarPurchase(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
+		ReadTutorialWindow(screens, "UI_TUTORIAL_CAR_FIRST_LABEL");
+		ReadTutorialWindow(screens, "UI_TUTORIAL_CONSUMABLE_LABEL");
+		// The nitro shop's article and its confirm window.
+		NitroConsumableContext nitro = MainMenuContext.instance.NitroConsumable;
+		nitro.NitroArticles.GetItem(0).Buy();
+		nitro.model.OnBuyConfirm();
+		ReadTutorialWindow(screens, "UI_TUTORIAL_CONSUMABLE_LABEL");
+
+		WinTutorialRace("track_sandy");
+		screens = TutorialMenu();
+		Global.TutorialManager.UpdateTutorial();
+		ReadTutorialWindow(screens, "UI_TUTORIAL_UPGRADE_LABEL");
+		// The garage's buy button for the first upgrade and its confirm window.
+		CarTuningManager tuning = grgCar.instance.carTuningMng;
+		tuning.OnBuyPart += (element, moneyType, level) => tuning.BuyPart(element, moneyType, level);
+		Assert.Equal(1, Global.ExpModel.Level.val);
+		grgCar.instance.TryBuyPart(S.TuningCat.engine, MONEY_TYPE.INGAME, 1);
+		Assert.Equal(2, Global.ExpModel.Level.val);
+		EngineLoop.Step(2);
+		LevelUpWindow levelUp = screens.centerAnchor.GetComponentInChildren<LevelUpWindow>();
+		levelUp.GetComponentInChildren<CardButton>().SendMessage("OnClick");
+		EngineLoop.Step(120);
+		levelUp.okButton.SendMessage("OnClick");
+		ReadTutorialWindow(screens, "UI_TUTORIAL_COMPLETE_LABEL");
+		Assert.False(Global.TutorialManager.IsTutorialActive());
+		EngineLoop.Step(200);
+
+		EngineLoop.Reset();
+		GamePlayer.Boot(this.dataPath);
+		Assert.Equal(2, Global.ExpModel.Level.val);
+		S.Car car = Assert.Single(Global.UserProfile.cars);
+		Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, car.model);
+		Assert.Contains(car.ownedParts, part => part.category == S.TuningCat.engine);
 	}
 
 	// A card as its prefab holds it: the button under the card's root, the prize icon and text. The
@@ -434,6 +590,12 @@ public class MenuTests : GameTest
 		buy.ingameBtnObj = ShopButton(buy, "Ingame");
 		buy.realBtnObj = ShopButton(buy, "Real");
 		buy.freeBtnObj = ShopButton(buy, "Free");
+		buy.typeLabel = NGUITools.AddWidget<UILabel>(buy.gameObject);
+		buy.orLabel = NGUITools.AddWidget<UILabel>(buy.gameObject);
+		buy.offerLabel = NGUITools.AddWidget<UILabel>(buy.gameObject);
+		buy.buyKey = "UI_LABEL_BUY";
+		buy.upgradeKey = "UI_LABEL_UPGRADE";
+		buy.freeKey = "UI_LABEL_FREE";
 		DeliverEntityPanel deliver = ShopPanel<DeliverEntityPanel>("DeliverPanel");
 		deliver.getNowButtonObj = ShopButton(deliver, "GetNow");
 		ConsumableEntityPanel consumable = ShopPanel<ConsumableEntityPanel>("ConsumablePanel");

@@ -61,11 +61,9 @@ public class RaceTests : GameTest
 		Assert.Empty(matchMaking.raceStates);
 	}
 
-	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
-	// the PickupsManager that the master spawns with the given kinds of items.
-	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
+	// A race scene's Main with its RaceController.
+	internal static Main RaceMain()
 	{
-		PhotonNetwork.offlineMode = true;
 		GameObject mainObject = new GameObject("Main");
 		mainObject.SetActive(false);
 		Main main = mainObject.AddComponent<Main>();
@@ -75,6 +73,15 @@ public class RaceTests : GameTest
 		main.raceController.startLight = mainObject.AddComponent<StartLight>();
 		main.raceController.startLight.lights = new List<GameObject>();
 		mainObject.SetActive(true);
+		return main;
+	}
+
+	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
+	// the PickupsManager that the master spawns with the given kinds of items.
+	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
+	{
+		PhotonNetwork.offlineMode = true;
+		RaceMain();
 		for (int i = 0; i < points; i++)
 		{
 			GameObject point = new GameObject("Point" + i);
