@@ -57,10 +57,11 @@ public static class GamePlayer
 
 	/// <summary>
 	/// Starts the game and runs frames until its init is done (typed commands are registered during init).
+	/// Online keeps the first scene's isServerDebug on: SocialNetworkVKDebug and ServerOnline, reached through http_proxy.
 	/// </summary>
-	public static bool Boot(string dataPath)
+	public static bool Boot(string dataPath, bool online = false)
 	{
-		CreateGlobal(dataPath);
+		CreateGlobal(dataPath).isServerDebug = online;
 		bool initDone = false;
 		Global.CallAfterInit(() => initDone = true);
 		EngineLoop.RunUntil(() => initDone, 1000);
@@ -70,7 +71,7 @@ public static class GamePlayer
 
 	public static void Main(string[] args)
 	{
-		Boot(args.Length > 0 ? args[0] : "gamedata");
+		Boot(args.Length > 0 ? args[0] : "gamedata", Array.IndexOf(args, "online") > 0);
 		string line = null;
 		bool endOfInput = false;
 		Thread reader = null;

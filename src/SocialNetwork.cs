@@ -7,14 +7,15 @@ public class SocialNetwork : MonoBehaviour, IInitDependent
 {
 	protected string ga;
 	protected DelayedInit delayedInit = new DelayedInit();
+	protected SocialUser owner = new SocialUser();
 
 	public virtual void Init ()
 	{
-		ga = "REPLACE_WITH_SIGNATURE_KEY_HEX";
+		ga = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
 	}
 
 	public virtual SocialUser Owner {
-		get { return new SocialUser (); }
+		get { return owner; }
 	}
 
 	public virtual S.Header.NetworkType NetworkId {

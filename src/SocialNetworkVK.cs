@@ -16,7 +16,6 @@ public class SocialNetworkVK : SocialNetwork
 	System.Action<bool, string> photoResponse;
 
 	VK.VKApi.UsrFields fieldsMask = VK.VKApi.UsrFields.uid | VK.VKApi.UsrFields.first_name | VK.VKApi.UsrFields.last_name | VK.VKApi.UsrFields.sex | VK.VKApi.UsrFields.photo_medium;
-	SocialUser owner = new SocialUser();
 	List<SocialUser> friends = new List<SocialUser>();
 	Dictionary<string, System.Action<List<SocialUser>>> onUsersLoadedCallbacks = new Dictionary<string, System.Action<List<SocialUser>>> ();
 

@@ -11,7 +11,8 @@ public class SocialNetworkVKDebug : SocialNetworkVK
 {
 	public override void Init ()
 	{
-		ga = "REPLACE_WITH_SIGNATURE_KEY_HEX";
+		ga = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
+		owner = new SocialUser { uid = SystemInfo.deviceName + Application.isEditor, firstname = SystemInfo.deviceName, lastname = Application.isEditor.ToString () };
 
 		string response = "<response>\r\n" +
 			"<0 uid=\"36460\" first_name=\"Екатерина\" last_name=\"Петросян\" sex=\"2\" photo_medium=\"http://photos.example/friend0.jpg\" online=\"1\"/>\r\n\r\n" +
@@ -34,10 +35,6 @@ public class SocialNetworkVKDebug : SocialNetworkVK
 		get { return Header.NetworkType.SOC_SERV_VK_DEBUG; }
 	}
 
-	public override SocialUser Owner {
-		get { return new SocialUser { uid = SystemInfo.deviceName + Application.isEditor, firstname = SystemInfo.deviceName, lastname = Application.isEditor.ToString () }; }
-	}
-
 	public override void GetUsers (string[] uids, System.Action<List<SocialUser>> onGetUsersDone)
 	{
 		StartCoroutine (FakeGetUsers (uids, onGetUsersDone));
@@ -55,5 +52,6 @@ public class SocialNetworkVKDebug : SocialNetworkVK
 	public override void PostPhotoOnWall(Texture2D photo, string message, System.Action<bool, string> OnResponse)
 	{
 		RacingLog.Log("Mock: Photo was posted: " + message);
+		ActionsUtil.TryCall(OnResponse, true, "ok");
 	}
 }

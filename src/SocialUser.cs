@@ -13,13 +13,13 @@ public class SocialUser
 	public DateTime registerDate;
 
 	public string FullName {
-		get { return username; }
+		get { return username ?? firstname + " " + lastname; }
 	}
 
 	public string GetClampedFullName (int length)
 	{
 		string fullname = string.Empty;
-		fullname = username;
+		fullname = FullName;
 		if (fullname.Length > 26) {
 			fullname = fullname.Substring (0, 26);
 		}

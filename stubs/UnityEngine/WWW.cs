@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine: WWW over HttpClient (file:// reads the file); finishes within the frame loop
+// Stand-in for the Unity engine: WWW over HttpClient (file:// reads the file, http_proxy is followed); finishes within the frame loop
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -10,7 +11,7 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvironmentProxy() }) { Timeout = TimeSpan.FromSeconds(30) };
 
 		readonly Task<(byte[], string)> request;
 		AssetBundle bundle;
@@ -122,6 +123,22 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			return new WWW(url);
+		}
+	}
+
+	// The standard http_proxy setting, read at each request.
+	class EnvironmentProxy : IWebProxy
+	{
+		public ICredentials Credentials { get; set; }
+
+		public Uri GetProxy(Uri destination)
+		{
+			return new Uri(Environment.GetEnvironmentVariable("http_proxy"));
+		}
+
+		public bool IsBypassed(Uri host)
+		{
+			return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy"));
 		}
 	}
 
