@@ -646,6 +646,8 @@ public class ServerOnline : Server
 		// Starts with garage size 0, while the local server starts with 2.
 		_userProfile.GarageSize = new S.SecuredInt(0);
 		_userProfile.player.nitroAmount = new S.SecuredInt(0);
+		// No active car yet: the menu's first setup gives the tutorial car.
+		_userProfile.activeCar = S.CarModel.NULL;
         _userProfile.dataVersion = Global.instance.userProfileDataVersion;
 
         // Timestamp of midnight on the server's current day, in the server time zone.
