@@ -117,7 +117,7 @@ public class TrackManager : MonoBehaviour
 
 	void StartRecording()
 	{
-		tracks.Add(new TrackData());
+		tracks.Add(new TrackData { laps = raceController.TotalLaps });
 		trackRecorder.currentTrack = tracks[tracks.Count-1];
         trackRecorder.StartTrack(Main.instance.player.transform);
 	}

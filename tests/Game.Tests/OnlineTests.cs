@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -54,6 +55,56 @@ public class OnlineTests : GameTest, IDisposable
 		return rows.GetItem(0);
 	}
 
+	// The race scene, asleep until the caller wakes it: Main with its RaceController and start light, the player's car.
+	static Main RaceScene()
+	{
+		GameObject scene = new GameObject("Main");
+		scene.SetActive(false);
+		Main main = scene.AddComponent<Main>();
+		main.tutorialPanel = new GameObject("TutorialPanel");
+		main.mobileTutorialPanel = new GameObject("MobileTutorialPanel");
+		main.player = Car("car");
+		main.player.GetComponent<CarData>().Car = Global.Server.GetActiveCar();
+		main.raceController = scene.AddComponent<RaceController>();
+		main.raceController.startLight = scene.AddComponent<StartLight>();
+		main.raceController.startLight.lights = new List<GameObject>();
+		main.raceController.TotalLaps = 2;
+		return main;
+	}
+
+	// The car prefab, asleep: what a lap's end and the ghost read from it.
+	static GameObject Car(string name)
+	{
+		GameObject car = new GameObject(name);
+		car.SetActive(false);
+		car.AddComponent<Rigidbody>();
+		car.AddComponent<BoxCollider>();
+		car.AddComponent<CarData>();
+		car.AddComponent<CarModeSwitcher>().replayComponents = new List<Behaviour>();
+		car.AddComponent<GroupTransparency>();
+		car.AddComponent<WaypointAgent>();
+		GameObject label = new GameObject("Label");
+		label.AddComponent<UILabel>();
+		label.transform.parent = car.transform;
+		car.AddComponent<Widget3dSpawner>().widgetGameObj = label;
+		return car;
+	}
+
+	// The TrackManager of a race scene, with its recorder and ghost player.
+	static TrackManager ReplayRace()
+	{
+		Main main = RaceScene();
+		TrackManager manager = main.gameObject.AddComponent<TrackManager>();
+		manager.raceController = main.raceController;
+		manager.playerCar = main.player.GetComponent<WaypointAgent>();
+		manager.trackRecorder = main.gameObject.AddComponent<TrackRecorder>();
+		manager.trackPlayer = main.gameObject.AddComponent<TrackPlayer>();
+		manager.trackPlayer.viewPrototype = Car("ReplayCar").transform;
+		manager.trackPlayer.enabled = false;
+		main.gameObject.SetActive(true);
+		return manager;
+	}
+
 	[Fact]
 	public void AfterARacesResultsAreSentEachLeaderboardPageShowsThePlayersRowAndRank()
 	{
@@ -62,25 +113,20 @@ public class OnlineTests : GameTest, IDisposable
 		Global.UserProfile.cars.Add(Global.Server.CreateDefaultCar(Global.UserProfile.activeCar));
 		int expBefore = Global.UserProfile.player.Exp;
 
-		// The race scene: Main with its RaceController, the player's car and the results processor.
-		GameObject scene = new GameObject("Main");
-		scene.SetActive(false);
-		Main main = scene.AddComponent<Main>();
-		main.tutorialPanel = new GameObject("TutorialPanel");
-		main.mobileTutorialPanel = new GameObject("MobileTutorialPanel");
-		main.raceController = scene.AddComponent<RaceController>();
-		scene.AddComponent<RaceResultsProcessor>();
+		Main main = RaceScene();
+		main.gameObject.AddComponent<RaceResultsProcessor>();
+		main.gameObject.SetActive(true);
+		// The player's car as the results read it.
 		GameObject car = new GameObject("car");
 		car.AddComponent<PhotonView>().viewID = 1001;
 		car.AddComponent<CarData>().Car = Global.Server.GetActiveCar();
-		scene.SetActive(true);
 		Global.instance.mode = RacingMode.QUICK_RACE;
 		EngineLoop.Step();
 		Global.instance.globalPhotonConnector.CallRegisterFinish(new RaceResult { userId = Global.SocialNetwork.Owner.uid, name = Global.SocialNetwork.Owner.FullName, time = 61.5f, viewId = 1001, lap = 1, lapTime = 61.5f });
 		main.raceController.OnRaceComplete();
 		EngineLoop.Step(200);
 
-		// The menu's leaderboard window.
+		// The menu's view model and leaderboard (its other models need the rest of the menu scene, which is not built here).
 		GameObject menu = new GameObject("MainMenu");
 		menu.SetActive(false);
 		menu.AddComponent<MainMenuViewModel>().View = menu.AddComponent<NguiRootContext>();
@@ -108,5 +154,29 @@ public class OnlineTests : GameTest, IDisposable
 		LeaderRecordContext track = Only(leaders.TrackRecords);
 		Assert.Equal((1, 61.5f), (track.RowNumber, track.Time));
 		Assert.Equal((1, "Firstname " + name), (leaders.PlayerTrackRecord.RowNumber, leaders.PlayerTrackRecord.PlayerId));
+	}
+
+	[Fact]
+	public void AReplayWrittenAtALapsEndIsTheGhostOfTheNextRaceOnThatTrack()
+	{
+		Assert.True(GamePlayer.Boot(this.dataPath, true));
+		Global.UserProfile.SetActiveCar(Global.TutorialManager.tutorialCar);
+		Global.UserProfile.cars.Add(Global.Server.CreateDefaultCar(Global.UserProfile.activeCar));
+
+		TrackManager first = ReplayRace();
+		EngineLoop.Step(2);
+		Assert.Null(first.trackPlayer.Track);
+		first.playerCar.OnReachStart(first.playerCar);
+		EngineLoop.Step(100);
+		first.playerCar.OnReachFinish(first.playerCar);
+		EngineLoop.Step(2);
+		TrackData lap = first.tracks[0];
+		Application.LoadLevel(Global.instance.loadedLevelName);
+		EngineLoop.Step();
+
+		TrackManager next = ReplayRace();
+		EngineLoop.Step(2);
+		Assert.NotNull(next.trackPlayer.Track);
+		Assert.Equal((lap.userId, lap.totalTimeMsec, lap.samples.Count), (next.trackPlayer.Track.userId, next.trackPlayer.Track.totalTimeMsec, next.trackPlayer.Track.samples.Count));
 	}
 }
