@@ -65,8 +65,9 @@ public class GameServer
 			{
 				context = this.listener.GetContext();
 			}
-			catch (HttpListenerException)
+			catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
 			{
+				// Closed by Stop.
 				return;
 			}
 			MemoryStream request = new MemoryStream();
