@@ -13,6 +13,14 @@ public static class ActionsUtil
 		}
 	}
 
+	public static void TryCall<T1>(this Action<T1> action, T1 arg1)
+	{
+		if (action != null)
+		{
+			action(arg1);
+		}
+	}
+
 	public static void TryCall<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
 	{
 		if (action != null)

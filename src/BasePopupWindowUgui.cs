@@ -14,7 +14,7 @@ public class BasePopupWindowUgui : MonoBehaviour
     public Button cancelButton;
 
     /// <summary>
-    /// Clears listeners because SetButtonCallback only adds, never replaces.
+    /// Clears the listeners that SetButtonCallback set.
     /// </summary>
     void OnDestroy()
     {
@@ -44,6 +44,8 @@ public class BasePopupWindowUgui : MonoBehaviour
     /// </summary>
     public virtual void SetButtonCallback( Action ok, Action cancel )
     {
+        okButton.onClick.RemoveAllListeners();
+        cancelButton.onClick.RemoveAllListeners();
         okButton.onClick.AddListener(() => { ok(); });
         cancelButton.onClick.AddListener(() => { cancel(); });
     }

@@ -128,7 +128,16 @@ public class GameSettings
 	/// </summary>
 	public int GetLapsByScene(string sceneName)
 	{
-		return this.RaceData.Where((RaceData track) => track.sceneName == sceneName).Select((RaceData track) => track.laps).FirstOrDefault();
+		return this.RaceData.Where((RaceData track) => track.sceneName == this.GetTrackName(sceneName)).Select((RaceData track) => track.laps).FirstOrDefault();
+	}
+
+	/// <summary>
+	/// The track's name for a loaded level: LevelLoader loads a track's scene as its name plus "Scene".
+	/// </summary>
+	public string GetTrackName(string levelName)
+	{
+		RaceData race = this.RaceData.FirstOrDefault((RaceData track) => track.sceneName + "Scene" == levelName);
+		return race != null ? race.sceneName : levelName;
 	}
 
 	/// <summary>

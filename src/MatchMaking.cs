@@ -30,13 +30,13 @@ public class MatchMaking : MonoBehaviour
 	public int PlayerCount;
 
 	/// <summary>
-	/// Joins a game and offers every available track for the vote. Without a connection to Photon
-	/// (only an offline room can be had without a server) the connection fails.
+	/// Joins a game and offers every available track for the vote. Connects to Photon first; if
+	/// that fails the connection fails.
 	/// </summary>
 	public void ReconnectToGame()
 	{
 		this.CancelGame();
-		if (!PhotonNetwork.connected)
+		if (!PhotonNetwork.connected && !PhotonNetwork.ConnectUsingSettings(Global.instance.buildVersion.ToString()))
 		{
 			RacingLog.LogError("MatchMaking: no connection to Photon");
 			if (this.onConnectionFailed != null)

@@ -112,6 +112,11 @@ public class RaceButton : MonoBehaviour
 		iTween.ValueTo(gameObject, iTweenParams);
 	}
 
+	void OnClick()
+	{
+		ActionsUtil.TryCall(OnPressButton, raceData);
+	}
+
 	private void SetFlareScale(float val)
 	{
 		flare.transform.localScale = Vector3.one * val;

@@ -335,11 +335,8 @@ public class RaceController : MonoBehaviour
 			return a.DistanceToFinish.CompareTo(b.DistanceToFinish);
 		          });
 
-		// With a remote player in the race, positions and bot speed are not updated here.
-		if (cars.Any(car => car.GetComponent<CarModeSwitcher>().mode == CarMode.PLAYER_PVP_REMOTE))
-		{
-			return;
-		}
+		// With a remote player in the race, bot speed is not updated here.
+		bool isRemotePlayerIn = cars.Any(car => car.GetComponent<CarModeSwitcher>().mode == CarMode.PLAYER_PVP_REMOTE);
 		bool first = false;
 		for(int i = 0; i < cars.Count; ++i) 
 		{
@@ -351,7 +348,7 @@ public class RaceController : MonoBehaviour
 				// false.
 				first = true;
 			}
-			else if(modeSwitcher.mode == CarMode.BOT_MINE || modeSwitcher.mode == CarMode.BOT_REMOTE)
+			else if(!isRemotePlayerIn && (modeSwitcher.mode == CarMode.BOT_MINE || modeSwitcher.mode == CarMode.BOT_REMOTE))
 			{
 				cars[i].GetComponent<BotCarController>().ChangeSpeedCoeff(first);
 			}

@@ -84,9 +84,8 @@ public class RaceTimer : MonoBehaviour {
             yield return new WaitForSeconds(0.2f);
 
             var curTime = TimeSpan.FromSeconds(raceCtrl.GetLapTime());
-            // Milliseconds of 100 or more are shown as hundredths, e.g. 345 ms shows as 34; below
-            // 100 the raw value is shown, e.g. 45 ms shows as 45.
-            totalTimeLabel.text = String.Format("{0:D2}:{1:D2}:{2:D2}", curTime.Minutes, curTime.Seconds, curTime.Milliseconds < 100 ? curTime.Milliseconds : curTime.Milliseconds / 10);
+            // Milliseconds are shown as hundredths, e.g. 345 ms shows as 34.
+            totalTimeLabel.text = String.Format("{0:D2}:{1:D2}:{2:D2}", curTime.Minutes, curTime.Seconds, curTime.Milliseconds / 10);
         }
     }
 }

@@ -30,7 +30,14 @@ public class Route : Photon.MonoBehaviour {
 
 	public List<RouteSpawnPoint> startPositions = new List<RouteSpawnPoint>();
 
+	/// <summary>
+	/// Puts the cars on the start positions in grid order.
+	/// </summary>
 	public void SetupCarPositions(List<Transform> cars) {
+		for (int i = 0; i < cars.Count && i < startPositions.Count; i++) {
+			cars[i].position = startPositions[i].transform.position;
+			cars[i].rotation = startPositions[i].transform.rotation;
+		}
 	}
 	
 	/// <summary>

@@ -76,7 +76,7 @@ public class TrackManager : MonoBehaviour
         tracks.Sort(CompareTracks);
         var opponentTrack = tracks[0];
 
-        var placementLabel = car.GetComponent<Widget3dSpawner>().widgetGameObj.GetComponent<UILabel>();
+        var placementLabel = car.GetComponent<Widget3dSpawner>().widgetGameObj.GetComponent<UnityEngine.UI.Text>();
         // When this lap is fastest, the green gap is against the runner-up and is zero or
         // negative, for example 41.20 - 42.05 = -0.85.
         if (currentTrack == opponentTrack)

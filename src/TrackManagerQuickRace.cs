@@ -53,6 +53,10 @@ public class TrackManagerQuickRace : MonoBehaviour
 
     void Init()
     {
+        var replayRequest = new S.ReplayRequest();
+        replayRequest.laps = raceController.TotalLaps;
+        replayRequest.trackName = Global.instance.loadedLevelName;
+        Global.Server.RequestReplay(replayRequest, onReplayReady);
     }
 
     void onReplayReady(List<TrackData> replays)
@@ -62,6 +66,7 @@ public class TrackManagerQuickRace : MonoBehaviour
 
         var carData = player.GetComponent<CarData>();
         carData.Car = Global.Server.GetOrCreatePlayerCar();
+        player.GetComponent<CarModeSwitcher>().Init(CarMode.PLAYER_PVP_MINE);
 
         Main.instance.Player = player;
 

@@ -72,7 +72,7 @@ public class TrackPlayer : MonoBehaviour
 
 		var widgetSpawner = view.gameObject.GetComponent<Widget3dSpawner>();
 		var widget = widgetSpawner.widgetGameObj;
-		var label = widget.GetComponent<UILabel>();
+		var label = widget.GetComponent<UnityEngine.UI.Text>();
 		if (showTrackTime) 
 		{
 			label.text = track.userName+"\n"+track.totalTime.ToString("f2");

@@ -51,6 +51,7 @@ public static class UserProfileExtensions
 	public static void UpdateRaceTime(this S.UserProfile profile, string trackName,
 		int newRaceTimeMsec)
 	{
+		trackName = GameSettings.instance.GetTrackName(trackName);
 		S.RaceTime currRaceTime = profile.GetRaceTimeByTrackName(trackName);
 		
 		// Example: with an average of 30000 ms, any time above 39900 ms is ignored.

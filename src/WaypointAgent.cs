@@ -222,6 +222,30 @@ public class WaypointAgent : Photon.MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// Moves on when the next waypoint is reached; the start line is the race start the first time
+    /// and the end of a lap at each later pass.
+    /// </summary>
+    void Update () {
+        if (nextWaypoint.IsReached(carCollider, reachWaypointDistance)) {
+            lastVisitedWaypoint = nextWaypoint;
+            nextWaypoint = nextWaypoint.next;
+            wpHistory.AddWaypoint(lastVisitedWaypoint);
+            ActionsUtil.TryCall(OnWaypointReached, lastVisitedWaypoint);
+            if (lastVisitedWaypoint == startWaypoint) {
+                if (startingRace) {
+                    startingRace = false;
+                    ActionsUtil.TryCall(OnReachStart, this);
+                } else {
+                    lapCount++;
+                    ActionsUtil.TryCall(OnLapPassed, this);
+                    ActionsUtil.TryCall(OnReachFinish, this);
+                }
+            }
+        }
+        CheckWrongWay();
+    }
+
     private void CheckWrongWay() {
         //check if passed previous waypoint
         Waypoint prev = lastVisitedWaypoint.GetPrevReached(carCollider, reachWaypointDistance );

@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN: PhotonNetwork in offline mode only (no server is reachable), with PhotonTargets, PhotonPlayer and PhotonMessageInfo
+// Stand-in for Photon PUN: PhotonNetwork offline or on a server where no other player is, with PhotonTargets, PhotonPlayer and PhotonMessageInfo
 using UnityEngine;
 
 public enum PhotonTargets
@@ -20,9 +20,18 @@ public static class PhotonNetwork
 	public static bool offlineMode;
 	public static bool isMessageQueueRunning = true;
 
+	private static bool connectedToServer;
+
 	public static bool connected
 	{
-		get { return PhotonNetwork.offlineMode; }
+		get { return PhotonNetwork.offlineMode || PhotonNetwork.connectedToServer; }
+	}
+
+	// The server answers at once, and no other player is on it.
+	public static bool ConnectUsingSettings(string gameVersion)
+	{
+		PhotonNetwork.connectedToServer = true;
+		return true;
 	}
 
 	public static bool inRoom { get; private set; }
@@ -31,12 +40,11 @@ public static class PhotonNetwork
 
 	public static float levelLoadingProgress { get; private set; }
 
-	// Only the local offline room can be made.
 	public static bool CreateRoom(string roomName)
 	{
-		if (!PhotonNetwork.offlineMode)
+		if (!PhotonNetwork.connected)
 		{
-			Debug.LogError("PhotonNetwork: CreateRoom needs offlineMode, there is no server");
+			Debug.LogError("PhotonNetwork: CreateRoom needs a connection or offlineMode");
 			return false;
 		}
 		PhotonNetwork.inRoom = true;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Starting races through MatchMaking, lap results, track pickups and the server clock.
@@ -59,6 +61,211 @@ public class RaceTests : GameTest
 
 		matchMaking.CancelGame();
 		Assert.Empty(matchMaking.raceStates);
+	}
+
+	// Uses the UI text the race scene's labels carry.
+	static T Ui<T>(string name, Transform parent) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.AddComponent<T>();
+	}
+
+	// The "player_car" prefab: the car's components with their inspector values. The car's
+	// behaviours that CarModeSwitcher turns on for a bot sleep until then.
+	public static GameObject PlayerCarPrefab()
+	{
+		Resources.UnloadUnusedAssets();
+		GameObject car = (GameObject)Resources.Load("player_car", typeof(GameObject));
+		car.tag = "Player";
+		car.AddComponent<Rigidbody>();
+		car.AddComponent<BoxCollider>();
+		car.AddComponent<PhotonView>();
+		CarData carData = car.AddComponent<CarData>();
+		CarDurabilityModel durability = car.AddComponent<CarDurabilityModel>();
+		durability.carData = carData;
+		durability.carTuningMng = car.AddComponent<CarTuningManager>();
+		car.AddComponent<CarPickupProcess>();
+		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
+		driving.enabled = false;
+		car.AddComponent<PlayerInputHandler>().nitro = car.AddComponent<CarNitro>();
+		car.AddComponent<SyncronizeInput>();
+		CarModeSwitcher modeSwitcher = car.AddComponent<CarModeSwitcher>();
+		WaypointAgent agent = car.AddComponent<WaypointAgent>();
+		agent.modeSwitcher = modeSwitcher;
+		BotCarController bot = car.AddComponent<BotCarController>();
+		bot.enabled = false;
+		bot.waypointAgent = agent;
+		Widget3dSpawner label = car.AddComponent<Widget3dSpawner>();
+		label.target = car.transform;
+		GameObject labelPrefab = (GameObject)Resources.Load("CarLabel", typeof(GameObject));
+		labelPrefab.AddComponent<Text>();
+		label.prototype = labelPrefab.AddComponent<AlignToWorldObject>();
+		modeSwitcher.playerPvpMineComponents = new List<Behaviour>();
+		modeSwitcher.botComponents = new List<Behaviour> { bot };
+		return car;
+	}
+
+	// A looped route of eight waypoints round a circle, the start at the first, a restore point at
+	// every second one and the start positions on the way to the start line.
+	public static Route BuildRoute()
+	{
+		GameObject routeObject = new GameObject("Route");
+		routeObject.tag = "Route";
+		routeObject.AddComponent<PhotonView>();
+		Route route = routeObject.AddComponent<Route>();
+		Waypoint[] waypoints = new Waypoint[8];
+		for (int i = 0; i < waypoints.Length; i++)
+		{
+			float angle = Mathf.PI * 2f * i / waypoints.Length;
+			waypoints[i] = Ui<Waypoint>("wp", routeObject.transform);
+			waypoints[i].transform.position = new Vector3(Mathf.Cos(angle), 0f, Mathf.Sin(angle)) * 100f;
+			waypoints[i].alternativeNext = new List<Waypoint>();
+			waypoints[i].additionalPrev = new List<Waypoint>();
+			if (i % 2 == 1)
+			{
+				waypoints[i].restorePoint = Ui<RestorePoint>("restore", waypoints[i].transform);
+				waypoints[i].restorePoint.transform.position = waypoints[i].transform.position;
+			}
+		}
+		for (int i = 0; i < waypoints.Length; i++)
+		{
+			waypoints[i].next = waypoints[(i + 1) % waypoints.Length];
+			waypoints[i].prev = waypoints[(i + waypoints.Length - 1) % waypoints.Length];
+		}
+		route.startWaypoints = new[] { waypoints[0] };
+		RouteWaypointData[] saved = waypoints.Select(x => new RouteWaypointData(x, x.transform, null)).ToArray();
+		RouteData routeData = new RouteData { maxCarClass = S.CarClass.Newbie, waypoints = saved };
+		typeof(Route).GetField("routes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(route, new List<RouteData> { routeData });
+		for (int i = 0; i < MatchMaking.MaxClients; i++)
+		{
+			Transform place = new GameObject("start" + i).transform;
+			place.parent = routeObject.transform;
+			place.position = Vector3.Lerp(waypoints[7].Position, waypoints[0].Position, 0.6f + 0.1f * i);
+			route.startPositions.Add(new RouteSpawnPoint { transform = place });
+		}
+		return route;
+	}
+
+	// The race scene as it holds Main (tagged "Main", with the race's controllers, track managers,
+	// HUD and results screen), the camera and a route.
+	public static Main BuildRaceScene()
+	{
+		PlayerCarPrefab();
+		BuildRoute();
+		GameObject camera = new GameObject("DefaultCamera");
+		camera.tag = "DefaultCamera";
+		camera.AddComponent<CameraAligner>();
+
+		GameObject mainObject = new GameObject("Main");
+		mainObject.tag = "Main";
+		mainObject.SetActive(false);
+		Main main = mainObject.AddComponent<Main>();
+		main.tutorialPanel = new GameObject("TutorialPanel");
+		main.mobileTutorialPanel = new GameObject("MobileTutorialPanel");
+		main.carCamera = Ui<CarCameras>("CarCamera", mainObject.transform);
+		main.carLabelsPanel = new GameObject("CarLabels").transform;
+		main.carLabelsPanel.parent = mainObject.transform;
+		main.criticalErrorWindow = Popup("CriticalErrorWindow", mainObject.transform);
+		main.okCancelPopupWindow = Popup("OkCancelPopupWindow", mainObject.transform);
+		main.routeSwitcher = mainObject.AddComponent<RouteSwitcher>();
+		RaceController raceController = main.raceController = mainObject.AddComponent<RaceController>();
+		raceController.routeSwitcher = main.routeSwitcher;
+		raceController.startLight = mainObject.AddComponent<StartLight>();
+		raceController.startLight.lights = new List<GameObject> { new GameObject("Light1"), new GameObject("Light2"), new GameObject("Light3") };
+		raceController.startLight.audioSrc = mainObject.AddComponent<AudioSource>();
+		mainObject.AddComponent<WrongWayInfo>().wrongWayLabel = Ui<Text>("WrongWay", mainObject.transform);
+		CarControls touchControls = mainObject.AddComponent<CarControls>();
+		touchControls.LeftButton = new GameObject("Left");
+		touchControls.RightButton = new GameObject("Right");
+		touchControls.AccButton = new GameObject("Acc");
+		touchControls.BrakeButton = new GameObject("Brake");
+		IngameSystemControls controls = mainObject.AddComponent<IngameSystemControls>();
+		controls.PauseButton = new GameObject("Pause");
+		controls.pauseButtonEvents = controls.PauseButton.AddComponent<Button>();
+		controls.ResetCarButton = new GameObject("ResetCar");
+		controls.resetCarEvents = controls.ResetCarButton.AddComponent<Button>();
+		IngameViewModel hud = Ui<IngameViewModel>("HUD", mainObject.transform);
+		hud.View = hud.gameObject.AddComponent<NguiRootContext>();
+
+		ResultsScreen results = main.resultsScreen = Ui<ResultsScreen>("ResultsScreen", mainObject.transform);
+		results.posLabel = Ui<Text>("Pos", results.transform);
+		results.timesLabel = Ui<Text>("Times", results.transform);
+		results.namesLabel = Ui<Text>("Names", results.transform);
+		results.moneyLabel = Ui<Text>("Money", results.transform);
+		results.xpLabel = Ui<Text>("Xp", results.transform);
+		results.okButton = Ui<Button>("Ok", results.transform);
+		results.caption = new GameObject("Caption");
+		results.starsGroup = new GameObject("Stars");
+		results.stars = new[] { new GameObject("Star1"), new GameObject("Star2"), new GameObject("Star3") };
+		results.finishPhotoLocs = new[] { new GameObject("First").transform, new GameObject("Second").transform, new GameObject("Third").transform };
+		results.topRacerInfoPrefab = (GameObject)Resources.Load("TopRacerInfo", typeof(GameObject));
+		TopRacerInfo info = results.topRacerInfoPrefab.AddComponent<TopRacerInfo>();
+		info.carName = info.moneyInfo = info.moneyBonusInfo = info.timeInfo = info.bestLapInfo = info.xpInfo = info.xpBonusInfo = info.nameInfo = info.posInfo = results.topRacerInfoPrefab.AddComponent<Text>();
+		info.positionView = results.topRacerInfoPrefab;
+		results.raceResultsProcessor = results.gameObject.AddComponent<RaceResultsProcessor>();
+
+		TrackManagerQuickRace quickRace = mainObject.AddComponent<TrackManagerQuickRace>();
+		quickRace.raceController = raceController;
+		quickRace.resultsScreen = results;
+		quickRace.trackRecorder = mainObject.AddComponent<TrackRecorder>();
+		main.trackManagerNetwork = mainObject.AddComponent<TrackManagerNetwork>();
+		main.trackManagerNetwork.raceController = raceController;
+		mainObject.SetActive(true);
+		return main;
+	}
+
+	static BasePopupWindowUgui Popup(string name, Transform parent)
+	{
+		BasePopupWindowUgui popup = Ui<BasePopupWindowUgui>(name, parent);
+		popup.okButton = Ui<Button>("Ok", popup.transform);
+		popup.cancelButton = Ui<Button>("Cancel", popup.transform);
+		return popup;
+	}
+
+	// Drives the car through the next waypoints, one a frame, just past each of them.
+	public static void Drive(WaypointAgent car, int waypoints)
+	{
+		Waypoint target = car.GetTarget(0);
+		for (int i = 0; i < waypoints; i++)
+		{
+			car.transform.position = Vector3.Lerp(target.Position, target.next.Position, 0.05f);
+			EngineLoop.Step();
+			target = target.next;
+		}
+	}
+
+	// A player past the tutorial starts a race of the mode on the track, as its menu does.
+	static WaypointAgent StartRace(string dataPath, RacingMode mode, string track)
+	{
+		Application.platform = RuntimePlatform.Android;
+		GamePlayer.CreateGlobal(dataPath).isTutorialEnabled = false;
+		bool initDone = false;
+		Global.CallAfterInit(() => initDone = true);
+		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
+		Global.instance.mode = mode;
+		Global.MatchMaking.StartRaceImmediately(track);
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
+		Main main = BuildRaceScene();
+		Assert.True(EngineLoop.RunUntil(() => main.raceController.IsInRace, 500));
+		return main.player.GetComponent<WaypointAgent>();
+	}
+
+	[Fact]
+	public void AQuickRaceRunsFromTheStartLightsToTheResultsAndKeepsItsTimeUnderItsTrack()
+	{
+		WaypointAgent player = StartRace(this.dataPath, RacingMode.QUICK_RACE, "track_nascar");
+		RaceController raceController = Main.instance.raceController;
+		// A Newbie car on track_nascar: one lap for the class and two for the track.
+		Assert.Equal(3, raceController.TotalLaps);
+		Drive(player, 1 + 8 * 3);
+		Assert.Equal(3, player.CurrentLap);
+		Assert.False(raceController.IsInRace);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Equal(3, Global.instance.lastResults.Count);
+		S.RaceTime time = Assert.Single(Global.UserProfile.raceTimes);
+		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
 	}
 
 	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
