@@ -413,6 +413,15 @@ namespace UnityEngine
 						}
 						f.SetValue(c, items);
 					}
+					else if (value is System.Collections.IList && value.GetType().IsGenericType)
+					{
+						System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+						foreach (object item in (System.Collections.IList)value)
+						{
+							items.Add(item is Object && map.TryGetValue((Object)item, out mapped) ? mapped : item);
+						}
+						f.SetValue(c, items);
+					}
 				}
 			}
 		}

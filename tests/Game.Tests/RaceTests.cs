@@ -35,34 +35,6 @@ public class RaceTests : GameTest
 		Assert.Equal(("me", 61.5f, 1001, 1), (registered.userId, registered.time, registered.viewId, registered.lap));
 	}
 
-	[Fact]
-	public void ANetworkGameOffersTheAvailableTracksAndTheVotesStartTheRace()
-	{
-		BootPhone(this.dataPath);
-		MatchMaking matchMaking = Global.MatchMaking;
-		List<string> said = new List<string>();
-		matchMaking.onConnectionFailed += code => said.Add("failed " + code);
-		matchMaking.onTrackListReady += () => said.Add("tracks " + string.Join(",", matchMaking.raceStates.Select(x => x.raceId)));
-
-		// Without a server only an offline room can be had.
-		PhotonNetwork.offlineMode = false;
-		matchMaking.ReconnectToGame();
-		PhotonNetwork.offlineMode = true;
-		matchMaking.ReconnectToGame();
-		Assert.Equal(new[] { "failed PHOTON_CONNECTION", "tracks 1,2" }, said);
-		Assert.Equal(1, matchMaking.PlayerCount);
-
-		// The drag track is not available, so it gets no vote; every player voting starts the race.
-		matchMaking.SelectRace(3);
-		Assert.Equal("menu_01", Application.loadedLevelName);
-		matchMaking.SelectRace(2);
-		Assert.Equal(new[] { 0, 1 }, matchMaking.raceStates.Select(x => x.voters.Count));
-		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
-
-		matchMaking.CancelGame();
-		Assert.Empty(matchMaking.raceStates);
-	}
-
 	// Uses the UI text the race scene's labels carry.
 	static T Ui<T>(string name, Transform parent) where T : Component
 	{
@@ -96,6 +68,11 @@ public class RaceTests : GameTest
 		BotCarController bot = car.AddComponent<BotCarController>();
 		bot.enabled = false;
 		bot.waypointAgent = agent;
+		bot.carSyncData = car.AddComponent<CarNetworkSync>();
+		bot.averageSpeed = car.AddComponent<AverageSpeed>();
+		bot.obstacleDetector = car.AddComponent<ObstacleDetector>();
+		bot.FrontLeftWheel = Ui<WheelCollider>("FrontLeftWheel", car.transform);
+		bot.FrontRightWheel = Ui<WheelCollider>("FrontRightWheel", car.transform);
 		Widget3dSpawner label = car.AddComponent<Widget3dSpawner>();
 		label.target = car.transform;
 		GameObject labelPrefab = (GameObject)Resources.Load("CarLabel", typeof(GameObject));
@@ -203,7 +180,7 @@ public class RaceTests : GameTest
 		TopRacerInfo info = results.topRacerInfoPrefab.AddComponent<TopRacerInfo>();
 		info.carName = info.moneyInfo = info.moneyBonusInfo = info.timeInfo = info.bestLapInfo = info.xpInfo = info.xpBonusInfo = info.nameInfo = info.posInfo = results.topRacerInfoPrefab.AddComponent<Text>();
 		info.positionView = results.topRacerInfoPrefab;
-		results.raceResultsProcessor = results.gameObject.AddComponent<RaceResultsProcessor>();
+		results.raceResultsProcessor = mainObject.AddComponent<RaceResultsProcessor>();
 
 		TrackManagerQuickRace quickRace = mainObject.AddComponent<TrackManagerQuickRace>();
 		quickRace.raceController = raceController;
@@ -236,15 +213,19 @@ public class RaceTests : GameTest
 	}
 
 	// A player past the tutorial starts a race of the mode on the track, as its menu does.
-	static WaypointAgent StartRace(string dataPath, RacingMode mode, string track)
+	// A player past the tutorial, on a phone.
+	static void BootPastTutorial(string dataPath)
 	{
 		Application.platform = RuntimePlatform.Android;
 		GamePlayer.CreateGlobal(dataPath).isTutorialEnabled = false;
 		bool initDone = false;
 		Global.CallAfterInit(() => initDone = true);
 		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
-		Global.instance.mode = mode;
-		Global.MatchMaking.StartRaceImmediately(track);
+	}
+
+	// The track's scene is loaded and holds its objects; the start lights run until the race begins.
+	static WaypointAgent RaceScene(string track)
+	{
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
 		Main main = BuildRaceScene();
 		Assert.True(EngineLoop.RunUntil(() => main.raceController.IsInRace, 500));
@@ -254,7 +235,10 @@ public class RaceTests : GameTest
 	[Fact]
 	public void AQuickRaceRunsFromTheStartLightsToTheResultsAndKeepsItsTimeUnderItsTrack()
 	{
-		WaypointAgent player = StartRace(this.dataPath, RacingMode.QUICK_RACE, "track_nascar");
+		BootPastTutorial(this.dataPath);
+		Global.instance.mode = RacingMode.QUICK_RACE;
+		Global.MatchMaking.StartRaceImmediately("track_nascar");
+		WaypointAgent player = RaceScene("track_nascar");
 		RaceController raceController = Main.instance.raceController;
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
@@ -266,6 +250,81 @@ public class RaceTests : GameTest
 		Assert.Equal(3, Global.instance.lastResults.Count);
 		S.RaceTime time = Assert.Single(Global.UserProfile.raceTimes);
 		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
+	}
+
+	[Fact]
+	public void ACampaignRaceWithBotsEndsWithPositionsStarsSavedAndPrizeMoneyPaid()
+	{
+		BootPastTutorial(this.dataPath);
+		// The menu's view model holds its context; the cup screen's first race is clicked.
+		new MainMenuContext();
+		RaceContext race = new CupModel(S.CarClass.Newbie).viewModel.Races.GetItem(0);
+		race.OnClick();
+		WaypointAgent player = RaceScene("track_sandy");
+		RaceController raceController = Main.instance.raceController;
+		WaypointAgent[] bots = raceController.Cars.Where(x => x != player).ToArray();
+		Assert.Equal(3, bots.Length);
+		Assert.All(bots, x => Assert.Equal(CarMode.BOT_MINE, x.GetComponent<CarModeSwitcher>().mode));
+		int laps = raceController.TotalLaps;
+
+		// A bot wins; the player, last on the grid, drives past the two others.
+		Drive(bots[0], 1 + 8 * laps);
+		Assert.Equal(3, raceController.PlayerPos);
+		Drive(player, 4);
+		Assert.Equal(1, raceController.PlayerPos);
+		int money = Global.MoneySystem.GetMoney().Ingame;
+		Drive(player, 8 * laps - 3);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Equal(2, CampaignStateHelper.GetRaceState(race.data).stars);
+		Assert.True(Global.MoneySystem.GetMoney().Ingame > money);
+	}
+
+	// The track vote menu as the menu scene holds it, with its race button prototype.
+	static RacingMenu TrackSelectMenu()
+	{
+		GameObject menuObject = new GameObject("TrackSelect");
+		menuObject.SetActive(false);
+		RacingMenu menu = menuObject.AddComponent<RacingMenu>();
+		menu.loadingLogoPrefab = (GameObject)Resources.Load("LoadingLogo", typeof(GameObject));
+		menu.loadingIndicatorPosition = menuObject.transform;
+		menu.raceButtonsParent = menuObject.transform;
+		menu.raceButtonsWindow = menuObject.AddComponent<UIWindow>();
+		menu.buttonsToHide = new GameObject[0];
+		menu.iconPositions = new List<Vector2> { Vector2.zero, Vector2.one };
+		GameObject prototype = (GameObject)Resources.Load("RaceButton", typeof(GameObject));
+		RaceButton button = menu.raceButtonPrototype = prototype.AddComponent<RaceButton>();
+		button.icon = prototype.AddComponent<UISprite>();
+		button.checkbox = prototype.AddComponent<UICheckbox>();
+		button.trackName = prototype.AddComponent<UILocalize>();
+		button.votes = prototype.AddComponent<UILocalize>();
+		button.idleState = prototype.AddComponent<UISprite>();
+		button.votedState = prototype.AddComponent<UISprite>();
+		prototype.AddComponent<UIWindowAnchor>();
+		menuObject.SetActive(true);
+		return menu;
+	}
+
+	[Fact]
+	public void ANetworkRaceConnectsTakesTheVoteAndRunsToTheResults()
+	{
+		BootPastTutorial(this.dataPath);
+		PhotonNetwork.offlineMode = false;
+		Global.instance.mode = RacingMode.NETWORK;
+		RacingMenu menu = TrackSelectMenu();
+		menu.SendMessage("OnShow");
+		Assert.True(PhotonNetwork.connected && PhotonNetwork.inRoom);
+		RaceButton[] buttons = Enumerable.Range(0, menu.transform.childCount).Select(i => menu.transform.GetChild(i).GetComponent<RaceButton>()).Where(x => x != null).ToArray();
+		Assert.Equal(new[] { "track_sandy", "track_nascar" }, buttons.Select(x => x.RaceData.sceneName));
+
+		buttons[1].SendMessage("OnClick");
+		Assert.Equal(new[] { 0, 1 }, Global.MatchMaking.raceStates.Select(x => x.voters.Count));
+		WaypointAgent player = RaceScene("track_nascar");
+		Assert.Equal(MatchMaking.MaxClients, Main.instance.raceController.Cars.Count);
+		Drive(player, 1 + 8 * Main.instance.raceController.TotalLaps);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Single(Global.instance.lastResults, x => x.userId == Global.SocialNetwork.Owner.uid && x.lap == Main.instance.raceController.TotalLaps);
 	}
 
 	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
