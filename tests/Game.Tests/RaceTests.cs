@@ -43,9 +43,9 @@ public class RaceTests : GameTest
 		return go.AddComponent<T>();
 	}
 
-	// The "player_car" prefab: the car's components with their inspector values. The car's
-	// behaviours that CarModeSwitcher turns on for a bot sleep until then.
-	public static GameObject PlayerCarPrefab()
+	// The "player_car" prefab: the car's components with their inspector values. The behaviours
+	// that CarModeSwitcher turns on for the car's role sleep until then.
+	internal static GameObject PlayerCarPrefab()
 	{
 		Resources.UnloadUnusedAssets();
 		GameObject car = (GameObject)Resources.Load("player_car", typeof(GameObject));
@@ -78,14 +78,17 @@ public class RaceTests : GameTest
 		GameObject labelPrefab = (GameObject)Resources.Load("CarLabel", typeof(GameObject));
 		labelPrefab.AddComponent<Text>();
 		label.prototype = labelPrefab.AddComponent<AlignToWorldObject>();
-		modeSwitcher.playerPvpMineComponents = new List<Behaviour>();
-		modeSwitcher.botComponents = new List<Behaviour> { bot };
+		car.AddComponent<GroupTransparency>();
+		agent.enabled = false;
+		modeSwitcher.playerPvpMineComponents = new List<Behaviour> { agent };
+		modeSwitcher.replayComponents = new List<Behaviour>();
+		modeSwitcher.botComponents = new List<Behaviour> { agent, bot };
 		return car;
 	}
 
 	// A looped route of eight waypoints round a circle, the start at the first, a restore point at
 	// every second one and the start positions on the way to the start line.
-	public static Route BuildRoute()
+	internal static Route BuildRoute()
 	{
 		GameObject routeObject = new GameObject("Route");
 		routeObject.tag = "Route";
@@ -126,7 +129,7 @@ public class RaceTests : GameTest
 
 	// The race scene as it holds Main (tagged "Main", with the race's controllers, track managers,
 	// HUD and results screen), the camera and a route.
-	public static Main BuildRaceScene()
+	internal static Main BuildRaceScene()
 	{
 		PlayerCarPrefab();
 		BuildRoute();
@@ -200,14 +203,14 @@ public class RaceTests : GameTest
 		return popup;
 	}
 
-	// Drives the car through the next waypoints, one a frame, just past each of them.
-	public static void Drive(WaypointAgent car, int waypoints)
+	// Drives the car through the next waypoints, just past each of them, the given frames each.
+	internal static void Drive(WaypointAgent car, int waypoints, int frames = 1)
 	{
 		Waypoint target = car.GetTarget(0);
 		for (int i = 0; i < waypoints; i++)
 		{
 			car.transform.position = Vector3.Lerp(target.Position, target.next.Position, 0.05f);
-			EngineLoop.Step();
+			EngineLoop.Step(frames);
 			target = target.next;
 		}
 	}
@@ -325,6 +328,59 @@ public class RaceTests : GameTest
 		EngineLoop.Step(10);
 		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
 		Assert.Single(Global.instance.lastResults, x => x.userId == Global.SocialNetwork.Owner.uid && x.lap == Main.instance.raceController.TotalLaps);
+	}
+
+	[Fact]
+	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
+	{
+		BootPastTutorial(this.dataPath);
+		Global.instance.mode = RacingMode.QUICK_RACE;
+		Global.MatchMaking.StartRaceImmediately("track_nascar");
+		WaypointAgent player = RaceScene("track_nascar");
+		Drive(player, 4, 50);
+		Waypoint passed = player.GetTarget(0).prev;
+		Assert.NotNull(passed.restorePoint);
+
+		// The car leaves the road on the way to the next waypoint.
+		player.transform.position = Vector3.Lerp(passed.Position, passed.next.Position, 0.3f) * 1.2f;
+		Input.PressKey(KeyCode.R);
+		EngineLoop.Step();
+		Assert.Equal(passed.restorePoint.transform.position, player.transform.position);
+	}
+
+	[Fact]
+	public void ATimeTrialRecordsALapAndPlaysItAsTheGhost()
+	{
+		BootPastTutorial(this.dataPath);
+		Global.instance.mode = RacingMode.NULL;
+		Main main = BuildRaceScene();
+		// The time trial's scene holds the player's car and the track manager with its recorder and ghost player.
+		GameObject car = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("player_car", typeof(GameObject)));
+		car.GetComponent<CarData>().Car = Global.Server.GetOrCreatePlayerCar();
+		car.GetComponent<CarModeSwitcher>().Init(CarMode.PLAYER_PVP_MINE);
+		GameObject managerObject = new GameObject("TrackManager");
+		managerObject.SetActive(false);
+		TrackManager manager = managerObject.AddComponent<TrackManager>();
+		manager.playerCar = car.GetComponent<WaypointAgent>();
+		manager.raceController = main.raceController;
+		manager.trackRecorder = managerObject.AddComponent<TrackRecorder>();
+		manager.trackPlayer = managerObject.AddComponent<TrackPlayer>();
+		manager.trackPlayer.viewPrototype = ((GameObject)Resources.Load("player_car", typeof(GameObject))).transform;
+		manager.trackPlayer.enabled = false;
+		managerObject.SetActive(true);
+		EngineLoop.Step();
+
+		Drive(manager.playerCar, 1 + 8, 15);
+		TrackData lap = Assert.Single(manager.tracks, x => x.totalTime > 0);
+		Assert.Same(lap, manager.trackPlayer.Track);
+		Assert.InRange(lap.samples.Count, 10, 20);
+		Assert.Equal(lap.samples[0].position, GameObject.FindGameObjectWithTag("Replay").transform.position);
+
+		// After a slower second lap the first stays the ghost, and the next lap is recorded.
+		Drive(manager.playerCar, 8, 20);
+		Assert.Equal(3, manager.tracks.Count);
+		Assert.Same(lap, manager.trackPlayer.Track);
+		Assert.True(manager.tracks[1].totalTime > lap.totalTime);
 	}
 
 	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
