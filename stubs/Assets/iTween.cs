@@ -11,13 +11,14 @@ public class iTween : MonoBehaviour
 		pingPong
 	}
 
-	private Hashtable _args;
-	private float _from;
-	private float _to;
-	private float _time;
-	private float _elapsed;
-	private LoopType _loopType;
-	private bool _stopped;
+	// Kept by a copy of the object, so that a copied tween goes on.
+	[SerializeField] private Hashtable _args;
+	[SerializeField] private float _from;
+	[SerializeField] private float _to;
+	[SerializeField] private float _time;
+	[SerializeField] private float _elapsed;
+	[SerializeField] private LoopType _loopType;
+	[SerializeField] private bool _stopped;
 
 	// Keys are read in any case ("onUpdate" is "onupdate"); the value moves linearly.
 	public static void ValueTo(GameObject target, Hashtable args)

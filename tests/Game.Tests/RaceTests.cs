@@ -235,13 +235,19 @@ public class RaceTests : GameTest
 		return main.player.GetComponent<WaypointAgent>();
 	}
 
+	// A quick race, as the quick race button starts it.
+	static WaypointAgent QuickRace(string dataPath, string track)
+	{
+		BootPastTutorial(dataPath);
+		Global.instance.mode = RacingMode.QUICK_RACE;
+		Global.MatchMaking.StartRaceImmediately(track);
+		return RaceScene(track);
+	}
+
 	[Fact]
 	public void AQuickRaceRunsFromTheStartLightsToTheResultsAndKeepsItsTimeUnderItsTrack()
 	{
-		BootPastTutorial(this.dataPath);
-		Global.instance.mode = RacingMode.QUICK_RACE;
-		Global.MatchMaking.StartRaceImmediately("track_nascar");
-		WaypointAgent player = RaceScene("track_nascar");
+		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
 		RaceController raceController = Main.instance.raceController;
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
@@ -333,10 +339,7 @@ public class RaceTests : GameTest
 	[Fact]
 	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
 	{
-		BootPastTutorial(this.dataPath);
-		Global.instance.mode = RacingMode.QUICK_RACE;
-		Global.MatchMaking.StartRaceImmediately("track_nascar");
-		WaypointAgent player = RaceScene("track_nascar");
+		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
 		Drive(player, 4, 50);
 		Waypoint passed = player.GetTarget(0).prev;
 		Assert.NotNull(passed.restorePoint);
