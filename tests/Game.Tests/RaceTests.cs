@@ -292,6 +292,7 @@ public class RaceTests : GameTest
 	// The track vote menu as the menu scene holds it, with its race button prototype.
 	static RacingMenu TrackSelectMenu()
 	{
+		new GameObject("UICamera").AddComponent<Camera>().tag = "MainCamera";
 		GameObject menuObject = new GameObject("TrackSelect");
 		menuObject.SetActive(false);
 		RacingMenu menu = menuObject.AddComponent<RacingMenu>();
