@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Starting races through MatchMaking, lap results, track pickups and the server clock.
@@ -33,32 +35,356 @@ public class RaceTests : GameTest
 		Assert.Equal(("me", 61.5f, 1001, 1), (registered.userId, registered.time, registered.viewId, registered.lap));
 	}
 
-	[Fact]
-	public void ANetworkGameOffersTheAvailableTracksAndTheVotesStartTheRace()
+	// Uses the UI text the race scene's labels carry.
+	static T Ui<T>(string name, Transform parent) where T : Component
 	{
-		BootPhone(this.dataPath);
-		MatchMaking matchMaking = Global.MatchMaking;
-		List<string> said = new List<string>();
-		matchMaking.onConnectionFailed += code => said.Add("failed " + code);
-		matchMaking.onTrackListReady += () => said.Add("tracks " + string.Join(",", matchMaking.raceStates.Select(x => x.raceId)));
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		return go.AddComponent<T>();
+	}
 
-		// Without a server only an offline room can be had.
+	// The "player_car" prefab: the car's components with their inspector values. The behaviours
+	// that CarModeSwitcher turns on for the car's role sleep until then.
+	internal static GameObject PlayerCarPrefab()
+	{
+		Resources.UnloadUnusedAssets();
+		GameObject car = (GameObject)Resources.Load("player_car", typeof(GameObject));
+		car.tag = "Player";
+		car.AddComponent<Rigidbody>();
+		car.AddComponent<BoxCollider>();
+		car.AddComponent<PhotonView>();
+		CarData carData = car.AddComponent<CarData>();
+		CarDurabilityModel durability = car.AddComponent<CarDurabilityModel>();
+		durability.carData = carData;
+		durability.carTuningMng = car.AddComponent<CarTuningManager>();
+		car.AddComponent<CarPickupProcess>();
+		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
+		driving.enabled = false;
+		car.AddComponent<PlayerInputHandler>().nitro = car.AddComponent<CarNitro>();
+		car.AddComponent<SyncronizeInput>();
+		CarModeSwitcher modeSwitcher = car.AddComponent<CarModeSwitcher>();
+		WaypointAgent agent = car.AddComponent<WaypointAgent>();
+		agent.modeSwitcher = modeSwitcher;
+		BotCarController bot = car.AddComponent<BotCarController>();
+		bot.enabled = false;
+		bot.waypointAgent = agent;
+		bot.carSyncData = car.AddComponent<CarNetworkSync>();
+		bot.averageSpeed = car.AddComponent<AverageSpeed>();
+		bot.obstacleDetector = car.AddComponent<ObstacleDetector>();
+		bot.FrontLeftWheel = Ui<WheelCollider>("FrontLeftWheel", car.transform);
+		bot.FrontRightWheel = Ui<WheelCollider>("FrontRightWheel", car.transform);
+		Widget3dSpawner label = car.AddComponent<Widget3dSpawner>();
+		label.target = car.transform;
+		GameObject labelPrefab = (GameObject)Resources.Load("CarLabel", typeof(GameObject));
+		labelPrefab.AddComponent<Text>();
+		label.prototype = labelPrefab.AddComponent<AlignToWorldObject>();
+		car.AddComponent<GroupTransparency>();
+		agent.enabled = false;
+		modeSwitcher.playerPvpMineComponents = new List<Behaviour> { agent };
+		modeSwitcher.replayComponents = new List<Behaviour>();
+		modeSwitcher.botComponents = new List<Behaviour> { agent, bot };
+		return car;
+	}
+
+	// A looped route of eight waypoints round a circle, the start at the first, a restore point at
+	// every second one and the start positions on the way to the start line.
+	internal static Route BuildRoute()
+	{
+		GameObject routeObject = new GameObject("Route");
+		routeObject.tag = "Route";
+		routeObject.AddComponent<PhotonView>();
+		Route route = routeObject.AddComponent<Route>();
+		Waypoint[] waypoints = new Waypoint[8];
+		for (int i = 0; i < waypoints.Length; i++)
+		{
+			float angle = Mathf.PI * 2f * i / waypoints.Length;
+			waypoints[i] = Ui<Waypoint>("wp", routeObject.transform);
+			waypoints[i].transform.position = new Vector3(Mathf.Cos(angle), 0f, Mathf.Sin(angle)) * 100f;
+			waypoints[i].alternativeNext = new List<Waypoint>();
+			waypoints[i].additionalPrev = new List<Waypoint>();
+			if (i % 2 == 1)
+			{
+				waypoints[i].restorePoint = Ui<RestorePoint>("restore", waypoints[i].transform);
+				waypoints[i].restorePoint.transform.position = waypoints[i].transform.position;
+			}
+		}
+		for (int i = 0; i < waypoints.Length; i++)
+		{
+			waypoints[i].next = waypoints[(i + 1) % waypoints.Length];
+			waypoints[i].prev = waypoints[(i + waypoints.Length - 1) % waypoints.Length];
+		}
+		route.startWaypoints = new[] { waypoints[0] };
+		RouteWaypointData[] saved = waypoints.Select(x => new RouteWaypointData(x, x.transform, null)).ToArray();
+		RouteData routeData = new RouteData { maxCarClass = S.CarClass.Newbie, waypoints = saved };
+		typeof(Route).GetField("routes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(route, new List<RouteData> { routeData });
+		for (int i = 0; i < MatchMaking.MaxClients; i++)
+		{
+			Transform place = new GameObject("start" + i).transform;
+			place.parent = routeObject.transform;
+			place.position = Vector3.Lerp(waypoints[7].Position, waypoints[0].Position, 0.6f + 0.1f * i);
+			route.startPositions.Add(new RouteSpawnPoint { transform = place });
+		}
+		return route;
+	}
+
+	// The race scene as it holds Main (tagged "Main", with the race's controllers, track managers,
+	// HUD and results screen), the camera and a route.
+	internal static Main BuildRaceScene()
+	{
+		PlayerCarPrefab();
+		BuildRoute();
+		GameObject camera = new GameObject("DefaultCamera");
+		camera.tag = "DefaultCamera";
+		camera.AddComponent<CameraAligner>();
+
+		GameObject mainObject = new GameObject("Main");
+		mainObject.tag = "Main";
+		mainObject.SetActive(false);
+		Main main = mainObject.AddComponent<Main>();
+		main.tutorialPanel = new GameObject("TutorialPanel");
+		main.mobileTutorialPanel = new GameObject("MobileTutorialPanel");
+		main.carCamera = Ui<CarCameras>("CarCamera", mainObject.transform);
+		main.carLabelsPanel = new GameObject("CarLabels").transform;
+		main.carLabelsPanel.parent = mainObject.transform;
+		main.criticalErrorWindow = Popup("CriticalErrorWindow", mainObject.transform);
+		main.okCancelPopupWindow = Popup("OkCancelPopupWindow", mainObject.transform);
+		main.routeSwitcher = mainObject.AddComponent<RouteSwitcher>();
+		RaceController raceController = main.raceController = mainObject.AddComponent<RaceController>();
+		raceController.routeSwitcher = main.routeSwitcher;
+		raceController.startLight = mainObject.AddComponent<StartLight>();
+		raceController.startLight.lights = new List<GameObject> { new GameObject("Light1"), new GameObject("Light2"), new GameObject("Light3") };
+		raceController.startLight.audioSrc = mainObject.AddComponent<AudioSource>();
+		mainObject.AddComponent<WrongWayInfo>().wrongWayLabel = Ui<Text>("WrongWay", mainObject.transform);
+		CarControls touchControls = mainObject.AddComponent<CarControls>();
+		touchControls.LeftButton = new GameObject("Left");
+		touchControls.RightButton = new GameObject("Right");
+		touchControls.AccButton = new GameObject("Acc");
+		touchControls.BrakeButton = new GameObject("Brake");
+		IngameSystemControls controls = mainObject.AddComponent<IngameSystemControls>();
+		controls.PauseButton = new GameObject("Pause");
+		controls.pauseButtonEvents = controls.PauseButton.AddComponent<Button>();
+		controls.ResetCarButton = new GameObject("ResetCar");
+		controls.resetCarEvents = controls.ResetCarButton.AddComponent<Button>();
+		IngameViewModel hud = Ui<IngameViewModel>("HUD", mainObject.transform);
+		hud.View = hud.gameObject.AddComponent<NguiRootContext>();
+
+		ResultsScreen results = main.resultsScreen = Ui<ResultsScreen>("ResultsScreen", mainObject.transform);
+		results.posLabel = Ui<Text>("Pos", results.transform);
+		results.timesLabel = Ui<Text>("Times", results.transform);
+		results.namesLabel = Ui<Text>("Names", results.transform);
+		results.moneyLabel = Ui<Text>("Money", results.transform);
+		results.xpLabel = Ui<Text>("Xp", results.transform);
+		results.okButton = Ui<Button>("Ok", results.transform);
+		results.caption = new GameObject("Caption");
+		results.starsGroup = new GameObject("Stars");
+		results.stars = new[] { new GameObject("Star1"), new GameObject("Star2"), new GameObject("Star3") };
+		results.finishPhotoLocs = new[] { new GameObject("First").transform, new GameObject("Second").transform, new GameObject("Third").transform };
+		results.topRacerInfoPrefab = (GameObject)Resources.Load("TopRacerInfo", typeof(GameObject));
+		TopRacerInfo info = results.topRacerInfoPrefab.AddComponent<TopRacerInfo>();
+		info.carName = info.moneyInfo = info.moneyBonusInfo = info.timeInfo = info.bestLapInfo = info.xpInfo = info.xpBonusInfo = info.nameInfo = info.posInfo = results.topRacerInfoPrefab.AddComponent<Text>();
+		info.positionView = results.topRacerInfoPrefab;
+		results.raceResultsProcessor = mainObject.AddComponent<RaceResultsProcessor>();
+
+		TrackManagerQuickRace quickRace = mainObject.AddComponent<TrackManagerQuickRace>();
+		quickRace.raceController = raceController;
+		quickRace.resultsScreen = results;
+		quickRace.trackRecorder = mainObject.AddComponent<TrackRecorder>();
+		main.trackManagerNetwork = mainObject.AddComponent<TrackManagerNetwork>();
+		main.trackManagerNetwork.raceController = raceController;
+		mainObject.SetActive(true);
+		return main;
+	}
+
+	static BasePopupWindowUgui Popup(string name, Transform parent)
+	{
+		BasePopupWindowUgui popup = Ui<BasePopupWindowUgui>(name, parent);
+		popup.okButton = Ui<Button>("Ok", popup.transform);
+		popup.cancelButton = Ui<Button>("Cancel", popup.transform);
+		return popup;
+	}
+
+	// Drives the car through the next waypoints, just past each of them, the given frames each.
+	internal static void Drive(WaypointAgent car, int waypoints, int frames = 1)
+	{
+		Waypoint target = car.GetTarget(0);
+		for (int i = 0; i < waypoints; i++)
+		{
+			car.transform.position = Vector3.Lerp(target.Position, target.next.Position, 0.05f);
+			EngineLoop.Step(frames);
+			target = target.next;
+		}
+	}
+
+	// A player past the tutorial starts a race of the mode on the track, as its menu does.
+	// A player past the tutorial, on a phone.
+	static void BootPastTutorial(string dataPath)
+	{
+		Application.platform = RuntimePlatform.Android;
+		GamePlayer.CreateGlobal(dataPath).isTutorialEnabled = false;
+		bool initDone = false;
+		Global.CallAfterInit(() => initDone = true);
+		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
+	}
+
+	// The track's scene is loaded and holds its objects; the start lights run until the race begins.
+	static WaypointAgent RaceScene(string track)
+	{
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
+		Main main = BuildRaceScene();
+		Assert.True(EngineLoop.RunUntil(() => main.raceController.IsInRace, 500));
+		return main.player.GetComponent<WaypointAgent>();
+	}
+
+	// A quick race, as the quick race button starts it.
+	static WaypointAgent QuickRace(string dataPath, string track)
+	{
+		BootPastTutorial(dataPath);
+		Global.instance.mode = RacingMode.QUICK_RACE;
+		Global.MatchMaking.StartRaceImmediately(track);
+		return RaceScene(track);
+	}
+
+	[Fact]
+	public void AQuickRaceRunsFromTheStartLightsToTheResultsAndKeepsItsTimeUnderItsTrack()
+	{
+		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
+		RaceController raceController = Main.instance.raceController;
+		// A Newbie car on track_nascar: one lap for the class and two for the track.
+		Assert.Equal(3, raceController.TotalLaps);
+		Drive(player, 1 + 8 * 3);
+		Assert.Equal(3, player.CurrentLap);
+		Assert.False(raceController.IsInRace);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Equal(3, Global.instance.lastResults.Count);
+		S.RaceTime time = Assert.Single(Global.UserProfile.raceTimes);
+		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
+	}
+
+	[Fact]
+	public void ACampaignRaceWithBotsEndsWithPositionsStarsSavedAndPrizeMoneyPaid()
+	{
+		BootPastTutorial(this.dataPath);
+		// The menu's view model holds its context; the cup screen's first race is clicked.
+		new MainMenuContext();
+		RaceContext race = new CupModel(S.CarClass.Newbie).viewModel.Races.GetItem(0);
+		race.OnClick();
+		WaypointAgent player = RaceScene("track_sandy");
+		RaceController raceController = Main.instance.raceController;
+		WaypointAgent[] bots = raceController.Cars.Where(x => x != player).ToArray();
+		Assert.Equal(3, bots.Length);
+		Assert.All(bots, x => Assert.Equal(CarMode.BOT_MINE, x.GetComponent<CarModeSwitcher>().mode));
+		int laps = raceController.TotalLaps;
+
+		// A bot wins; the player, last on the grid, drives past the two others.
+		Drive(bots[0], 1 + 8 * laps);
+		Assert.Equal(3, raceController.PlayerPos);
+		Drive(player, 4);
+		Assert.Equal(1, raceController.PlayerPos);
+		int money = Global.MoneySystem.GetMoney().Ingame;
+		Drive(player, 8 * laps - 3);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Equal(2, CampaignStateHelper.GetRaceState(race.data).stars);
+		Assert.True(Global.MoneySystem.GetMoney().Ingame > money);
+	}
+
+	// The track vote menu as the menu scene holds it, with its race button prototype.
+	static RacingMenu TrackSelectMenu()
+	{
+		new GameObject("UICamera").AddComponent<Camera>().tag = "MainCamera";
+		GameObject menuObject = new GameObject("TrackSelect");
+		menuObject.SetActive(false);
+		RacingMenu menu = menuObject.AddComponent<RacingMenu>();
+		menu.loadingLogoPrefab = (GameObject)Resources.Load("LoadingLogo", typeof(GameObject));
+		menu.loadingIndicatorPosition = menuObject.transform;
+		menu.raceButtonsParent = menuObject.transform;
+		menu.raceButtonsWindow = menuObject.AddComponent<UIWindow>();
+		menu.buttonsToHide = new GameObject[0];
+		menu.iconPositions = new List<Vector2> { Vector2.zero, Vector2.one };
+		GameObject prototype = (GameObject)Resources.Load("RaceButton", typeof(GameObject));
+		RaceButton button = menu.raceButtonPrototype = prototype.AddComponent<RaceButton>();
+		button.icon = prototype.AddComponent<UISprite>();
+		button.checkbox = prototype.AddComponent<UICheckbox>();
+		button.trackName = prototype.AddComponent<UILocalize>();
+		button.votes = prototype.AddComponent<UILocalize>();
+		button.idleState = prototype.AddComponent<UISprite>();
+		button.votedState = prototype.AddComponent<UISprite>();
+		prototype.AddComponent<UIWindowAnchor>();
+		menuObject.SetActive(true);
+		return menu;
+	}
+
+	[Fact]
+	public void ANetworkRaceConnectsTakesTheVoteAndRunsToTheResults()
+	{
+		BootPastTutorial(this.dataPath);
 		PhotonNetwork.offlineMode = false;
-		matchMaking.ReconnectToGame();
-		PhotonNetwork.offlineMode = true;
-		matchMaking.ReconnectToGame();
-		Assert.Equal(new[] { "failed PHOTON_CONNECTION", "tracks 1,2" }, said);
-		Assert.Equal(1, matchMaking.PlayerCount);
+		Global.instance.mode = RacingMode.NETWORK;
+		RacingMenu menu = TrackSelectMenu();
+		menu.SendMessage("OnShow");
+		Assert.True(PhotonNetwork.connected && PhotonNetwork.inRoom);
+		RaceButton[] buttons = Enumerable.Range(0, menu.transform.childCount).Select(i => menu.transform.GetChild(i).GetComponent<RaceButton>()).Where(x => x != null).ToArray();
+		Assert.Equal(new[] { "track_sandy", "track_nascar" }, buttons.Select(x => x.RaceData.sceneName));
 
-		// The drag track is not available, so it gets no vote; every player voting starts the race.
-		matchMaking.SelectRace(3);
-		Assert.Equal("menu_01", Application.loadedLevelName);
-		matchMaking.SelectRace(2);
-		Assert.Equal(new[] { 0, 1 }, matchMaking.raceStates.Select(x => x.voters.Count));
-		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
+		buttons[1].SendMessage("OnClick");
+		Assert.Equal(new[] { 0, 1 }, Global.MatchMaking.raceStates.Select(x => x.voters.Count));
+		WaypointAgent player = RaceScene("track_nascar");
+		Assert.Equal(MatchMaking.MaxClients, Main.instance.raceController.Cars.Count);
+		Drive(player, 1 + 8 * Main.instance.raceController.TotalLaps);
+		EngineLoop.Step(10);
+		Assert.True(Main.instance.resultsScreen.gameObject.activeSelf);
+		Assert.Single(Global.instance.lastResults, x => x.userId == Global.SocialNetwork.Owner.uid && x.lap == Main.instance.raceController.TotalLaps);
+	}
 
-		matchMaking.CancelGame();
-		Assert.Empty(matchMaking.raceStates);
+	[Fact]
+	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
+	{
+		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
+		Drive(player, 4, 50);
+		Waypoint passed = player.GetTarget(0).prev;
+		Assert.NotNull(passed.restorePoint);
+
+		// The car leaves the road on the way to the next waypoint.
+		player.transform.position = Vector3.Lerp(passed.Position, passed.next.Position, 0.3f) * 1.2f;
+		Input.PressKey(KeyCode.R);
+		EngineLoop.Step();
+		Assert.Equal(passed.restorePoint.transform.position, player.transform.position);
+	}
+
+	[Fact]
+	public void ATimeTrialRecordsALapAndPlaysItAsTheGhost()
+	{
+		BootPastTutorial(this.dataPath);
+		Global.instance.mode = RacingMode.NULL;
+		Main main = BuildRaceScene();
+		// The time trial's scene holds the player's car and the track manager with its recorder and ghost player.
+		GameObject car = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("player_car", typeof(GameObject)));
+		car.GetComponent<CarData>().Car = Global.Server.GetOrCreatePlayerCar();
+		car.GetComponent<CarModeSwitcher>().Init(CarMode.PLAYER_PVP_MINE);
+		GameObject managerObject = new GameObject("TrackManager");
+		managerObject.SetActive(false);
+		TrackManager manager = managerObject.AddComponent<TrackManager>();
+		manager.playerCar = car.GetComponent<WaypointAgent>();
+		manager.raceController = main.raceController;
+		manager.trackRecorder = managerObject.AddComponent<TrackRecorder>();
+		manager.trackPlayer = managerObject.AddComponent<TrackPlayer>();
+		manager.trackPlayer.viewPrototype = ((GameObject)Resources.Load("player_car", typeof(GameObject))).transform;
+		manager.trackPlayer.enabled = false;
+		managerObject.SetActive(true);
+		EngineLoop.Step();
+
+		Drive(manager.playerCar, 1 + 8, 15);
+		TrackData lap = Assert.Single(manager.tracks, x => x.totalTime > 0);
+		Assert.Same(lap, manager.trackPlayer.Track);
+		Assert.InRange(lap.samples.Count, 10, 20);
+		Assert.Equal(lap.samples[0].position, GameObject.FindGameObjectWithTag("Replay").transform.position);
+
+		// After a slower second lap the first stays the ghost, and the next lap is recorded.
+		Drive(manager.playerCar, 8, 20);
+		Assert.Equal(3, manager.tracks.Count);
+		Assert.Same(lap, manager.trackPlayer.Track);
+		Assert.True(manager.tracks[1].totalTime > lap.totalTime);
 	}
 
 	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
