@@ -84,6 +84,7 @@ public class CarModeSwitcher : MonoBehaviour {
 				break;
 
 		case CarMode.PLAYER_DRAG_MINE:
+				Main.instance.Player = this.gameObject;
 				componentsList = dragComponents;
 				collider.enabled = false;
 				break;

@@ -55,7 +55,6 @@ public class DragRacingCar : MonoBehaviour
 		this.nitro = base.GetComponent<CarNitro>();
 		this.rpm = this.idleRpm;
 		this.context = IngameViewModel.instance.Context.DragRacingCar;
-		this.context.model = this;
 		this.context.MaxRpm = this.maxRpm;
 	}
 

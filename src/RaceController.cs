@@ -176,7 +176,7 @@ public class RaceController : MonoBehaviour
 		OnCarPassedLapDetailed.TryCall(c, lapTime);
 		RacingLog.Log("Car: " + c.name + " passed: "+ lapTime);
 		CarModeSwitcher carModeSwitcher = c.GetComponent<CarModeSwitcher>();
-		if (carModeSwitcher.mode == CarMode.PLAYER_PVP_MINE)
+		if (carModeSwitcher.mode == CarMode.PLAYER_PVP_MINE || carModeSwitcher.mode == CarMode.PLAYER_DRAG_MINE)
 		{
 			RacingLog.Log("Player lap: " + lapTime);
 			allLapsTime += lapTime;
