@@ -38,7 +38,7 @@ public class TrackManagerDrag : MonoBehaviour
 		var player = PhotonNetwork.Instantiate("player_car", Vector3.zero, Quaternion.identity, 0);
 		playerCar = player.GetComponent<WaypointAgent>();
 
-		player.GetComponent<CarData>().Car = Global.Server.GetActiveCar();
+		player.GetComponent<CarData>().Car = Global.Server.GetOrCreatePlayerCar();
 		player.GetComponent<CarModeSwitcher>().Init(CarMode.PLAYER_DRAG_MINE);
 		IngameViewModel.instance.Context.DragRacingCar.model = player.GetComponent<DragRacingCar>();
 		Main.instance.dragRacingCamera.SetTarget(player.transform);
