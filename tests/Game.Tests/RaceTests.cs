@@ -203,7 +203,7 @@ public class RaceTests : GameTest
 		TopRacerInfo info = results.topRacerInfoPrefab.AddComponent<TopRacerInfo>();
 		info.carName = info.moneyInfo = info.moneyBonusInfo = info.timeInfo = info.bestLapInfo = info.xpInfo = info.xpBonusInfo = info.nameInfo = info.posInfo = results.topRacerInfoPrefab.AddComponent<Text>();
 		info.positionView = results.topRacerInfoPrefab;
-		results.raceResultsProcessor = results.gameObject.AddComponent<RaceResultsProcessor>();
+		results.raceResultsProcessor = mainObject.AddComponent<RaceResultsProcessor>();
 
 		TrackManagerQuickRace quickRace = mainObject.AddComponent<TrackManagerQuickRace>();
 		quickRace.raceController = raceController;

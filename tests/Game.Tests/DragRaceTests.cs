@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The drag race: the competition menu's drag mode, from the start lights to the results.
+public class DragRaceTests : GameTest
+{
+	[Fact]
+	public void ADragRaceRunsFromTheLightsToTheFinishAndPaysItsRewardsForItsTime()
+	{
+		// A player past the tutorial clicks the competition menu's drag race.
+		Application.platform = RuntimePlatform.Android;
+		GamePlayer.CreateGlobal(this.dataPath).isTutorialEnabled = false;
+		bool initDone = false;
+		Global.CallAfterInit(() => initDone = true);
+		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
+		new CompetitionModeContext { RacingMode = RacingMode.DRAG_RACE }.OnClickPlay();
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_dragScene", 100));
+
+		// The drag track: the race scene's Main with the drag manager and camera, the finish line
+		// 100 m down the strip from the start, and the car's drag parts in the "player_car" prefab.
+		Main main = RaceTests.BuildRaceScene();
+		GameObject prefab = (GameObject)Resources.Load("player_car", typeof(GameObject));
+		DragRacingCar dragCar = prefab.AddComponent<DragRacingCar>();
+		dragCar.enabled = false;
+		prefab.GetComponent<CarModeSwitcher>().dragComponents = new List<Behaviour> { dragCar };
+		main.dragRacingCamera = new GameObject("DragCamera").AddComponent<DragRacingCamera>();
+		main.dragRacingCamera.distance = 6f;
+		main.dragRacingCamera.height = 2f;
+		main.trackManagerDrag = main.gameObject.AddComponent<TrackManagerDrag>();
+		main.trackManagerDrag.raceController = main.raceController;
+		Transform start = main.routeSwitcher.activeRoute.startPositions[0].transform;
+		main.trackManagerDrag.finish = new GameObject("Finish").transform;
+		main.trackManagerDrag.finish.position = start.position + start.forward * 100f;
+		main.trackManagerDrag.finish.rotation = start.rotation;
+		int money = Global.MoneySystem.GetMoney().Ingame;
+		int exp = Global.UserProfile.player.Exp;
+
+		// The HUD's gas button, held from the lights to the finish.
+		Assert.True(EngineLoop.RunUntil(() => main.raceController.IsInRace, 500));
+		IngameViewModel.instance.Context.DragRacingCar.OnPressGas();
+		Assert.True(EngineLoop.RunUntil(() => !main.raceController.IsInRace, 2000));
+		EngineLoop.Step(10);
+		Assert.True(main.resultsScreen.gameObject.activeSelf);
+		RaceResult result = Assert.Single(Global.instance.lastResults);
+		// 100 m from a standing start in first gear; first place on track_drag pays 300 and 30 XP.
+		Assert.InRange(result.time, 5f, 10f);
+		Assert.Equal((money + 300, exp + 30), (Global.MoneySystem.GetMoney().Ingame, (int)Global.UserProfile.player.Exp));
+		Assert.InRange(Vector3.Distance(main.dragRacingCamera.transform.position, main.player.transform.position), 5f, 7f);
+	}
+}
