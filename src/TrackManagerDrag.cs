@@ -30,8 +30,8 @@ public class TrackManagerDrag : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The HUD's buttons drive the car through the context's model, so it is set before the
-	/// lights run.
+	/// The drag HUD's buttons call the car through the context's model, which is set as soon as the
+	/// car exists.
 	/// </summary>
 	void Init()
 	{
