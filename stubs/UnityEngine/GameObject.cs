@@ -401,13 +401,12 @@ namespace UnityEngine
 					{
 						f.SetValue(c, mapped);
 					}
-					else if (value is Object[] || value is System.Collections.IList && f.FieldType.IsGenericType)
+					else if (value is Object[])
 					{
-						// Each copy gets its own array or list, as Unity serializes them per object.
-						System.Collections.IList items = value is Array ? (System.Collections.IList)((Array)value).Clone() : (System.Collections.IList)Activator.CreateInstance(value.GetType(), value);
-						for (int i = 0; i < items.Count; i++)
+						Object[] items = (Object[])((Object[])value).Clone();
+						for (int i = 0; i < items.Length; i++)
 						{
-							if (items[i] is Object && map.TryGetValue((Object)items[i], out mapped))
+							if (items[i] != null && map.TryGetValue(items[i], out mapped))
 							{
 								items[i] = mapped;
 							}

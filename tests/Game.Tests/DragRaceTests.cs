@@ -9,11 +9,7 @@ public class DragRaceTests : GameTest
 	public void ADragRaceRunsFromTheLightsToTheFinishAndPaysItsRewardsForItsTime()
 	{
 		// A player past the tutorial clicks the competition menu's drag race.
-		Application.platform = RuntimePlatform.Android;
-		GamePlayer.CreateGlobal(this.dataPath).isTutorialEnabled = false;
-		bool initDone = false;
-		Global.CallAfterInit(() => initDone = true);
-		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
+		RaceTests.BootPastTutorial(this.dataPath);
 		new CompetitionModeContext { RacingMode = RacingMode.DRAG_RACE }.OnClickPlay();
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_dragScene", 100));
 

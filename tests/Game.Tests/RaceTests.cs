@@ -214,7 +214,7 @@ public class RaceTests : GameTest
 
 	// A player past the tutorial starts a race of the mode on the track, as its menu does.
 	// A player past the tutorial, on a phone.
-	static void BootPastTutorial(string dataPath)
+	public static void BootPastTutorial(string dataPath)
 	{
 		Application.platform = RuntimePlatform.Android;
 		GamePlayer.CreateGlobal(dataPath).isTutorialEnabled = false;
