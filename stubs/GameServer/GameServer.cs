@@ -60,33 +60,32 @@ public class GameServer
 	{
 		while (this.listener.IsListening)
 		{
-			HttpListenerContext context;
 			try
 			{
-				context = this.listener.GetContext();
+				HttpListenerContext context = this.listener.GetContext();
+				MemoryStream request = new MemoryStream();
+				context.Request.InputStream.CopyTo(request);
+				string path = context.Request.Url.AbsolutePath;
+				byte[] answer;
+				lock (this)
+				{
+					answer = context.Request.HttpMethod == "GET"
+						? (path.StartsWith("/racing/") && path.EndsWith(".unity3d") ? new byte[0] : null)
+						: this.Answer(path.Substring(path.LastIndexOf('/') + 1), request.ToArray());
+				}
+				Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url + (answer == null ? " not found" : ""));
+				context.Response.StatusCode = answer == null ? 404 : 200;
+				if (answer != null)
+				{
+					context.Response.OutputStream.Write(answer, 0, answer.Length);
+				}
+				context.Response.Close();
 			}
 			catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
 			{
 				// Closed by Stop.
 				return;
 			}
-			MemoryStream request = new MemoryStream();
-			context.Request.InputStream.CopyTo(request);
-			string path = context.Request.Url.AbsolutePath;
-			byte[] answer;
-			lock (this)
-			{
-				answer = context.Request.HttpMethod == "GET"
-					? (path.StartsWith("/racing/") && path.EndsWith(".unity3d") ? new byte[0] : null)
-					: this.Answer(path.Substring(path.LastIndexOf('/') + 1), request.ToArray());
-			}
-			Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url + (answer == null ? " not found" : ""));
-			context.Response.StatusCode = answer == null ? 404 : 200;
-			if (answer != null)
-			{
-				context.Response.OutputStream.Write(answer, 0, answer.Length);
-			}
-			context.Response.Close();
 		}
 	}
 

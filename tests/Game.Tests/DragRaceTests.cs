@@ -19,7 +19,7 @@ public class DragRaceTests : GameTest
 		GameObject prefab = (GameObject)Resources.Load("player_car", typeof(GameObject));
 		DragRacingCar dragCar = prefab.AddComponent<DragRacingCar>();
 		dragCar.enabled = false;
-		prefab.GetComponent<CarModeSwitcher>().dragComponents = new List<Behaviour> { dragCar };
+		prefab.GetComponent<CarModeSwitcher>().dragComponents = new List<Behaviour> { prefab.GetComponent<WaypointAgent>(), dragCar };
 		main.dragRacingCamera = new GameObject("DragCamera").AddComponent<DragRacingCamera>();
 		main.dragRacingCamera.distance = 6f;
 		main.dragRacingCamera.height = 2f;

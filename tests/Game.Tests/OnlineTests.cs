@@ -84,7 +84,7 @@ public class OnlineTests : GameTest, IDisposable
 		car.AddComponent<GroupTransparency>();
 		car.AddComponent<WaypointAgent>();
 		GameObject label = new GameObject("Label");
-		label.AddComponent<UILabel>();
+		label.AddComponent<UnityEngine.UI.Text>();
 		label.transform.parent = car.transform;
 		car.AddComponent<Widget3dSpawner>().widgetGameObj = label;
 		return car;

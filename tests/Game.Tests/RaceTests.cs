@@ -215,7 +215,6 @@ public class RaceTests : GameTest
 		}
 	}
 
-	// A player past the tutorial starts a race of the mode on the track, as its menu does.
 	// A player past the tutorial, on a phone.
 	public static void BootPastTutorial(string dataPath)
 	{
