@@ -336,21 +336,15 @@ public class MenuTests : GameTest
 		return screens;
 	}
 
-	// A tutorial race as its scene ends it: the player's car crosses the line first, the race controller
-	// reports the race complete to the results processor, and the results screen loads the menu.
+	// A tutorial race as its scene runs it: the player drives to the finish ahead of the bots, and the
+	// results screen's OK goes back to the menu.
 	static void WinTutorialRace(string track)
 	{
-		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
-		Main main = RaceTests.RaceMain();
-		main.gameObject.AddComponent<RaceResultsProcessor>();
-		GameObject car = new GameObject("car");
-		car.AddComponent<CarData>().Car = Global.Server.GetActiveCar();
-		int viewId = car.AddComponent<PhotonView>().viewID;
-		EngineLoop.Step();
-		Global.instance.globalPhotonConnector.CallRegisterFinish(new RaceResult { userId = Global.SocialNetwork.Owner.uid, name = "Racer", time = 60f, viewId = viewId, lap = 1, lapTime = 60f });
-		Global.instance.lastResults.Add(new RaceResult { userId = "bot", name = "Bot", time = 70f, viewId = viewId + 100, lap = 1, lapTime = 70f });
-		main.raceController.OnRaceComplete();
-		Global.LevelLoader.LoadMenu();
+		WaypointAgent player = RaceTests.RaceScene(track);
+		RaceTests.Drive(player, 1 + 8 * Main.instance.raceController.TotalLaps);
+		EngineLoop.Step(10);
+		// What the OK button's listener runs.
+		Main.instance.resultsScreen.SendMessage("ExitToMenu");
 		EngineLoop.Step();
 	}
 

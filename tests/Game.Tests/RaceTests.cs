@@ -226,7 +226,7 @@ public class RaceTests : GameTest
 	}
 
 	// The track's scene is loaded and holds its objects; the start lights run until the race begins.
-	static WaypointAgent RaceScene(string track)
+	internal static WaypointAgent RaceScene(string track)
 	{
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == track + "Scene", 100));
 		Main main = BuildRaceScene();
@@ -386,9 +386,11 @@ public class RaceTests : GameTest
 		Assert.True(manager.tracks[1].totalTime > lap.totalTime);
 	}
 
-	// A race scene's Main with its RaceController.
-	internal static Main RaceMain()
+	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
+	// the PickupsManager that the master spawns with the given kinds of items.
+	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
 	{
+		PhotonNetwork.offlineMode = true;
 		GameObject mainObject = new GameObject("Main");
 		mainObject.SetActive(false);
 		Main main = mainObject.AddComponent<Main>();
@@ -398,15 +400,6 @@ public class RaceTests : GameTest
 		main.raceController.startLight = mainObject.AddComponent<StartLight>();
 		main.raceController.startLight.lights = new List<GameObject>();
 		mainObject.SetActive(true);
-		return main;
-	}
-
-	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
-	// the PickupsManager that the master spawns with the given kinds of items.
-	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
-	{
-		PhotonNetwork.offlineMode = true;
-		RaceMain();
 		for (int i = 0; i < points; i++)
 		{
 			GameObject point = new GameObject("Point" + i);
