@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The menu's jobs (car shop, XP, cards, screens, quality) and a car's nitro; tests build only the scene objects a path reads.
+// The menu's jobs (car shop, XP, cards, screens, quality, tutorial, campaign, options, bank, repair, level loads) and a car's nitro; tests build only the scene objects a path reads.
 public class MenuTests : GameTest
 {
 	// MainMenuManager's Awake needs the whole menu scene, so it sleeps on an inactive object holding
@@ -762,6 +762,7 @@ public class MenuTests : GameTest
 		repair.Init();
 		repair.Process();
 		Assert.InRange(durability.CurDamage, 33f, 34f);
+		// The next purchase or race saves the profile.
 		Global.Server.Save();
 		EngineLoop.Step(200);
 
@@ -788,11 +789,12 @@ public class MenuTests : GameTest
 		Global.LevelLoader.LoadMenu();
 		EngineLoop.Step();
 		Assert.Equal("menu.ogg", ((MusicData)activeTrack.GetValue(Global.instance.musicPlayer)).filename);
+		TextWriter console = System.Console.Out;
 		StringWriter output = new StringWriter();
 		System.Console.SetOut(output);
 		Global.AdsController.TryShowAds();
 		EngineLoop.Step();
-		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		System.Console.SetOut(console);
 		Assert.Contains("Trying to show ads", output.ToString());
 	}
 }
