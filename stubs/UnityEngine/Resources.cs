@@ -9,8 +9,16 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
+		// An asset already loaded under the path, of whatever type, is the one found there.
 		public static Object Load(string path)
 		{
+			foreach (KeyValuePair<(string, Type), Object> asset in loaded)
+			{
+				if (asset.Key.Item1 == path && asset.Value)
+				{
+					return asset.Value;
+				}
+			}
 			return Load(path, null);
 		}
 

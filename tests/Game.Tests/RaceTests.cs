@@ -43,6 +43,13 @@ public class RaceTests : GameTest
 		return go.AddComponent<T>();
 	}
 
+	static Transform Child(string name, Transform parent)
+	{
+		Transform child = new GameObject(name).transform;
+		child.parent = parent;
+		return child;
+	}
+
 	// The "player_car" prefab: the car's components with their inspector values. The behaviours
 	// that CarModeSwitcher turns on for the car's role sleep until then.
 	internal static GameObject PlayerCarPrefab()
@@ -60,7 +67,7 @@ public class RaceTests : GameTest
 		car.AddComponent<CarPickupProcess>();
 		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
 		driving.enabled = false;
-		car.AddComponent<PlayerInputHandler>().nitro = car.AddComponent<CarNitro>();
+		CarNitro nitro = car.AddComponent<PlayerInputHandler>().nitro = car.AddComponent<CarNitro>();
 		car.AddComponent<SyncronizeInput>();
 		CarModeSwitcher modeSwitcher = car.AddComponent<CarModeSwitcher>();
 		WaypointAgent agent = car.AddComponent<WaypointAgent>();
@@ -83,7 +90,64 @@ public class RaceTests : GameTest
 		modeSwitcher.playerPvpMineComponents = new List<Behaviour> { agent };
 		modeSwitcher.replayComponents = new List<Behaviour>();
 		modeSwitcher.botComponents = new List<Behaviour> { agent, bot };
+		durability.carModeSwitcher = modeSwitcher;
+		driving.FrontLeftWheel = bot.FrontLeftWheel;
+		driving.FrontRightWheel = bot.FrontRightWheel;
+		driving.BackLeftWheel = Ui<WheelCollider>("BackLeftWheel", car.transform);
+		driving.BackRightWheel = Ui<WheelCollider>("BackRightWheel", car.transform);
+		driving.TorqueCoeffCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
+		driving.SteeringSpeedVal = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
+		nitro.carMode = modeSwitcher;
+		nitro.carSyncData = bot.carSyncData;
+		car.AddComponent<CarParameterConverter>();
+
+		// The body is built by CarConstructor from the model's body prefab, under bodyParent.
+		CarConstructor constructor = car.AddComponent<CarConstructor>();
+		constructor.carData = carData;
+		constructor.modeSwitcher = modeSwitcher;
+		constructor.bodyParent = Child("BodyParent", car.transform);
+		Child("bodySpring", car.transform);
+		constructor.carVisibleSwitcher = car.AddComponent<CarVisibleSwitcher>();
+		car.AddComponent<CarVisibleHelper>();
+		constructor.decals = car.AddComponent<DecalCustomization>();
+		constructor.carDecalsTextures = new List<Texture> { (Texture)Resources.Load("decal_empty", typeof(Texture)) };
+		constructor.carBaseMaterials = new[] { (Material)Resources.Load("car_body", typeof(Material)), (Material)Resources.Load("car_parts", typeof(Material)) };
+		constructor.cubemapLoader = car.AddComponent<JpegCubemapLoader>();
+		constructor.rearFlareRacing = (GameObject)Resources.Load("RearFlareRacing", typeof(GameObject));
+		constructor.rearFlareRacing.AddComponent<FixedSizeFlare>();
+		PaintCustomization paint = constructor.colors = Customization<PaintCustomization>(constructor);
+		paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
+		Customization<CarVisualPartsCustomization>(constructor);
+		car.AddComponent<NitroEffectToggle>();
 		return car;
+	}
+
+	static T Customization<T>(CarConstructor constructor) where T : BaseVisualCustomization
+	{
+		T customization = constructor.gameObject.AddComponent<T>();
+		customization.constructor = constructor;
+		customization.carData = constructor.carData;
+		customization.carMode = constructor.modeSwitcher;
+		return customization;
+	}
+
+	// The car models' bodies as the project's Resources hold them: the body mesh, the part and wheel
+	// locators, the light points and the model's tuning setup.
+	internal static void CarBodies()
+	{
+		foreach (S.CarModel model in Enum.GetValues(typeof(S.CarModel)))
+		{
+			GameObject prefab = (GameObject)Resources.Load(model.ToString(), typeof(GameObject));
+			CarPrefab body = prefab.AddComponent<CarPrefab>();
+			body.body = Child("body", prefab.transform).gameObject;
+			body.body.AddComponent<MeshFilter>();
+			body.body.AddComponent<MeshRenderer>();
+			body.spoiler = Child("spoiler", prefab.transform);
+			body.wheelsList = new CarPrefab.WheelsList { fl = Child("fl", prefab.transform), fr = Child("fr", prefab.transform), rl = Child("rl", prefab.transform), rr = Child("rr", prefab.transform) };
+			body.rearFlares = new[] { Child("rearFlare", prefab.transform) };
+			body.turboLights = new Transform[0];
+			prefab.AddComponent<CarTuningSetup>().carModel = model;
+		}
 	}
 
 	// A looped route of eight waypoints round a circle, the start at the first, a restore point at
@@ -132,6 +196,7 @@ public class RaceTests : GameTest
 	internal static Main BuildRaceScene()
 	{
 		PlayerCarPrefab();
+		CarBodies();
 		BuildRoute();
 		GameObject camera = new GameObject("DefaultCamera");
 		camera.tag = "DefaultCamera";
@@ -248,6 +313,7 @@ public class RaceTests : GameTest
 	{
 		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
 		RaceController raceController = Main.instance.raceController;
+		Assert.True(Global.MusicPlayer.enabled);
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
 		Drive(player, 1 + 8 * 3);
@@ -258,6 +324,8 @@ public class RaceTests : GameTest
 		Assert.Equal(3, Global.instance.lastResults.Count);
 		S.RaceTime time = Assert.Single(Global.UserProfile.raceTimes);
 		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
+		// The race wore the car.
+		Assert.True(player.GetComponent<CarDurabilityModel>().GetDamagePercent() > 0f);
 	}
 
 	[Fact]
