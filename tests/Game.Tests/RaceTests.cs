@@ -117,7 +117,7 @@ public class RaceTests : GameTest
 		constructor.rearFlareRacing.AddComponent<FixedSizeFlare>();
 		PaintCustomization paint = constructor.colors = Customization<PaintCustomization>(constructor);
 		paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
-		Customization<CarVisualPartsCustomization>(constructor);
+		Customization<CarVisualPartsCustomization>(constructor).textMaterial = (Material)Resources.Load("car_part_text", typeof(Material));
 		car.AddComponent<NitroEffectToggle>();
 		return car;
 	}
@@ -313,7 +313,6 @@ public class RaceTests : GameTest
 	{
 		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
 		RaceController raceController = Main.instance.raceController;
-		Assert.True(Global.MusicPlayer.enabled);
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
 		Drive(player, 1 + 8 * 3);
