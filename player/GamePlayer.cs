@@ -1,5 +1,5 @@
 // The start: plays the Unity player's part. It builds the first scene's Global object, runs frames and
-// hands each typed line to the game's DebugConsole ("key NAME" presses that key for one frame).
+// hands each typed line to the game's DebugConsole ("key NAME..." presses those keys in one frame).
 using System;
 using System.IO;
 using System.Reflection;
@@ -77,13 +77,18 @@ public static class GamePlayer
 		bool initDone = false;
 		Global.CallAfterInit(() => initDone = true);
 		EngineLoop.RunUntil(() => initDone, 1000);
-		Console.WriteLine("Profile: level " + Global.UserProfile.player.Level + ", exp " + Global.UserProfile.player.Exp);
+		// A refused start (e.g. the server refuses the signature) never finishes init and loads no profile.
+		Console.WriteLine(initDone ? "Profile: level " + Global.UserProfile.player.Level + ", exp " + Global.UserProfile.player.Exp : "Boot failed: the game's init did not finish");
 		return initDone;
 	}
 
 	public static void Main(string[] args)
 	{
-		Boot(args.Length > 0 ? args[0] : "gamedata", Array.IndexOf(args, "online") > 0);
+		if (!Boot(args.Length > 0 ? args[0] : "gamedata", Array.IndexOf(args, "online") > 0))
+		{
+			Environment.ExitCode = 1;
+			return;
+		}
 		string line = null;
 		bool endOfInput = false;
 		Thread reader = null;
@@ -111,13 +116,25 @@ public static class GamePlayer
 
 	static void RunLine(string line)
 	{
-		if (line.StartsWith("key "))
+		// As the Unity player does with a script's exception, a line that fails is logged and the program goes on.
+		try
 		{
-			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), line.Substring(4).Trim(), true));
+			if (line.StartsWith("key "))
+			{
+				string[] names = line.Substring(4).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				foreach (KeyCode key in Array.ConvertAll(names, name => (KeyCode)Enum.Parse(typeof(KeyCode), name, true)))
+				{
+					Input.PressKey(key);
+				}
+			}
+			else if (line.Length > 0)
+			{
+				DebugConsole.Execute(line);
+			}
 		}
-		else if (line.Length > 0)
+		catch (Exception e)
 		{
-			DebugConsole.Execute(line);
+			Debug.LogError(line + ": " + e.Message);
 		}
 	}
 }

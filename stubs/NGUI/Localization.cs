@@ -1,4 +1,4 @@
-// Stand-in for NGUI: Localization (`key = value` lines of the language's text file under Resources) and UILocalize
+// Stand-in for NGUI: Localization (`key = value` lines of the language's text file under Resources, the choice kept in PlayerPrefs) and UILocalize
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,6 +33,7 @@ public class Localization : MonoBehaviour
 			if (value != this.mLanguage)
 			{
 				this.Load(value);
+				PlayerPrefs.SetString("Language", value);
 				// Tells the UI, as NGUI does, so that each label takes the new language.
 				foreach (GameObject go in EngineLoop.objects.ToArray())
 				{
@@ -51,7 +52,7 @@ public class Localization : MonoBehaviour
 		{
 			mInstance = this;
 		}
-		this.Load("English");
+		this.Load(PlayerPrefs.GetString("Language", "English"));
 	}
 
 	public string Get(string key)

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -8,15 +9,17 @@ public class BootTests : GameTest
 	[Fact]
 	public void FirstStartCreatesTheProfileAndTheNextStartReadsIt()
 	{
-		Assert.True(GamePlayer.Boot(this.dataPath));
+		// The start reads typed lines to their end: one that fails is answered and the next one runs; Shift+] in one frame adds real money.
+		TextReader input = Console.In;
+		Console.SetIn(new StringReader("set_exp\nkey NoSuchKey\nkey LeftShift RightBracket\nset_exp 500\nsave\n"));
+		GamePlayer.Main(new string[] { this.dataPath });
+		Console.SetIn(input);
 		Assert.IsType<ServerLocal>(Global.Server);
 		// Global woke in the menu scene, so the music is the menu's.
 		MusicData track = (MusicData)typeof(MusicPlayer).GetField("activeTrack", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Global.instance.musicPlayer);
 		Assert.Equal("menu.ogg", track.filename);
 		Assert.Equal(S.CarModel.MERCEDES_S65_AMG_COUPE, Global.UserProfile.activeCar);
-		DebugConsole.Execute("set_exp 500");
-		DebugConsole.Execute("save");
-		EngineLoop.Step(200);
+		Assert.Equal(1000, Global.MoneySystem.GetMoney().Real);
 		Assert.True(File.Exists(Path.Combine(this.dataPath, "gamedata7.bin")));
 
 		EngineLoop.Reset();

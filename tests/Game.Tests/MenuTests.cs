@@ -348,19 +348,19 @@ public class MenuTests : GameTest
 		EngineLoop.Step();
 	}
 
-	// Clicks through the tutorial window's pages; the last click runs the stage's callback.
-	static TutorialPopupWindow ReadTutorialWindow(ScreensManager screens, string label)
+	// Clicks through the tutorial window's pages and returns them; the last click runs the stage's callback.
+	static List<string> ReadTutorialWindow(ScreensManager screens, string label)
 	{
 		EngineLoop.Step(2);
 		TutorialPopupWindow window = screens.centerAnchor.GetComponentsInChildren<TutorialPopupWindow>().Last();
 		Assert.Equal(label, window.headerText.text);
-		string page = null;
-		while (window && window.infoText.text != page)
+		List<string> pages = new List<string>();
+		while (window && window.infoText.text != pages.LastOrDefault())
 		{
-			page = window.infoText.text;
+			pages.Add(window.infoText.text);
 			window.okButton.SendMessage("OnClick");
 		}
-		return window;
+		return pages;
 	}
 
 	[Fact]
@@ -378,10 +378,10 @@ public class MenuTests : GameTest
 		EngineLoop.Step(2);
 
 		TutorialPopupWindow greeting = screens.centerAnchor.GetComponentInChildren<TutorialPopupWindow>();
-		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_LABEL", greeting.headerText.text);
-		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_INFO_1", greeting.infoText.text);
+		Assert.Equal("Welcome", greeting.headerText.text);
+		Assert.Equal("Welcome! Here is a car for your first race.", greeting.infoText.text);
 		greeting.okButton.SendMessage("OnClick");
-		Assert.Equal("UI_TUTORIAL_FIRST_GREETING_INFO_2", greeting.infoText.text);
+		Assert.Equal("Win races to earn money and buy your own car.", greeting.infoText.text);
 		greeting.okButton.SendMessage("OnClick");
 		Assert.Equal(RacingMode.TUTORIAL_RACE, Global.instance.mode);
 		Assert.True(Global.TutorialManager.IsFirstRace());
@@ -389,23 +389,24 @@ public class MenuTests : GameTest
 		WinTutorialRace("track_nascar");
 		screens = TutorialMenu();
 		Global.TutorialManager.UpdateTutorial();
-		ReadTutorialWindow(screens, "UI_TUTORIAL_FIRST_RACE_COMPLETE_LABEL");
-		ReadTutorialWindow(screens, "UI_TUTORIAL_CAR_SHOP_LABEL");
+		ReadTutorialWindow(screens, "Race done");
+		// The texts the code formats show their values: the dearest class E car's price in the settings, the car bought.
+		Assert.Equal("Here is 15000 to buy your own car in the car shop.", ReadTutorialWindow(screens, "Car shop")[0]);
 		// The shop's pick and the confirm window of its buy button.
 		Preview(S.CarModel.NUM1_PLAYER_CLASS1);
 		CarPurchaseManager.instance.ProcessCarPurchase(S.CarModel.NUM1_PLAYER_CLASS1, MONEY_TYPE.INGAME);
-		ReadTutorialWindow(screens, "UI_TUTORIAL_CAR_FIRST_LABEL");
-		ReadTutorialWindow(screens, "UI_TUTORIAL_CONSUMABLE_LABEL");
+		Assert.Equal("Car 1, class 1 is yours now. Let's race!", ReadTutorialWindow(screens, "Your car")[0]);
+		ReadTutorialWindow(screens, "Nitro");
 		// The nitro shop's article and its confirm window.
 		NitroConsumableContext nitro = MainMenuContext.instance.NitroConsumable;
 		nitro.NitroArticles.GetItem(0).Buy();
 		nitro.model.OnBuyConfirm();
-		ReadTutorialWindow(screens, "UI_TUTORIAL_CONSUMABLE_LABEL");
+		ReadTutorialWindow(screens, "Nitro");
 
 		WinTutorialRace("track_sandy");
 		screens = TutorialMenu();
 		Global.TutorialManager.UpdateTutorial();
-		ReadTutorialWindow(screens, "UI_TUTORIAL_UPGRADE_LABEL");
+		ReadTutorialWindow(screens, "Upgrades");
 		// The garage's buy button for the first upgrade and its confirm window.
 		CarTuningManager tuning = grgCar.instance.carTuningMng;
 		tuning.OnBuyPart += (element, moneyType, level) => tuning.BuyPart(element, moneyType, level);
@@ -417,7 +418,7 @@ public class MenuTests : GameTest
 		levelUp.GetComponentInChildren<CardButton>().SendMessage("OnClick");
 		EngineLoop.Step(120);
 		levelUp.okButton.SendMessage("OnClick");
-		ReadTutorialWindow(screens, "UI_TUTORIAL_COMPLETE_LABEL");
+		ReadTutorialWindow(screens, "Well done");
 		Assert.False(Global.TutorialManager.IsTutorialActive());
 		EngineLoop.Step(200);
 
@@ -705,6 +706,37 @@ public class MenuTests : GameTest
 		Assert.True(menu.Options.MuteMusic);
 		Assert.True(MusicPlayer.muteMusic);
 		MusicPlayer.muteMusic = false;
+	}
+
+	// A label of the scene with the key of its text.
+	static UILabel Label(string key)
+	{
+		GameObject go = new GameObject("Label");
+		UILabel label = go.AddComponent<UILabel>();
+		go.AddComponent<UILocalize>().key = key;
+		EngineLoop.Step();
+		return label;
+	}
+
+	[Fact]
+	public void TheLanguageChosenInTheSettingsShowsAtOnceAndAfterARestart()
+	{
+		GamePlayer.Boot(this.dataPath);
+		MainMenuManager.instance = Menu().gameObject;
+		GameObject window = new GameObject("Settings");
+		window.SetActive(false);
+		SettingsWindowManager settings = window.AddComponent<SettingsWindowManager>();
+		settings.btnLclEnglish = new GameObject("English");
+		settings.btnLclRussian = new GameObject("Russian");
+		window.SetActive(true);
+		UILabel label = Label("UI_LABEL_DAILY_RACE");
+		Assert.Equal("Daily race", label.text);
+		settings.btnLclRussian.SendMessage("OnClick");
+		Assert.Equal("Гонка дня", label.text);
+
+		EngineLoop.Reset();
+		GamePlayer.Boot(this.dataPath);
+		Assert.Equal("Гонка дня", Label("UI_LABEL_DAILY_RACE").text);
 	}
 
 	[Fact]

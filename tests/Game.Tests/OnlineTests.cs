@@ -49,6 +49,13 @@ public class OnlineTests : GameTest, IDisposable
 		Assert.False(File.Exists(Path.Combine(this.dataPath, "gamedata7.bin")));
 	}
 
+	[Fact]
+	public void ABootTheServerRefusesFails()
+	{
+		Environment.SetEnvironmentVariable("GAME_SIGNATURE_KEY", Convert.ToHexString(RandomNumberGenerator.GetBytes(16)));
+		Assert.False(GamePlayer.Boot(this.dataPath, true));
+	}
+
 	static LeaderRecordContext Only(EZData.Collection<LeaderRecordContext> rows)
 	{
 		Assert.Equal(1, rows.Count);
