@@ -15,11 +15,14 @@ public class SyncronizeInput : Photon.MonoBehaviour
 
 	/// <summary>
 	/// Takes the control from the local player (at the finish): the input handler stops and holds
-	/// the car with the hand brake, which the next sync passes on.
+	/// the car with the hand brake, which the next sync passes on. The handler is handed the car,
+	/// as a handler that never started (asleep in the car's role) has none.
 	/// </summary>
 	public void BlockInput()
 	{
-		base.GetComponent<PlayerInputHandler>().BlockInput();
+		PlayerInputHandler inputHandler = base.GetComponent<PlayerInputHandler>();
+		inputHandler.car = this.car;
+		inputHandler.BlockInput();
 	}
 
 	private void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

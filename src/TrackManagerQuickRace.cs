@@ -54,7 +54,9 @@ public class TrackManagerQuickRace : MonoBehaviour
     void Init()
     {
         var replayRequest = new S.ReplayRequest();
-        replayRequest.laps = raceController.TotalLaps;
+        // The laps RaceController sets at the lights, from the class of the race's one car and the
+        // track; they are not set yet here.
+        replayRequest.laps = GameSettings.instance.GetLapsByCarClass(Global.Server.GetOrCreatePlayerCar().GetCarClass()) + GameSettings.instance.GetLapsByScene(Global.instance.loadedLevelName);
         replayRequest.trackName = Global.instance.loadedLevelName;
         Global.Server.RequestReplay(replayRequest, onReplayReady);
     }
@@ -76,6 +78,14 @@ public class TrackManagerQuickRace : MonoBehaviour
         var carTransforms = raceController.Cars.Select(car => car.transform);
 
         raceController.routeSwitcher.activeRoute.SetupCarPositions(carTransforms.ToList());
+
+        // Each replay is played as a ghost by its own copy of the track player.
+        foreach (var replay in replays)
+        {
+            var trackPlayer = Instantiate(trackPlayerPrototype) as TrackPlayer;
+            trackPlayer.Track = replay;
+            trackPlayers.Add(trackPlayer);
+        }
     }
 
     void OnRaceControllerReady()
@@ -95,6 +105,7 @@ public class TrackManagerQuickRace : MonoBehaviour
     void OnRaceComplete()
     {
         trackRecorder.StopTrack();
+        currentTrack.laps = raceController.TotalLaps;
 
         Global.Server.WriteReplay(currentTrack);
         // Time is stored in milliseconds for the profile, while totalTime elsewhere is in seconds.

@@ -251,9 +251,9 @@ public class WaypointAgent : Photon.MonoBehaviour {
         Waypoint prev = lastVisitedWaypoint.GetPrevReached(carCollider, reachWaypointDistance );
         if (prev != null) {
             RacingLog.Log("Prev wp reached. Requesting orient for " + prev);
-            // A dot product of 0 or more means the car faces the waypoint it has fallen back to,
-            // so it is driving backwards.
-            if (IsCarOrientedToWaypoint(carCollider, prev, 0)) {
+            // A negative dot product means the car faces away from the waypoint it has fallen back
+            // behind, so it is driving backwards.
+            if (!IsCarOrientedToWaypoint(carCollider, prev, 0)) {
                 wrongWayInfo.ToggleWrongWay(true);
                 isWrongWay = true;
             }

@@ -157,6 +157,36 @@ public class OnlineTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void AQuickRaceFinishedIsTheGhostOfTheNextQuickRaceOnThatTrack()
+	{
+		RaceTests.BootPastTutorial(this.dataPath, true);
+		Global.UserProfile.SetActiveCar(Global.TutorialManager.tutorialCar);
+		Global.UserProfile.cars.Add(Global.Server.CreateDefaultCar(Global.UserProfile.activeCar));
+		// The quick race button, twice; the results screen's button goes back to the menu between.
+		for (int race = 0; race < 2; race++)
+		{
+			Global.instance.mode = RacingMode.QUICK_RACE;
+			Global.MatchMaking.StartRaceImmediately("track_nascar");
+			WaypointAgent player = RaceTests.RaceScene("track_nascar");
+			Assert.Equal(race, GameObject.FindGameObjectsWithTag("Replay").Length);
+			if (race == 0)
+			{
+				RaceTests.Drive(player, 1 + 8 * Main.instance.raceController.TotalLaps, 5);
+				EngineLoop.Step(10);
+				Global.LevelLoader.LoadMenu();
+				EngineLoop.Step();
+			}
+		}
+
+		GameObject ghost = GameObject.FindGameObjectWithTag("Replay");
+		Assert.Equal(Global.SocialNetwork.Owner.FullName, ghost.GetComponent<Widget3dSpawner>().widgetGameObj.GetComponent<UnityEngine.UI.Text>().text);
+		// The ghost sets off from the grid place the first race began on, along its path.
+		Assert.Equal(Main.instance.player.transform.position, ghost.transform.position);
+		EngineLoop.Step(20);
+		Assert.True(ghost.GetComponent<Rigidbody>().velocity.magnitude > 1f);
+	}
+
+	[Fact]
 	public void AReplayWrittenAtALapsEndIsTheGhostOfTheNextRaceOnThatTrack()
 	{
 		Assert.True(GamePlayer.Boot(this.dataPath, true));

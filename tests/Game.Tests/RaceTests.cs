@@ -67,8 +67,9 @@ public class RaceTests : GameTest
 		car.AddComponent<CarPickupProcess>();
 		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
 		driving.enabled = false;
-		CarNitro nitro = car.AddComponent<PlayerInputHandler>().nitro = car.AddComponent<CarNitro>();
-		car.AddComponent<SyncronizeInput>();
+		PlayerInputHandler input = car.AddComponent<PlayerInputHandler>();
+		CarNitro nitro = input.nitro = car.AddComponent<CarNitro>();
+		SyncronizeInput syncInput = car.AddComponent<SyncronizeInput>();
 		CarModeSwitcher modeSwitcher = car.AddComponent<CarModeSwitcher>();
 		WaypointAgent agent = car.AddComponent<WaypointAgent>();
 		agent.modeSwitcher = modeSwitcher;
@@ -86,10 +87,10 @@ public class RaceTests : GameTest
 		labelPrefab.AddComponent<Text>();
 		label.prototype = labelPrefab.AddComponent<AlignToWorldObject>();
 		car.AddComponent<GroupTransparency>();
-		agent.enabled = false;
-		modeSwitcher.playerPvpMineComponents = new List<Behaviour> { agent };
-		modeSwitcher.replayComponents = new List<Behaviour>();
-		modeSwitcher.botComponents = new List<Behaviour> { agent, bot };
+		agent.enabled = input.enabled = syncInput.enabled = label.enabled = false;
+		modeSwitcher.playerPvpMineComponents = new List<Behaviour> { agent, input, syncInput, label };
+		modeSwitcher.replayComponents = new List<Behaviour> { label };
+		modeSwitcher.botComponents = new List<Behaviour> { agent, bot, label };
 		durability.carModeSwitcher = modeSwitcher;
 		driving.FrontLeftWheel = bot.FrontLeftWheel;
 		driving.FrontRightWheel = bot.FrontRightWheel;
@@ -254,6 +255,9 @@ public class RaceTests : GameTest
 		quickRace.raceController = raceController;
 		quickRace.resultsScreen = results;
 		quickRace.trackRecorder = mainObject.AddComponent<TrackRecorder>();
+		quickRace.trackPlayerPrototype = Ui<TrackPlayer>("TrackPlayer", mainObject.transform);
+		quickRace.trackPlayerPrototype.viewPrototype = ((GameObject)Resources.Load("player_car", typeof(GameObject))).transform;
+		quickRace.trackPlayerPrototype.enabled = false;
 		main.trackManagerNetwork = mainObject.AddComponent<TrackManagerNetwork>();
 		main.trackManagerNetwork.raceController = raceController;
 		mainObject.SetActive(true);
@@ -280,11 +284,13 @@ public class RaceTests : GameTest
 		}
 	}
 
-	// A player past the tutorial, on a phone.
-	public static void BootPastTutorial(string dataPath)
+	// A player past the tutorial, on a phone, offline or with the game server.
+	public static void BootPastTutorial(string dataPath, bool online = false)
 	{
 		Application.platform = RuntimePlatform.Android;
-		GamePlayer.CreateGlobal(dataPath).isTutorialEnabled = false;
+		Global global = GamePlayer.CreateGlobal(dataPath);
+		global.isTutorialEnabled = false;
+		global.isServerDebug = online;
 		bool initDone = false;
 		Global.CallAfterInit(() => initDone = true);
 		Assert.True(EngineLoop.RunUntil(() => initDone, 1000));
@@ -416,6 +422,23 @@ public class RaceTests : GameTest
 		Input.PressKey(KeyCode.R);
 		EngineLoop.Step();
 		Assert.Equal(passed.restorePoint.transform.position, player.transform.position);
+	}
+
+	[Fact]
+	public void ACarTurnedRoundPastAWaypointIsWarnedOfTheWrongWayUntilItFacesForwardAgain()
+	{
+		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
+		Drive(player, 4);
+		Text warning = Main.instance.GetComponent<WrongWayInfo>().wrongWayLabel;
+		Waypoint behind = player.GetTarget(0).prev.prev;
+		// The car turns round and drives back past the waypoint behind the one it passed last.
+		player.transform.position = Vector3.Lerp(behind.prev.Position, behind.Position, 0.9f);
+		player.transform.rotation = Quaternion.LookRotation(behind.prev.Position - behind.Position);
+		EngineLoop.Step(2);
+		Assert.True(warning.enabled);
+		player.transform.rotation = Quaternion.LookRotation(behind.Position - behind.prev.Position);
+		EngineLoop.Step();
+		Assert.False(warning.enabled);
 	}
 
 	[Fact]
