@@ -56,6 +56,8 @@ public class TrackPlayer : MonoBehaviour
 
 		var carModeSwitcher = view.GetComponent<CarModeSwitcher>();
 		carModeSwitcher.Init(CarMode.REPLAY);
+		// The role freezes the body; the ghost is steered by its velocity, so it is set free.
+		view.rigidbody.constraints = RigidbodyConstraints.None;
 
 		viewTransparency = view.GetComponent<GroupTransparency>();
 

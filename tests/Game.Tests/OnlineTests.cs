@@ -191,6 +191,7 @@ public class OnlineTests : GameTest, IDisposable
 		Assert.Equal(Main.instance.player.transform.position, ghost.transform.position);
 		EngineLoop.Step(20);
 		Assert.True(ghost.GetComponent<Rigidbody>().velocity.magnitude > 1f);
+		Assert.Equal(RigidbodyConstraints.None, ghost.GetComponent<Rigidbody>().constraints);
 	}
 
 	[Fact]
