@@ -16,8 +16,12 @@ public static class CarExtensions
 		CarExtensions.SetDecalLevel(car.installedDecals, decal, level);
 	}
 
+	/// <summary>
+	/// A place holds one decal: trying one on takes the demo of any other decal there off.
+	/// </summary>
 	public static void DemoDecal(this S.Car car, DecalTuningElement decal, int level)
 	{
+		car.demoDecals.RemoveAll((S.DecalElementData el) => el.decalData.placement == decal.place && el.tuningData.category != decal.GetPartType());
 		CarExtensions.SetDecalLevel(car.demoDecals, decal, level);
 	}
 

@@ -306,6 +306,11 @@ namespace UnityEngine
 			{
 				child.gameObject.DestroyNow();
 			}
+			// Out of the hierarchy while its transform still compares equal to itself.
+			if (this.ownTransform.parent != null)
+			{
+				this.ownTransform.parentTransform.children.Remove(this.ownTransform);
+			}
 			foreach (Component c in this.components.ToArray())
 			{
 				if (!c.destroyed)
@@ -313,10 +318,6 @@ namespace UnityEngine
 					c.OnRemove();
 					c.destroyed = true;
 				}
-			}
-			if (this.ownTransform.parent != null)
-			{
-				this.ownTransform.parentTransform.children.Remove(this.ownTransform);
 			}
 			EngineLoop.objects.Remove(this);
 			this.destroyed = true;
@@ -368,7 +369,7 @@ namespace UnityEngine
 			{
 				if (copy is Component && !(copy is Transform))
 				{
-					Remap((Component)copy, map);
+					Remap(copy, map);
 				}
 			}
 			clone.Register();
@@ -389,9 +390,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void Remap(Component c, Dictionary<Object, Object> map)
+		// c: a component, or a [Serializable] object one holds.
+		static void Remap(object c, Dictionary<Object, Object> map)
 		{
-			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -401,29 +403,69 @@ namespace UnityEngine
 					{
 						f.SetValue(c, mapped);
 					}
-					else if (value is Object[])
+					else if (value is System.Collections.IList && (value is Array || value.GetType().IsGenericType))
 					{
-						Object[] items = (Object[])((Object[])value).Clone();
-						for (int i = 0; i < items.Length; i++)
+						System.Collections.IList items = (System.Collections.IList)value;
+						for (int i = 0; i < items.Count; i++)
 						{
-							if (items[i] != null && map.TryGetValue(items[i], out mapped))
+							if (items[i] is Object && map.TryGetValue((Object)items[i], out mapped))
 							{
 								items[i] = mapped;
 							}
+							else if (IsPlain(items[i]))
+							{
+								Remap(items[i], map);
+							}
 						}
-						f.SetValue(c, items);
 					}
-					else if (value is System.Collections.IList && value.GetType().IsGenericType)
+					else if (IsPlain(value))
 					{
-						System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(value.GetType());
-						foreach (object item in (System.Collections.IList)value)
-						{
-							items.Add(item is Object && map.TryGetValue((Object)item, out mapped) ? mapped : item);
-						}
-						f.SetValue(c, items);
+						Remap(value, map);
 					}
 				}
 			}
+		}
+
+		// An object of a [Serializable] class of the game's, which Unity copies with the object holding it.
+		static bool IsPlain(object value)
+		{
+			return value != null && !(value is Object) && value.GetType().IsClass && value.GetType().Assembly != typeof(object).Assembly && value.GetType().IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		// As Unity, a copy holds its own arrays, lists and [Serializable] objects.
+		static object Copy(object value)
+		{
+			if (value is Array)
+			{
+				Array items = (Array)((Array)value).Clone();
+				for (int i = 0; i < items.Length; i++)
+				{
+					items.SetValue(Copy(items.GetValue(i)), i);
+				}
+				return items;
+			}
+			if (value is System.Collections.IList && value.GetType().IsGenericType)
+			{
+				System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in (System.Collections.IList)value)
+				{
+					items.Add(Copy(item));
+				}
+				return items;
+			}
+			if (!IsPlain(value))
+			{
+				return value;
+			}
+			object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+			for (Type t = value.GetType(); t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					f.SetValue(copy, Copy(f.GetValue(value)));
+				}
+			}
+			return copy;
 		}
 
 		static void CopyFields(Component from, Component to)
@@ -436,7 +478,7 @@ namespace UnityEngine
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 					if (engineType || (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)))
 					{
-						f.SetValue(to, f.GetValue(from));
+						f.SetValue(to, Copy(f.GetValue(from)));
 					}
 				}
 			}

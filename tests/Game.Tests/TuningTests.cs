@@ -135,9 +135,10 @@ public class TuningTests : GameTest
 		Assert.Equal(1, bumper.GetDemoInstalledLevel());
 		Assert.Contains(bumper, manager.GetTuningData().GetDemoParts());
 
-		// The decals screen's grid holds the place a decal goes to (the hood at first).
+		// The decals screen's grid holds the place a decal goes to (the hood at first), which holds one decal.
 		new GameObject("DecalsGrid").AddComponent<DecalGridManager>();
 		SellingTuningElement decal = manager.GetTuningElement(S.TuningCat.DECAL_3);
+		manager.SelectTuningElement(S.TuningCat.DECAL_2);
 		manager.SelectTuningElement(S.TuningCat.DECAL_3);
 		Assert.Equal(new[] { decal, bumper }, manager.GetTuningData().GetDemoParts());
 		// One body part a slot, one paint: the next choice takes the place of the one tried before.
