@@ -660,6 +660,49 @@ public class MenuTests : GameTest
 		Assert.Equal((0, 0), (Global.MoneySystem.GetMoney().Ingame, Global.MoneySystem.GetMoney().Real));
 	}
 
+	// The garage car as the menu scene holds it: the car prefab in the garage's mode, hidden as the
+	// menu keeps it at first; the models' bodies and the prefabs and textures of their parts (a wheel
+	// holds its brake's locator). The cloth that covers a car change sleeps.
+	static CarConstructor GarageCar()
+	{
+		GameObject prefab = RaceTests.PlayerCarPrefab();
+		RaceTests.CarBodies();
+		foreach (string part in new[] { "Wheel_01", "Spoiler_01", "Brake" })
+		{
+			((GameObject)Resources.Load(part, typeof(GameObject))).AddComponent<MeshRenderer>();
+		}
+		Resources.Load("textures/Wheel_01_txt", typeof(Texture));
+		Resources.Load("textures/Spoiler_01_txt", typeof(Texture));
+		new GameObject("brake").transform.parent = ((GameObject)Resources.Load("Wheel_01", typeof(GameObject))).transform;
+		GameObject cloth = new GameObject("Cloth");
+		cloth.SetActive(false);
+		new GameObject("MainMenuSingletons").AddComponent<MainMenuSingletons>().carCloth = cloth.AddComponent<CarChangeAnimator>();
+
+		GameObject car = (GameObject)Object.Instantiate(prefab);
+		car.GetComponent<CarModeSwitcher>().garageComponents = new List<Behaviour>();
+		car.GetComponent<CarModeSwitcher>().Init(CarMode.GARAGE);
+		car.GetComponent<CarVisibleSwitcher>().Visible = false;
+		MainMenuManager.menuManagerInstance.car = car;
+		return car.GetComponent<CarConstructor>();
+	}
+
+	[Fact]
+	public void ACarPickedInTheShopShowsWithItsBodyPartsInPlaceOfTheCarBefore()
+	{
+		GamePlayer.Boot(this.dataPath);
+		CarShop(Shop(new List<string>()));
+		CarConstructor car = GarageCar();
+		foreach (S.CarModel model in new[] { S.CarModel.NUM1_PLAYER_CLASS1, S.CarModel.NUM2_PLAYER_CLASS1, S.CarModel.NUM1_PLAYER_CLASS1 })
+		{
+			Pick(model);
+			// The car's loading screen closes once the car is ready.
+			Assert.True(EngineLoop.RunUntil(() => !car.isLoadCarInProgress, 5));
+		}
+		Assert.Equal(1, car.bodyParent.childCount);
+		Assert.All(car.wheelsLoc, wheel => Assert.Equal("Wheel_01(Clone)", wheel.GetChild(0).name));
+		Assert.Equal("Spoiler_01(Clone)", car.spoilerLoc.GetChild(0).name);
+	}
+
 	// The menu scene's view model, which builds the panels' models once the game's init is done; they
 	// read the screens, the car shop, the garage car and the player's car (the tutorial car here).
 	static MainMenuContext MenuModels()

@@ -116,7 +116,7 @@ public class RaceTests : GameTest
 		constructor.rearFlareRacing = (GameObject)Resources.Load("RearFlareRacing", typeof(GameObject));
 		constructor.rearFlareRacing.AddComponent<FixedSizeFlare>();
 		PaintCustomization paint = constructor.colors = Customization<PaintCustomization>(constructor);
-		paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
+		paint.garageCubemapGloss = paint.garageCubemapMat = paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
 		Customization<CarVisualPartsCustomization>(constructor).textMaterial = (Material)Resources.Load("car_part_text", typeof(Material));
 		car.AddComponent<NitroEffectToggle>();
 		return car;
@@ -143,6 +143,7 @@ public class RaceTests : GameTest
 			body.body.AddComponent<MeshFilter>();
 			body.body.AddComponent<MeshRenderer>();
 			body.spoiler = Child("spoiler", prefab.transform);
+			body.cameraList = new CarPrefab.CamerasList();
 			body.wheelsList = new CarPrefab.WheelsList { fl = Child("fl", prefab.transform), fr = Child("fr", prefab.transform), rl = Child("rl", prefab.transform), rr = Child("rr", prefab.transform) };
 			body.rearFlares = new[] { Child("rearFlare", prefab.transform) };
 			body.turboLights = new Transform[0];
