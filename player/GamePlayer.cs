@@ -40,7 +40,7 @@ public static class GamePlayer
 		global.consumableManager = go.AddComponent<ConsumableDataManager>();
 		global.tutorialMng = go.AddComponent<RacingTutorial>();
 		global.tutorialMng.tutorialCar = S.CarModel.MERCEDES_S65_AMG_COUPE;
-		global.tutorialMng.tutorialCarTuning = new S.TuningCat[] { S.TuningCat.engine, S.TuningCat.turbo, S.TuningCat.COLOR_DARK_GREY };
+		global.tutorialMng.tutorialCarTuning = new S.TuningCat[] { S.TuningCat.engine, S.TuningCat.turbo, S.TuningCat.RIM_DEFAULT, S.TuningCat.TIRE_DEFAULT, S.TuningCat.SPOILER_DEFAULT, S.TuningCat.COLOR_DARK_GREY };
 		global.tutorialMng.firstUpgrade = S.TuningCat.engine;
 		global.tutorialMng.tutorialCarMessages = new string[] { "UI_TUTORIAL_FIRST_GREETING_INFO_1", "UI_TUTORIAL_FIRST_GREETING_INFO_2" };
 		global.tutorialMng.firstRaceDoneMessages = new string[] { "UI_TUTORIAL_FIRST_RACE_COMPLETE_INFO_1" };

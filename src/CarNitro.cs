@@ -153,7 +153,7 @@ public partial class CarNitro : Photon.MonoBehaviour
 		}
 		if (IsCanUse)
 		{
-			if (carMode.mode == CarMode.PLAYER_PVP_MINE)
+			if (carMode.mode == CarMode.PLAYER_PVP_MINE || carMode.mode == CarMode.PLAYER_DRAG_MINE)
 			{
 				Global.instance.musicPlayer.SetMusicVolume(0.2f, 3);
 				if (!Global.TutorialManager.IsFirstRace())
@@ -309,7 +309,7 @@ public partial class CarNitro : Photon.MonoBehaviour
 		CarClassData classData = GameSettings.instance.GetCarClassData(GetComponent<CarData>().Car.model);
 
 		int playerNitroAmount = 0;
-		if (carMode.mode == CarMode.PLAYER_PVP_MINE)
+		if (carMode.mode == CarMode.PLAYER_PVP_MINE || carMode.mode == CarMode.PLAYER_DRAG_MINE)
 		{
 			if (Global.TutorialManager.IsFirstRace())
 			{

@@ -77,8 +77,8 @@ public class DecalGridManager : GeneratedSideSelectManager
     }
 
     /// <summary>
-    /// Demos are removed first, then every installed decal is installed again, so it takes the
-    /// place the demo held.
+    /// Demos are removed first, then every installed decal is installed again, each at its own
+    /// place, so a place a demo held shows what is installed there.
     /// </summary>
     private void OnAttentionWindowOk()
     {

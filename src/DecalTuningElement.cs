@@ -227,7 +227,7 @@ public class DecalTuningElement : VisualTuningElement
 
     private void ProcessDecalInstall()
     {
-        this.data.place = this.GetCurrentDecalPlacement();
+        this.data.place = this.place;
         this.customization.SetDecal(this.data, false);
         this.installInfo = DecalTuningElement.INSTALL_TYPE.INSTALLED;
         SetStatsCalculatedState(true);
@@ -238,8 +238,8 @@ public class DecalTuningElement : VisualTuningElement
         this.installInfo = DecalTuningElement.INSTALL_TYPE.NONE;
         DecalData decalData = new DecalData();
         decalData.TextureID = 0;
-        // TextureID 0 at the current placement clears what is shown there.
-        decalData.place = DecalGridManager.instance.GetCurrentDecalPlacement();
+        // TextureID 0 at the element's own placement clears what is shown there.
+        decalData.place = this.place;
         this.customization.SetDecal(decalData, false);
     }
 

@@ -5,11 +5,16 @@ using Xunit;
 // The drag race: the competition menu's drag mode, from the start lights to the results.
 public class DragRaceTests : GameTest
 {
-	[Fact]
-	public void ADragRaceRunsFromTheLightsToTheFinishAndPaysItsRewardsForItsTime()
+	// With nitro in the profile, the HUD's nitro button boosts once its bar is full and spends one;
+	// with none, the bar stays empty and a press does nothing.
+	[Theory]
+	[InlineData(3)]
+	[InlineData(0)]
+	public void ADragRaceRunsFromTheLightsToTheFinishAndPaysItsRewardsForItsTime(int nitroInStock)
 	{
 		// A player past the tutorial clicks the competition menu's drag race.
 		RaceTests.BootPastTutorial(this.dataPath);
+		Global.UserProfile.player.nitroAmount = nitroInStock;
 		new CompetitionModeContext { RacingMode = RacingMode.DRAG_RACE }.OnClickPlay();
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_dragScene", 100));
 
@@ -34,14 +39,20 @@ public class DragRaceTests : GameTest
 
 		// The HUD's gas button, held from the lights to the finish.
 		Assert.True(EngineLoop.RunUntil(() => main.raceController.IsInRace, 500));
-		IngameViewModel.instance.Context.DragRacingCar.OnPressGas();
+		DragRacingCarContext hud = IngameViewModel.instance.Context.DragRacingCar;
+		hud.OnPressGas();
+		EngineLoop.RunUntil(() => hud.NitroAmount >= 1f, 100);
+		hud.OnPressNitro();
+		Assert.Equal((nitroInStock > 0, nitroInStock > 0, Mathf.Max(0, nitroInStock - 1)),
+			(hud.IsHaveNitro, main.player.GetComponent<CarNitro>().IsActive, (int)Global.UserProfile.player.nitroAmount));
 		Assert.True(EngineLoop.RunUntil(() => !main.raceController.IsInRace, 2000));
 		EngineLoop.Step(10);
 		Assert.True(main.resultsScreen.gameObject.activeSelf);
 		RaceResult result = Assert.Single(Global.instance.lastResults);
-		// 100 m from a standing start in first gear; first place on track_drag pays 300 and 30 XP.
+		// 100 m from a standing start in first gear; first place on track_drag pays 300, 30 more for
+		// the car's default visual parts, and 30 XP.
 		Assert.InRange(result.time, 5f, 10f);
-		Assert.Equal((money + 300, exp + 30), (Global.MoneySystem.GetMoney().Ingame, (int)Global.UserProfile.player.Exp));
+		Assert.Equal((money + 330, exp + 30), (Global.MoneySystem.GetMoney().Ingame, (int)Global.UserProfile.player.Exp));
 		Assert.InRange(Vector3.Distance(main.dragRacingCamera.transform.position, main.player.transform.position), 5f, 7f);
 	}
 }

@@ -100,6 +100,13 @@ public class RaceTests : GameTest
 		driving.SteeringSpeedVal = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
 		nitro.carMode = modeSwitcher;
 		nitro.carSyncData = bot.carSyncData;
+		// The parts the nitro sets flags on; their own work is not run here.
+		nitro.car = driving;
+		nitro.carSkids = car.AddComponent<CarSkidmarks>();
+		nitro.carEngineSound = car.AddComponent<CarEngineSound>();
+		nitro.carSkids.enabled = nitro.carEngineSound.enabled = false;
+		nitro.nitroStart = car.AddComponent<AudioSource>();
+		nitro.nitroStop = car.AddComponent<AudioSource>();
 		car.AddComponent<CarParameterConverter>();
 
 		// The body is built by CarConstructor from the model's body prefab, under bodyParent.

@@ -123,6 +123,9 @@ public class TuningTests : GameTest
 		manager.UninstallPart(turbo);
 		Assert.False(turbo.IsInstalled());
 		Assert.True(turbo.IsOwned(1));
+		// The garage car of a new profile, the tutorial car, holds the default wheels and spoiler.
+		Assert.All(new[] { S.TuningCat.RIM_DEFAULT, S.TuningCat.TIRE_DEFAULT, S.TuningCat.SPOILER_DEFAULT },
+			part => Assert.True(manager.GetTuningElement(part).IsInstalled(1)));
 	}
 
 	[Fact]
