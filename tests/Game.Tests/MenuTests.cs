@@ -10,7 +10,7 @@ public class MenuTests : GameTest
 {
 	// MainMenuManager's Awake needs the whole menu scene, so it sleeps on an inactive object holding
 	// what these paths read from it: the shop grid and the garage car.
-	static MainMenuManager Menu()
+	internal static MainMenuManager Menu()
 	{
 		GameObject go = new GameObject("MainMenu");
 		go.SetActive(false);
@@ -24,7 +24,7 @@ public class MenuTests : GameTest
 	}
 
 	// The garage car shows the picked model, as MainMenuManager.ChangePreviewCar does.
-	static void Preview(S.CarModel model)
+	internal static void Preview(S.CarModel model)
 	{
 		MainMenuManager.menuManagerInstance.SetPreviewModel(model);
 		MainMenuManager.menuManagerInstance.car.GetComponent<CarData>().Car = Global.Server.GetCarByModel(model) ?? Global.Server.CreateDefaultCar(model);
@@ -143,7 +143,7 @@ public class MenuTests : GameTest
 	}
 
 	// A panel of the menu scene; its Awake registers it with the ScreensManager.
-	static CustomPanelManager Panel(ScreensManager.SCREEN id)
+	internal static CustomPanelManager Panel(ScreensManager.SCREEN id)
 	{
 		GameObject go = new GameObject(id.ToString());
 		go.SetActive(false);
@@ -161,7 +161,7 @@ public class MenuTests : GameTest
 		return Ui();
 	}
 
-	static ScreensManager Ui()
+	internal static ScreensManager Ui()
 	{
 		ScreensManager screens = new GameObject("UI").AddComponent<ScreensManager>();
 		screens.centerAnchor = new GameObject("Center").transform;
@@ -235,7 +235,7 @@ public class MenuTests : GameTest
 	}
 
 	// A tutorial window as its prefab holds it: header, text and the OK button with its caption.
-	static T TutorialWindow<T>(ScreensManager screens, ScreensManager.SCREEN id) where T : OkPopupWindow
+	internal static T TutorialWindow<T>(ScreensManager screens, ScreensManager.SCREEN id) where T : OkPopupWindow
 	{
 		GameObject prefab = (GameObject)Resources.Load(id.ToString(), typeof(GameObject));
 		T window = prefab.AddComponent<T>();
@@ -552,7 +552,7 @@ public class MenuTests : GameTest
 	}
 
 	// A button of a shop panel: its clicks go to the panel.
-	static GameObject ShopButton(BaseBuyPanel panel, string name)
+	internal static GameObject ShopButton(BaseBuyPanel panel, string name)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = panel.transform;

@@ -43,7 +43,7 @@ public class RaceTests : GameTest
 		return go.AddComponent<T>();
 	}
 
-	static Transform Child(string name, Transform parent)
+	internal static Transform Child(string name, Transform parent)
 	{
 		Transform child = new GameObject(name).transform;
 		child.parent = parent;

@@ -154,4 +154,149 @@ public class TuningTests : GameTest
 		Assert.False(bumper.IsDemoInstalled());
 		Assert.Empty(manager.GetTuningData().GetDemoParts());
 	}
+
+	// The garage's decals screen over its main screen, as the menu scene holds them: the decal
+	// grid with its button prefab and the decal controls' prefab (placement stepper, scale slider),
+	// the garage camera and the car body's cameras, the progress panel with its bars, the shops'
+	// panels, the footer and the attention window. The slot panel sleeps on the menu object.
+	static DecalGridManager DecalsScreen(CarTuningManager manager)
+	{
+		MainMenuManager menu = MenuTests.Menu();
+		ScreensManager screens = MenuTests.Ui();
+		OkCancelPopupWindow attention = MenuTests.TutorialWindow<OkCancelPopupWindow>(screens, ScreensManager.SCREEN.POPUP_OK_CANCEL);
+		attention.cancelButton = NGUITools.AddWidget<UISprite>(attention.gameObject).gameObject;
+		NGUITools.AddWidget<UILabel>(attention.cancelButton);
+		MenuTests.Preview(manager.GetComponent<CarData>().Car.model);
+		menu.garageCamera = new GameObject("GarageCamera");
+		menu.garageCamera.AddComponent<grgCameraRotate>();
+		menu.startRaceButton = MenuTests.Panel(ScreensManager.SCREEN.NULL).gameObject;
+		// The garage car's durability, in the garage's mode.
+		CarDurabilityModel durability = manager.gameObject.AddComponent<CarDurabilityModel>();
+		durability.carData = manager.GetComponent<CarData>();
+		durability.carTuningMng = manager;
+		manager.gameObject.AddComponent<Rigidbody>();
+		manager.gameObject.AddComponent<BoxCollider>();
+		durability.carModeSwitcher = manager.gameObject.AddComponent<CarModeSwitcher>();
+		durability.carModeSwitcher.garageComponents = new List<Behaviour>();
+		durability.carModeSwitcher.Init(CarMode.GARAGE);
+
+		// The menu object's garage parts, awake on their own object, as MainMenuManager sleeps.
+		GameObject garage = MainMenuManager.instance = new GameObject("MenuGarage");
+		garage.SetActive(false);
+		garage.AddComponent<CarPurchaseManager>().carData = manager.GetComponent<CarData>();
+		grgCar car = garage.AddComponent<grgCar>();
+		car.carTuningMng = manager;
+		car.carData = manager.GetComponent<CarData>();
+		car.cameras = new[] { new GameObject("HoodCamera").transform, new GameObject("SideCamera").transform, new GameObject("RoofCamera").transform };
+
+		GameObject panel = new GameObject("ProgressPanel");
+		panel.SetActive(false);
+		ProgressPanel progress = panel.AddComponent<ProgressPanel>();
+		progress.bars = new GameObject[4];
+		for (int i = 0; i < progress.bars.Length; i++)
+		{
+			progress.bars[i] = RaceTests.Child("Bar", panel.transform).gameObject;
+			TuningProgressBar bar = progress.bars[i].AddComponent<TuningProgressBar>();
+			bar.currentBar = NGUITools.AddWidget<UISprite>(progress.bars[i]).gameObject.AddComponent<UISlider>();
+			bar.currentBar.foreground = bar.currentBar.transform;
+			bar.maxBar = NGUITools.AddWidget<UISprite>(progress.bars[i]).gameObject.AddComponent<UISlider>();
+			bar.maxBar.foreground = bar.maxBar.transform;
+		}
+		progress.profitLabel = NGUITools.AddWidget<UILabel>(panel);
+		progress.durabilityWarningIcons = new UISprite[0];
+		ProgressPanelManager progressManager = garage.AddComponent<ProgressPanelManager>();
+		progressManager.progressPanel = progress;
+		progressManager.progressUiPanel = panel.AddComponent<UIPanel>();
+		panel.SetActive(true);
+
+		GameObject shop = new GameObject("Shop");
+		shop.SetActive(false);
+		shop.AddComponent<ShopDispatcher>();
+		foreach (BaseShopManager shopManager in new BaseShopManager[] { shop.AddComponent<CarShopManager>(), shop.AddComponent<PartsShopManager>() })
+		{
+			shopManager.buyPanel = RaceTests.Child("BuyPanel", shop.transform).gameObject;
+			shopManager.buyPanel.AddComponent<UIPanel>();
+			shopManager.buyPanel.AddComponent<BaseBuyPanel>();
+			shopManager.installMng = RaceTests.Child("InstallPanels", shop.transform).gameObject.AddComponent<InstallPanelsManager>();
+			shopManager.installMng.partsPanelObj = RaceTests.Child("PartsPanel", shop.transform).gameObject;
+			shopManager.installMng.partsPanelObj.AddComponent<UIPanel>();
+			InstallPartsPanel install = shopManager.installMng.partsPanelObj.AddComponent<InstallPartsPanel>();
+			install.handlerButtonObj = MenuTests.ShopButton(install, "Install");
+			install.installKey = install.installedKey = "UI_LABEL_INSTALL_PART";
+			install.uninstallKey = "UI_LABEL_UNINSTALL_PART";
+			shopManager.installMng.carChangePanelObj = RaceTests.Child("CarChangePanel", shop.transform).gameObject;
+			shopManager.deliverPanel = RaceTests.Child("DeliverPanel", shop.transform).gameObject.AddComponent<DeliverEntityPanel>();
+			shopManager.deliverPanel.gameObject.AddComponent<UIPanel>();
+			shopManager.deliverPanel.getNowButtonObj = RaceTests.Child("GetNow", shop.transform).gameObject;
+			shopManager.consumablePanel = RaceTests.Child("ConsumablePanel", shop.transform).gameObject.AddComponent<ConsumableEntityPanel>();
+			shopManager.consumablePanel.gameObject.AddComponent<UIPanel>();
+		}
+		shop.GetComponent<PartsShopManager>().stageStepper = RaceTests.Child("StageStepper", shop.transform).gameObject;
+		shop.GetComponent<PartsShopManager>().stageStepper.AddComponent<CustomStepper>().SetDispatcher(shop, "OnStageSelectedStart");
+		shop.SetActive(true);
+		garage.SetActive(true);
+
+		CustomPanelManager main = MenuTests.Panel(ScreensManager.SCREEN.MAIN);
+		MainGridManager mainGrid = main.gameObject.AddComponent<MainGridManager>();
+		mainGrid.slotPanel = RaceTests.Child("Slots", menu.transform).gameObject.AddComponent<SlotView>();
+		mainGrid.slotPanel.gameObject.AddComponent<UIGrid>();
+		mainGrid.photoModeBtn = new GameObject("PhotoMode");
+
+		menu.slidePanelsAnchor = new GameObject("SlidePanels");
+		GameObject decals = RaceTests.Child("Decals", menu.slidePanelsAnchor.transform).gameObject;
+		decals.SetActive(false);
+		DecalGridManager grid = decals.AddComponent<DecalGridManager>();
+		GameObject buttons = RaceTests.Child("Grid", decals.transform).gameObject;
+		buttons.AddComponent<UIGrid>();
+		buttons.AddComponent<GridGenerator>().atlas = new GameObject("Atlas");
+		buttons.GetComponent<GridGenerator>().atlas.AddComponent<UIAtlas>();
+		grid.garageItem = (GameObject)Resources.Load("DecalButton", typeof(GameObject));
+		grid.garageItem.AddComponent<TuningGridButton>().background = NGUITools.AddWidget<UISprite>(grid.garageItem);
+		grid.addBtnPanel = (GameObject)Resources.Load("DecalControls", typeof(GameObject));
+		DecalPlaceControl controls = grid.addBtnPanel.AddComponent<DecalPlaceControl>();
+		controls.stepper = grid.addBtnPanel.AddComponent<CustomStepper>();
+		controls.scaleSlider = grid.addBtnPanel.AddComponent<UISlider>();
+		grid.decalCtrlsLoc = new GameObject("DecalControlsLocator");
+		CustomPanelManager screen = decals.AddComponent<CustomPanelManager>();
+		screen.id = ScreensManager.SCREEN.DECALS;
+		screen.windowRoot = decals;
+		decals.SetActive(true);
+
+		// The menu's side menus take the car when the main screen first shows.
+		mainGrid.Init(manager.gameObject);
+		grid.Init(manager.gameObject);
+		EngineLoop.Step(2);
+		screens.ShowScreen(ScreensManager.SCREEN.MAIN);
+		return grid;
+	}
+
+	[Fact]
+	public void ADecalBoughtAtOnePlaceStaysThereWhenTheOneTriedAtAnotherIsTakenOff()
+	{
+		CarTuningManager manager = this.GarageCar();
+		manager.OnBuyPart += (element, moneyType, level) => manager.BuyPart(element, moneyType, level);
+		Global.MoneySystem.AddIngame(1000);
+		DecalGridManager grid = DecalsScreen(manager);
+		ScreensManager.instance.ShowScreen(ScreensManager.SCREEN.DECALS);
+		EngineLoop.Step(2);
+
+		// The placement stepper goes to the side, where DECAL_3 is bought; then to the roof, where DECAL_2 is tried.
+		grid.SendMessage("OnDecalStepper", (int)S.DecalType.SIDE);
+		manager.SelectTuningElement(S.TuningCat.DECAL_3);
+		manager.TryBuyPart(S.TuningCat.DECAL_3, MONEY_TYPE.INGAME, 1);
+		grid.SendMessage("OnDecalStepper", (int)S.DecalType.ROOF);
+		manager.SelectTuningElement(S.TuningCat.DECAL_2);
+
+		// The back button asks first, as DECAL_2 is only tried; OK takes it off and leaves the screen.
+		ScreensManager.instance.OnHideButtonClick(null);
+		OkCancelPopupWindow attention = ScreensManager.instance.centerAnchor.GetComponentInChildren<OkCancelPopupWindow>();
+		EngineLoop.Step();
+		attention.okButton.SendMessage("OnClick");
+		EngineLoop.Step(2);
+		Assert.Equal(ScreensManager.SCREEN.MAIN, ScreensManager.instance.GetActiveScreen().id);
+		DecalCustomization decals = manager.GetComponent<DecalCustomization>();
+		DecalTuningElement side = manager.GetTuningData().GetDecalByTextureID(decals.GetCurrentDecal(S.DecalType.SIDE).TextureID, S.DecalType.SIDE);
+		Assert.Equal(S.TuningCat.DECAL_3, side.GetPartType());
+		Assert.Equal(0, decals.GetCurrentDecal(S.DecalType.ROOF).TextureID);
+	}
 }
