@@ -57,11 +57,10 @@ public class BuyPopupWindow : BasePopupWindow {
 		}
 		else
 		{
+			realButton.SetActive(true);
 			freeButton.SetActive(false);
 			realLabel.text = string.Format(Localization.instance.Get(realButtonLabel), realAmount.ToString());
-			// Callbacks are added with +=, so calling Init again on the same popup runs earlier
-			// callbacks as well.
-			this.onBuyWithReal += onBuyWithReal;
+			this.onBuyWithReal = onBuyWithReal;
 		}
 		
 		if (ingameAmount == 0)
@@ -70,16 +69,17 @@ public class BuyPopupWindow : BasePopupWindow {
 		}
 		else
 		{
+			ingameButton.SetActive(true);
 			freeButton.SetActive(false);
 			ingameLabel.text = string.Format(Localization.instance.Get(ingameButtonLabel), ingameAmount.ToString());
-			this.onBuyWithIngame += onBuyWithIngame;
+			this.onBuyWithIngame = onBuyWithIngame;
 		}
 		
 		if(0 == ingameAmount && 0 == realAmount)
 		{
 			freeButton.SetActive(true);
 			freeLabel.text = string.Format(Localization.instance.Get("UI_LABEL_FOR_FREE"));
-			this.onBuyWithIngame += onBuyWithIngame;
+			this.onBuyWithIngame = onBuyWithIngame;
 		}
 	}
 	

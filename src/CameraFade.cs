@@ -45,30 +45,27 @@ public class CameraFade : MonoBehaviour
 
 	void Update ()
 	{
-		// If we are changing the intensity...
-		if (overlay.intensity != target)
-		{	
-			// ...then set the speed of change based on whether we're fading to or from black
-			float speed = (target == 0.0f) ? fadeInSpeed : fadeOutSpeed;
+		// Set the speed of change based on whether we're fading to or from black; a fade asked at
+		// the level the overlay already holds ends at once
+		float speed = (target == 0.0f) ? fadeInSpeed : fadeOutSpeed;
 
-			// Then move the current level toward it at the selected speed
-			overlay.intensity = Mathf.Lerp (overlay.intensity, target, Time.deltaTime * speed);
+		// Then move the current level toward it at the selected speed
+		overlay.intensity = Mathf.Lerp (overlay.intensity, target, Time.deltaTime * speed);
 
-			// Now clamp the current level depending on our target
-			if (overlay.intensity >= target - threshold && overlay.intensity <= target + threshold)
+		// Now clamp the current level depending on our target
+		if (overlay.intensity >= target - threshold && overlay.intensity <= target + threshold)
+		{
+			// Lerp only approaches the target, so snapping within the threshold is what lets
+			// the fade finish and fire its callback.
+			overlay.intensity = target;
+			enabled = false;
+			if (target == 0.0f) 
 			{
-				// Lerp only approaches the target, so snapping within the threshold is what lets
-				// the fade finish and fire its callback.
-				overlay.intensity = target;
-				enabled = false;
-				if (target == 0.0f) 
-				{
-					ActionsUtil.TryCall(OnFadeInComplete);
-				}
-				else if (target == 1.0f) 
-				{
-					ActionsUtil.TryCall(OnFadeOutComplete);
-				}
+				ActionsUtil.TryCall(OnFadeInComplete);
+			}
+			else if (target == 1.0f) 
+			{
+				ActionsUtil.TryCall(OnFadeOutComplete);
 			}
 		}
 	}

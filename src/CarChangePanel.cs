@@ -81,19 +81,18 @@ public class CarChangePanel : BaseBuyPanel
 
     protected override void ClearSubscribers()
     {
-        // If either delegate is null, neither is cleared, so handlers on the other one stay.
-        if (onChangeButtonClick == null || onSellButtonClick == null)
+        if (onChangeButtonClick == null && onSellButtonClick == null)
         {
-            RacingLog.Log("ClearSubscribers onChangeButtonClick or onSellButtonClick == null");
+            RacingLog.Log("ClearSubscribers onChangeButtonClick and onSellButtonClick == null");
             return;
         }
-        var changeSubscriptions = onChangeButtonClick.GetInvocationList();
+        var changeSubscriptions = onChangeButtonClick?.GetInvocationList() ?? new Delegate[0];
         foreach (Action<InstallButton> subscribFunc in changeSubscriptions)
         {
             onChangeButtonClick -= subscribFunc;
         }
 
-        var sellSubscriptions = onSellButtonClick.GetInvocationList();
+        var sellSubscriptions = onSellButtonClick?.GetInvocationList() ?? new Delegate[0];
         foreach (Action<InstallButton> subscribFunc in sellSubscriptions)
         {
             onSellButtonClick -= subscribFunc;

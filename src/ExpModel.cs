@@ -15,7 +15,7 @@ public partial class ExpModel : MonoBehaviour
 
 	private object SetExp(params string[] exp_value)
 	{
-		Exp.val = int.Parse(exp_value[1]);
+		Exp = int.Parse(exp_value[1]);
 		return "exp changed";
 	}
 	#endregion

@@ -36,6 +36,7 @@ public class GameStatistics
         dict.Add("moneyType", moneyType);
         dict.Add("elementCategory", elementCategory);
         dict.Add("partType", partType);
+        dict.Add("level", level);
         UnityAnalytics.CustomEvent (eventName, dict);
     }
 

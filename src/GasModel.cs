@@ -155,9 +155,7 @@ public class GasModel : MonoBehaviour
         {
             IsTutorialFill = false;
             Global.UserProfile.player.isFuelWasRefilled = true;
-            // Sets the value on the SecuredInt returned by the getter, so the setter, OnChangeGas
-            // and Save are not called here.
-            CurrentGasAmount.val = MaxGas.val;
+            CurrentGasAmount = MaxGas;
             GameStatistics.GasPurchase();
 		}
 	}

@@ -58,16 +58,17 @@ public class NguiOffsetVisibilityBinding : NguiBooleanBinding
 
         if (!newValue && _screenVisible)
 		{
+			// A slide still running turns back from where it is.
+			_fade = _status == Status.None ? 0 : 1 - _fade;
 			_status = Status.FadeOut;
-			_fade = 0;
 		}
 
         if (newValue && !_screenVisible)
 		{
 			// A show is reported when it starts; a hide is reported only when its slide ends.
 			InvokeOnFadeFinish(newValue);
+			_fade = _status == Status.None ? 0 : 1 - _fade;
 			_status = Status.FadeIn;
-			_fade = 0;
 		}
 
         _screenVisible = newValue;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PopupDarkBG : MonoBehaviour
 {
     /// <summary>
-    /// Start fully opaque instead of fading in from transparent.
+    /// Start at the prefab's alpha instead of fading in from transparent.
     /// </summary>
     public bool darkOnInit;//делает бэкграунд таким же темным как вначале
 
@@ -27,7 +27,7 @@ public class PopupDarkBG : MonoBehaviour
         defaultColor = sprite.color;
         if(darkOnInit)
         {
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1);
+            sprite.color = defaultColor;
         }
         else
         {

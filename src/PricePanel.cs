@@ -22,11 +22,14 @@ public class PricePanel : MonoBehaviour
     {
         label.text = price.ToString();
 
-        // Equivalent to money < price; the colour is never reset, so a label stays red after the
-        // player can afford it.
+        // Equivalent to money < price; an affordable price shows in the label's plain white.
         if( Mathf.Min( price, money ) < price )
         {
             label.color = notEnoughMoneyColor;
+        }
+        else
+        {
+            label.color = Color.white;
         }
     }
 }

@@ -131,10 +131,8 @@ public class RacingTutorial : MonoBehaviour
             }
         }
 
-        // Overwrites the message key with its formatted text, so a second call formats text that
-        // is already localized rather than the key.
-        carClassUnlockTutorialMessages[0] = string.Format(UIHelper.GetLocal(carClassUnlockTutorialMessages[0]), Global.ExpModel.Level, cls);
-        PopupScreenFactory.ShowOkListScreen("UI_TUTORIAL_CAR_CLASS_UNLOCK_LABEL", carClassUnlockTutorialMessages[0], result, OnCarClassUnlock, "UI_LABEL_OK");
+        string message = string.Format(UIHelper.GetLocal(carClassUnlockTutorialMessages[0]), Global.ExpModel.Level, cls);
+        PopupScreenFactory.ShowOkListScreen("UI_TUTORIAL_CAR_CLASS_UNLOCK_LABEL", message, result, OnCarClassUnlock, "UI_LABEL_OK");
     }
 
     void OnCarClassUnlock()

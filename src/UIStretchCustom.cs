@@ -38,9 +38,11 @@ public class UIStretchCustom : MonoBehaviour
             this.uiCamera = NGUITools.FindCameraForLayer(base.gameObject.layer);
         }
         this.mRoot = NGUITools.FindInParents<UIRoot>(base.gameObject);
-        // OnEnable reads orthographicSize with no null check, so a camera must be found by this
-        // point.
-        this.lastCamSize = this.uiCamera.orthographicSize;
+        // With no camera drawing its layer the object keeps its scale, as in Update.
+        if (this.uiCamera != null)
+        {
+            this.lastCamSize = this.uiCamera.orthographicSize;
+        }
     }
 
     private void Update()

@@ -70,10 +70,9 @@ public class UIWindow : MonoBehaviour
         {
             if (parent != null)
             {
-                // Assumes a UICamera exists above a parented window; that lookup result is used
-                // without a null check.
+                // Without a UICamera above the window, the camera that draws its layer is used.
                 UICamera uICamera = NGUITools.FindInParents<UICamera>(parent.gameObject);
-                this.uiCamera = uICamera.camera;
+                this.uiCamera = uICamera != null ? uICamera.camera : NGUITools.FindCameraForLayer(base.gameObject.layer);
             }
             else
             {

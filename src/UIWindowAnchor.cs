@@ -100,7 +100,7 @@ public class UIWindowAnchor : MonoBehaviour
             if (parent != null)
             {
                 UICamera inParent = NGUITools.FindInParents<UICamera> (parent.gameObject);
-                uiCamera = inParent.camera;
+                uiCamera = inParent != null ? inParent.camera : null;
             }
             else {
                 uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);

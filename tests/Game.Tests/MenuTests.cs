@@ -234,6 +234,56 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { ScreensManager.SCREEN.MAIN, ScreensManager.SCREEN.POPUP_OK }, hidden);
 	}
 
+	// The UI root as NGUI lays it out: its camera (the main one, drawing the UI layer) beside the
+	// anchors, a window over the right half of the view and a widget anchored at its middle.
+	[Fact]
+	public void AWindowAndItsWidgetUnderTheUiRootTakeTheCameraThatDrawsTheirLayer()
+	{
+		GameObject root = new GameObject("UI Root");
+		root.AddComponent<UIRoot>();
+		GameObject camera = new GameObject("Camera");
+		camera.tag = "MainCamera";
+		camera.transform.parent = root.transform;
+		camera.AddComponent<Camera>().orthographic = true;
+		camera.GetComponent<Camera>().orthographicSize = 1f;
+		camera.AddComponent<UICamera>();
+		GameObject go = new GameObject("Window");
+		go.SetActive(false);
+		go.transform.parent = root.transform;
+		UIWindow window = go.AddComponent<UIWindow>();
+		window.side = UIWindow.Side.Right;
+		window.size = new Vector2(0.5f, 1f);
+		GameObject widget = new GameObject("Widget");
+		widget.transform.parent = go.transform;
+		widget.AddComponent<UIWindowAnchor>();
+		go.SetActive(true);
+		EngineLoop.Step(2);
+
+		Rect rect = window.pixelRect;
+		Assert.True(rect.xMin < widget.transform.position.x && widget.transform.position.x < rect.xMax);
+	}
+
+	// A camera's fade as the car shop runs it between the garage and the shop: each fade ends and
+	// says so, also one asked at the level the overlay already holds.
+	[Fact]
+	public void ACameraFadeEndsAndSaysSoAlsoAtTheLevelTheOverlayHolds()
+	{
+		GameObject go = new GameObject("ShopCamera");
+		go.AddComponent<Camera>();
+		ScreenOverlay overlay = go.AddComponent<ScreenOverlay>();
+		overlay.intensity = 1f;
+		CameraFade fade = go.AddComponent<CameraFade>();
+		fade.overlay = overlay;
+		List<string> said = new List<string>();
+		fade.OnFadeInComplete += () => said.Add("in");
+		fade.OnFadeOutComplete += () => said.Add("out");
+		fade.FadeOut();
+		EngineLoop.Step(2);
+		fade.FadeIn();
+		Assert.True(EngineLoop.RunUntil(() => !fade.enabled, 500));
+		Assert.Equal(new[] { "out", "in" }, said);
+	}
+
 	// A tutorial window as its prefab holds it: header, text and the OK button with its caption.
 	internal static T TutorialWindow<T>(ScreensManager screens, ScreensManager.SCREEN id) where T : OkPopupWindow
 	{
@@ -508,6 +558,74 @@ public class MenuTests : GameTest
 		EngineLoop.Step(101);
 		Assert.Same(cards[2], last);
 		Assert.Equal(CARD_STATE.OPENED, cards[2].State);
+	}
+
+	[Fact]
+	public void EachNewClassNoticeSaysTheLevelAndTheClassItOpens()
+	{
+		GamePlayer.Boot(this.dataPath);
+		ScreensManager screens = Screens();
+		LevelUpWindowPrefab(screens);
+		// The notice's list window as its prefab holds it, with the list of the class's cars.
+		OkPopupListWindow list = TutorialWindow<OkPopupListWindow>(screens, ScreensManager.SCREEN.POPUP_LIST_OK);
+		list.listTextLabel = NGUITools.AddWidget<UILabel>(list.gameObject);
+		list.panel = list.gameObject.AddComponent<UIDraggablePanel>();
+		new GameObject("LevelUpView").AddComponent<LevelUpView>();
+		// The garage shows the player's car, which the cards' prizes read.
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		Preview(S.CarModel.NUM1_PLAYER_CLASS1);
+		EngineLoop.Step(2);
+		List<string> notices = new List<string>();
+		foreach (int exp in new[] { 150, 250, 500 })
+		{
+			// A race's XP reaches the next level; its window closes with OK once its card is open.
+			Global.ExpModel.Exp = exp;
+			EngineLoop.Step(2);
+			LevelUpWindow levelUp = screens.centerAnchor.GetComponentInChildren<LevelUpWindow>();
+			levelUp.GetComponentInChildren<CardButton>().SendMessage("OnClick");
+			EngineLoop.Step(120);
+			levelUp.okButton.SendMessage("OnClick");
+			EngineLoop.Step(2);
+			foreach (OkPopupListWindow notice in screens.centerAnchor.GetComponentsInChildren<OkPopupListWindow>())
+			{
+				notices.Add(notice.infoText.text);
+				notice.okButton.SendMessage("OnClick");
+			}
+			EngineLoop.Step(2);
+		}
+		Assert.Equal(new[] { "Level 3: class Standard is open. New cars:", "Level 4: class Advanced is open. New cars:" }, notices);
+	}
+
+	[Fact]
+	public void ATankBoughtForRealMoneyShowsFullOnTheCounterAtOnce()
+	{
+		GamePlayer.Boot(this.dataPath);
+		ScreensManager screens = Screens();
+		// The gas info window as its prefab holds it: the times, the tank's bar and the buy button.
+		GasInfoWindow info = TutorialWindow<GasInfoWindow>(screens, ScreensManager.SCREEN.GAS_INFO);
+		info.timeToNextRefill = NGUITools.AddWidget<UILabel>(info.gameObject);
+		info.timeToFullRefill = NGUITools.AddWidget<UILabel>(info.gameObject);
+		info.currentGas = NGUITools.AddWidget<UILabel>(info.gameObject);
+		info.slider = info.gameObject.AddComponent<UISlider>();
+		info.sliderLabel = NGUITools.AddWidget<UILabel>(info.gameObject);
+		// The menu's gas counter with its bar and the button over it.
+		GameObject go = new GameObject("Gas");
+		go.SetActive(false);
+		GasView view = go.AddComponent<GasView>();
+		view.label = NGUITools.AddWidget<UILabel>(go);
+		view.maxValLabel = NGUITools.AddWidget<UILabel>(go);
+		view.bar = go.AddComponent<UISlider>();
+		view.button = NGUITools.AddWidget<UISprite>(go).gameObject.AddComponent<UIEventListener>();
+		go.SetActive(true);
+		Global.GasModel.SpentGas(4);
+		Global.MoneySystem.AddReal(10);
+		EngineLoop.Step(2);
+
+		view.button.SendMessage("OnClick");
+		EngineLoop.Step(2);
+		screens.centerAnchor.GetComponentInChildren<GasInfoWindow>().okButton.SendMessage("OnClick");
+		Assert.Equal("6", view.label.text);
+		Assert.Equal(6, Global.MoneySystem.GetMoney().Real);
 	}
 
 	[Fact]
