@@ -30,6 +30,8 @@ public class LeaderModel : MonoBehaviour
     
     private System.Collections.Generic.List<string> friendIds;
     private LeaderBoardPage page;
+    // The last top-list request sent; a reply to an earlier one is dropped.
+    private object topRequest;
     private SeasonsModel seasonsModel;
     
     private void Start()
@@ -147,7 +149,8 @@ public class LeaderModel : MonoBehaviour
         var rawRequest = DefaultRequest;
         rawRequest.season = seasonsModel.CurrentSeasonNumber;
         rawRequest.onlySeason = true;
-        Global.Server.GenericRequest<RequestExpTop, ResponseExpTop>("requestexptopall", rawRequest, OnResponseExpTop);
+        topRequest = rawRequest;
+        Global.Server.GenericRequest<RequestExpTop, ResponseExpTop>("requestexptopall", rawRequest, response => OnResponseExpTop(response, rawRequest));
 
         var whereRequest = new RequestPlayerPositionInSeasonTop();
         whereRequest.friends.AddRange(friendIds);
@@ -181,7 +184,8 @@ public class LeaderModel : MonoBehaviour
 
         var rawRequest = DefaultRequest;
         rawRequest.onlySeason = false;
-        Global.Server.GenericRequest<RequestExpTop, ResponseExpTop>("requestexptopall", rawRequest, OnResponseExpTop);
+        topRequest = rawRequest;
+        Global.Server.GenericRequest<RequestExpTop, ResponseExpTop>("requestexptopall", rawRequest, response => OnResponseExpTop(response, rawRequest));
 
         var whereRequest = new RequestPlayerPositionInAllTimeTop();
         whereRequest.friends.AddRange(friendIds);
@@ -216,8 +220,9 @@ public class LeaderModel : MonoBehaviour
         };
         rawRequest.friends.AddRange(friendIds);
         rawRequest.onlyFriends = viewModel.OnlyFriends;
+        topRequest = rawRequest;
         Global.Server.GenericRequest<RequestTrackRecords, ResponseExpTop>("requesttracktop", rawRequest,
-            OnResponseExpTop);
+            response => OnResponseExpTop(response, rawRequest));
 
         var whereRequest = new RequestPlayerPositionInTrackTop();
         whereRequest.friends.AddRange(friendIds);
@@ -239,10 +244,15 @@ public class LeaderModel : MonoBehaviour
         }
     }
 
-    private void OnResponseExpTop(ResponseExpTop response)
+    private void OnResponseExpTop(ResponseExpTop response, object request)
     {
-        // Reads the page field at reply time, so a reply arriving after the user switches pages
-        // lands in the newly shown list.
+        // A reply that arrives after the user switched pages is not the shown list's: the newly
+        // shown page's own reply fills it.
+        if (request != topRequest)
+        {
+            return;
+        }
+
         viewModel.IsInLoading = false;
         HideAll();
 

@@ -106,6 +106,13 @@ public class LevelLoader : MonoBehaviour
                 www = WWW.LoadFromCacheOrDownload(AssetBundleManager.url + sceneName + ".unity3d", 1);
                 yield return www;
 
+                // A failed download caches nothing, so the next load downloads again.
+                if (www.error != null)
+                {
+                    Debug.LogError("Can't load level " + sceneName + ": " + www.error);
+                    yield break;
+                }
+
                 Debug.Log("Started level loading");
                 loadedBundels.Add(sceneName, www.assetBundle);
             }
@@ -153,7 +160,7 @@ public class LevelLoader : MonoBehaviour
 
         // Waits until loading reaches 1 and the queue runs again; the last 90% follows
         // levelLoadingProgress.
-        while (PhotonNetwork.levelLoadingProgress < 1 || PhotonNetwork.isMessageQueueRunning)
+        while (PhotonNetwork.levelLoadingProgress < 1 || !PhotonNetwork.isMessageQueueRunning)
         {
             if (IsLevelReady && (OnLoadProgress != null))
             {

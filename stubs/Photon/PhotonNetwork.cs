@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN: PhotonNetwork offline or on a server where no other player is, with PhotonTargets, PhotonPlayer and PhotonMessageInfo
+// Stand-in for Photon PUN: PhotonNetwork offline or on a server where no other player is, with PhotonTargets, PhotonPlayer, PhotonMessageInfo and PhotonHandler
 using UnityEngine;
 
 public enum PhotonTargets
@@ -38,7 +38,7 @@ public static class PhotonNetwork
 
 	public static bool isMasterClient { get; private set; }
 
-	public static float levelLoadingProgress { get; private set; }
+	public static float levelLoadingProgress { get; internal set; }
 
 	public static bool CreateRoom(string roomName)
 	{
@@ -62,10 +62,24 @@ public static class PhotonNetwork
 		return PhotonNetwork.Instantiate(prefabName, position, rotation, group);
 	}
 
+	// As PUN: the message queue pauses while the level loads; once it is loaded, the progress is 1 and the queue runs again.
 	public static void LoadLevel(string levelName)
 	{
+		PhotonNetwork.isMessageQueueRunning = false;
 		PhotonNetwork.levelLoadingProgress = 0f;
 		Application.LoadLevel(levelName);
+		GameObject handler = new GameObject("PhotonMono");
+		UnityEngine.Object.DontDestroyOnLoad(handler);
+		handler.AddComponent<PhotonHandler>();
+	}
+}
+
+public class PhotonHandler : MonoBehaviour
+{
+	void OnLevelWasLoaded(int level)
+	{
 		PhotonNetwork.levelLoadingProgress = 1f;
+		PhotonNetwork.isMessageQueueRunning = true;
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 }

@@ -857,7 +857,8 @@ public class MenuTests : GameTest
 		Global.instance.mode = RacingMode.DAILY_RACE;
 		Global.MatchMaking.StartRaceImmediately("track_nascar");
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
-		EngineLoop.Step();
+		// The level loader's load ends once Photon runs its message queue again after the level.
+		EngineLoop.Step(2);
 		Assert.Equal("race.ogg", ((MusicData)activeTrack.GetValue(Global.instance.musicPlayer)).filename);
 
 		// The results screen's button, then the menu's main screen.

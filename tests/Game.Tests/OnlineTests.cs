@@ -149,8 +149,13 @@ public class OnlineTests : GameTest, IDisposable
 		Assert.Equal((1, (int)Global.UserProfile.player.Exp - expBefore), (season.RowNumber, season.Exp));
 		Assert.Equal((1, "Firstname " + name), (leaders.PlayerSeasonRecord.RowNumber, leaders.PlayerSeasonRecord.PlayerId));
 
+		// The all-time page is picked before the season page's rows arrive: only its own rows fill its list.
+		int allTimeRows = 0;
+		leaders.AllTimeRecords.OnItemInsert += (position, item) => allTimeRows++;
+		leaders.ShowCurrentSeason();
 		leaders.ShowAllTime();
 		EngineLoop.Step(300);
+		Assert.Equal(1, allTimeRows);
 		LeaderRecordContext allTime = Only(leaders.AllTimeRecords);
 		Assert.Equal((1, (int)Global.UserProfile.player.Exp, "Firstname " + name), (allTime.RowNumber, allTime.Exp, allTime.PlayerId));
 		Assert.Equal(1, leaders.PlayerAllTimeRecord.RowNumber);
@@ -161,6 +166,23 @@ public class OnlineTests : GameTest, IDisposable
 		LeaderRecordContext track = Only(leaders.TrackRecords);
 		Assert.Equal((1, 61.5f), (track.RowNumber, track.Time));
 		Assert.Equal((1, "Firstname " + name), (leaders.PlayerTrackRecord.RowNumber, leaders.PlayerTrackRecord.PlayerId));
+	}
+
+	[Fact]
+	public void ATrackWhoseBundleFailedToDownloadIsDownloadedAgainAtTheNextStart()
+	{
+		// A desktop player downloads the track's bundle from the game server; no server answers the first time.
+		Assert.True(GamePlayer.Boot(this.dataPath, true));
+		string proxy = Environment.GetEnvironmentVariable("http_proxy");
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:1");
+		Global.instance.mode = RacingMode.QUICK_RACE;
+		Global.MatchMaking.StartRaceImmediately("track_nascar");
+		EngineLoop.Step(20);
+		Assert.NotEqual("track_nascarScene", Application.loadedLevelName);
+
+		Environment.SetEnvironmentVariable("http_proxy", proxy);
+		Global.MatchMaking.StartRaceImmediately("track_nascar");
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
 	}
 
 	[Fact]

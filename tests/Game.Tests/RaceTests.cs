@@ -22,9 +22,13 @@ public class RaceTests : GameTest
 		BootPhone(this.dataPath);
 		bool raceStarted = false;
 		Global.MatchMaking.onRaceStart += () => raceStarted = true;
+		string loaded = null;
+		Global.LevelLoader.OnLoadComplete += level => loaded = level;
 		Global.instance.mode = RacingMode.DAILY_RACE;
 		Global.MatchMaking.StartRaceImmediately("track_nascar");
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "track_nascarScene", 100));
+		// The level loader's load ends once Photon runs its message queue again after the level.
+		Assert.True(EngineLoop.RunUntil(() => loaded == "track_nascar", 100));
 		Assert.True(raceStarted);
 		Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom);
 		Assert.Equal(2, Global.instance.activeRace.id);
