@@ -27,6 +27,12 @@ public class AssetBundleTest : MonoBehaviour {
 
         yield return www;
 
+        if (www.error != null)
+        {
+            label.GetComponent<UILabel>().text = www.error;
+            yield break;
+        }
+
         label.GetComponent<UILabel>().text = "Loading model...";
         var asyncLoad = www.assetBundle.LoadAsync("buggy", typeof(UnityEngine.Object));
 

@@ -134,7 +134,8 @@ public class AssetLoader : MonoBehaviour
     public void CancelLoad(Action<Object> onLoadCompleteCallback)
     {
         Log("Download of " + resourceName + "was cancelled");
-        // Only kills when no handler is subscribed; the passed callback is not removed.
+        // The passed callback is removed; the download is killed when no other handler waits for it.
+        onLoadComplete -= onLoadCompleteCallback;
         if (onLoadComplete == null && www != null)
         {
             Kill();

@@ -62,13 +62,13 @@ public class FriendsBar : MonoBehaviour
 
     /// <summary>
     /// Start index of the last page. With 13 friends and 6 per row this is 12, and with 12 friends
-    /// it is also 12, which gives an empty last page.
+    /// it is 6.
     /// </summary>
     int lastPageIndex
     {
         get
         {
-            return friends != null ? (friends.Count / maxFriendsInRow) * maxFriendsInRow : 0;
+            return friends != null ? ((friends.Count - 1) / maxFriendsInRow) * maxFriendsInRow : 0;
         }
     }
 

@@ -18,6 +18,6 @@ public static class JSApiExtension
     /// </summary>
     public static void RequestSocialPlatform(string gameObjectName, string callbackName)
     {
-        Application.ExternalEval(string.Format("RequestSocialPlatform({0}, {1});", gameObjectName, callbackName));
+        Application.ExternalEval(string.Format("RequestSocialPlatform('{0}', '{1}');", gameObjectName, callbackName));
     }
 }

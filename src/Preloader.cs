@@ -38,6 +38,8 @@ public class Preloader : MonoBehaviour
             yield break;
         }
         
+        // The bundle's scene can be loaded only once the bundle itself is read.
+        AssetBundle bundle = www.assetBundle;
         Application.LoadLevel("menu_01");
     }
 

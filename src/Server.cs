@@ -327,12 +327,11 @@ public class ServerLocal : Server
 		{
 			Log("Write save to file: " + FileName);
 
-			// File.Create truncates the old save first, so a failure during serialization leaves a
-			// broken or empty file.
+			// Serialized before File.Create truncates the old save, so a failure during serialization
+			// keeps the old file.
+			byte[] raw = SerializerUtils.Serialize<S.UserProfile>(_userProfile);
 			using(FileStream file = File.Create(FileName))
 			{
-				byte[] raw = SerializerUtils.Serialize<S.UserProfile>(_userProfile);
-
 				file.Write(raw, 0, raw.Length);
 			}
 		}

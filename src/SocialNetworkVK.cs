@@ -85,6 +85,7 @@ public class SocialNetworkVK : SocialNetwork
 		string userListInVkFormat = string.Join (",", uids);
 		if (onUsersLoadedCallbacks.ContainsKey (userListInVkFormat)) {
 			onUsersLoadedCallbacks [userListInVkFormat](users);
+			onUsersLoadedCallbacks.Remove (userListInVkFormat);
 		}
 		else {
 			RacingLog.LogError ("onUsersLoadedCallbacks.Contains(userListInVkFormat) == false");
@@ -182,7 +183,7 @@ public class SocialNetworkVK : SocialNetwork
 	}
 	void OnUploadPhotoToWallDone(string response)
 	{
-		Hashtable table = new Hashtable();
+		Hashtable table = new Hashtable(Global.instance.vkRequests.DecodeJSON(response));
 
 		VKWallPost.SaveWallPhoto(this.owner.uid, table["server"].ToString(), table["photo"].ToString(), table["hash"].ToString(), new ResponseCallback(OnSaveWallPhotoDone));
 	}

@@ -20,8 +20,8 @@ public class SocialUser
 	{
 		string fullname = string.Empty;
 		fullname = FullName;
-		if (fullname.Length > 26) {
-			fullname = fullname.Substring (0, 26);
+		if (fullname.Length > length) {
+			fullname = fullname.Substring (0, length);
 		}
 		return fullname;
 	}

@@ -3,6 +3,7 @@ using System.Collections;
 using VK.Core;
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -62,7 +63,7 @@ public class VKRequests : MonoBehaviour
         foreach (string Param in Pars2Add)
         {
             RequestKVPairedString += Param;
-            string[] KVPair = Param.Split('=');
+            string[] KVPair = Param.Split(new[] { '=' }, 2);
             RequestForm.AddField(KVPair[0], KVPair[1]);
         }
 
@@ -97,7 +98,7 @@ public class VKRequests : MonoBehaviour
         foreach (string Param in Pars2Add)
         {
             RequestKVPairedString += Param;
-            string[] KVPair = Param.Split('=');
+            string[] KVPair = Param.Split(new[] { '=' }, 2);
             RequestForm.AddField(KVPair[0], KVPair[1]);
         }
 
@@ -154,20 +155,24 @@ public class VKRequests : MonoBehaviour
         while (indOfSeper01 != -1)
         {
             string Value = string.Empty;
-            string KeyDec = str.Substring(1, indOfSeper01 - 2);
-            str = str.Remove(0, indOfSeper01 + 3);
+            string KeyDec = str.Substring(0, indOfSeper01).Trim(' ', '\t', '\r', '\n', ',', '"');
+            str = str.Remove(0, indOfSeper01 + 1).TrimStart();
 
 
-            indOfSeper02 = str.IndexOf(", ");
-            if (indOfSeper02 == -1)
+            // A quoted value ends at its closing quote (escaped ones skipped), any other at the next ',' or '}'
+            if (str.StartsWith("\""))
             {
-                Value = str.Substring(0, str.IndexOf('}') - 1);
-                str = string.Empty;
+                indOfSeper02 = 1;
+                while (str[indOfSeper02] != '"')
+                    indOfSeper02 += str[indOfSeper02] == '\\' ? 2 : 1;
+                Value = Regex.Unescape(str.Substring(1, indOfSeper02 - 1));
+                str = str.Remove(0, indOfSeper02 + 1);
             }
             else
             {
-                Value = str.Substring(0, indOfSeper02 - 1);
-                str = str.Remove(0, indOfSeper02 + 2);
+                indOfSeper02 = str.IndexOfAny(new[] { ',', '}' });
+                Value = str.Substring(0, indOfSeper02).Trim();
+                str = str.Remove(0, indOfSeper02);
             }
             
             indOfSeper01 = str.IndexOf(':');
@@ -180,7 +185,7 @@ public class VKRequests : MonoBehaviour
     string GetMD5(string input)
     {
         MD5 MD5 = MD5.Create();
-        byte[] hash = MD5.ComputeHash(Encoding.Default.GetBytes(input));
+        byte[] hash = MD5.ComputeHash(Encoding.UTF8.GetBytes(input));
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < hash.Length; i++)
         {
