@@ -34,6 +34,12 @@ public class CameraSoundShake : MonoBehaviour
 	
 	void Update () 
 	{
+		// A disabled or destroyed sound source makes no sound to shake with.
+		if (!soundSource || !soundSource.enabled)
+		{
+			cameraShake.StopShake(shakePreset);
+			return;
+		}
 		float dist = (soundSource.transform.position - listener.transform.position).magnitude;
 		// 1 at the listener, falling linearly to 0 at the source's maxDistance and beyond.
 		// Example: 25 units away, maxDistance 100 gives 0.75.
@@ -46,6 +52,15 @@ public class CameraSoundShake : MonoBehaviour
 			cameraShake.StartShake(shakePreset, GetIntensity);
 		}
 		else
+		{
+			cameraShake.StopShake(shakePreset);
+		}
+	}
+
+	// Disabled or destroyed, this stops its shake, so the camera does not keep calling it.
+	void OnDisable()
+	{
+		if (cameraShake != null)
 		{
 			cameraShake.StopShake(shakePreset);
 		}

@@ -56,6 +56,7 @@ public class IngameSystemControls : MonoBehaviour
         {
             // not needed, press button few times dirty fix
             ExitToMenu();
+            return;
         }
         // Network races do not stop time, so resume only closes the popup.
         if (Global.instance.mode == RacingMode.NETWORK)

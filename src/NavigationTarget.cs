@@ -49,9 +49,10 @@ public class NavigationTarget : MonoBehaviour {
 
         float alpha = Mathf.PI - beta - gamma;
 
-        // Distance along the segment from prev, e.g. a=10, beta=90°, c=6 gives gamma≈36.9°,
+        // Distance along the segment from prev, the sum of the sides' projections on it, so a car
+        // on the line (beta 0) gives c + a. E.g. a=10, beta=90°, c=6 gives gamma≈36.9°,
         // alpha≈53.1°, b=8.
-        float bLength = aLength * (Mathf.Sin(alpha) / Mathf.Sin(beta));
+        float bLength = cLength * Mathf.Cos(beta) + aLength * Mathf.Cos(gamma);
 
         if (float.IsNaN(bLength)) {
             Debug.Break();

@@ -36,7 +36,7 @@ public class NitroEffectToggle : MonoBehaviour {
             tr.parent = locators[i];
             tr.localScale = Vector3.one;
             tr.localPosition = Vector3.zero;
-            tr.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            tr.localRotation = Quaternion.identity;
 
             instances[i] = instance.GetComponent<NitroEffect>();
         }

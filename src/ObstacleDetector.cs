@@ -96,13 +96,13 @@ public class ObstacleDetector : MonoBehaviour
 			if (hit.distance < 3 && hit.collider.gameObject.isStatic)
 			{
 				isObstacleLFound = true;
-				ltDistance = hit.distance;
+				ltDistance = Mathf.Min(ltDistance, hit.distance);
 				break;
 			}
 			else if (hit.rigidbody != rigidbody && hit.rigidbody != null)
 			{
 				isObstacleLFound = true;
-				ltDistance = hit.distance;
+				ltDistance = Mathf.Min(ltDistance, hit.distance);
 			}
 		}
 		Debug.DrawLine(transform.position, transform.position + dirL * sideAvoidanceDistance, isObstacleLFound ? Color.red : Color.green);
@@ -117,13 +117,13 @@ public class ObstacleDetector : MonoBehaviour
 			if (hit.distance < 3 && hit.collider.gameObject.isStatic)
 			{
 				isObstacleRFound = true;
-				rtDistance = hit.distance;
+				rtDistance = Mathf.Min(rtDistance, hit.distance);
 				break;
 			}
 			else if (hit.rigidbody != rigidbody && hit.rigidbody != null)
 			{
 				isObstacleRFound = true;
-				rtDistance = hit.distance;
+				rtDistance = Mathf.Min(rtDistance, hit.distance);
 			}
 		}
 		Debug.DrawLine(transform.position, transform.position + dirR * sideAvoidanceDistance, isObstacleRFound ? Color.red : Color.green);

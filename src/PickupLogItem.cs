@@ -50,7 +50,7 @@ public class PickupLogItem : MonoBehaviour
         iTween.ValueTo(gameObject, ht);
 	}
 	
-	void SetHeight(int val)
+	void SetHeight(float val)
     {
         transform.localPosition = new Vector3(transform.localPosition.x, val, transform.localPosition.z);
     }

@@ -389,6 +389,7 @@ public class PlayerCar2 : MonoBehaviour, ICar
         float x = Mathf.Clamp(localVelocity.x * centerOfMassCorrectionCoeff, -centerOfMassCorrectionClamp, centerOfMassCorrectionClamp);
 
         centerOfMassOffset = new Vector3(x, centerOfMassOffset.y, centerOfMassOffset.z);
+        rigidbody.centerOfMass = centerOfMassOffset;
     }
 
     public LayerMask obstaclesLayer;

@@ -128,8 +128,8 @@ public class RaceResultsProcessor : MonoBehaviour
             }
         }
 
-        // If the player has no final-lap result, playerResult stays a default RaceResult.
-        var playerResultCollection = results.Where(res => res.userId == Global.SocialNetwork.Owner.uid && res.lap == totalLaps);
+        // The player's furthest result; a player short of the final lap ranks behind all finishers.
+        var playerResultCollection = results.Where(res => res.userId == Global.SocialNetwork.Owner.uid).OrderByDescending(res => res.lap);
 
         if (playerResultCollection.Count() > 0)
         {
@@ -149,7 +149,7 @@ public class RaceResultsProcessor : MonoBehaviour
         }
 
         // Ties share a place. For example, two faster results give position 3.
-        int playerPosition = ordered.Count(r => r.time < playerResult.time) + 1;
+        int playerPosition = ordered.Count(r => r.time < playerResult.time || playerResult.lap < totalLaps) + 1;
 
         RacingLog.Log("playerPosition = " + playerPosition + " allResults.Count = " + ordered.Count());
 

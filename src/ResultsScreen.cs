@@ -139,8 +139,8 @@ public class ResultsScreen : MonoBehaviour
 				caption.SetActive(false);
 				starsGroup.SetActive(true);
 				var car = PhotonView.Find(resultViewId);
-				// PhotonView.Find is not null-checked here, unlike in UpdateTopRacerInfo.
-				if (GameObjectUtils.IsPlayerMine(car.gameObject))
+				// A racer who has left the room has no view any more, and no stars to show.
+				if (car != null && GameObjectUtils.IsPlayerMine(car.gameObject))
 				{
 					var pos = playerPos + 1;
 					var starsAmount = CampaignStateHelper.GetRaceStarsByPosition(Global.instance.campaignData, pos);
@@ -230,6 +230,11 @@ public class ResultsScreen : MonoBehaviour
 	private string GetMoneyText(int pos, string userId, int viewId)
 	{
 		var car = PhotonView.Find(viewId);
+		if (car == null)
+		{
+			// The racer has left the room; without the car there is no prize to show.
+			return "- ";
+		}
 		var carData = car.GetComponent<CarData>();
 		var revenue = raceResultsProcessor.CalculateRevenue(pos, carData.Car);
 		
@@ -259,6 +264,10 @@ public class ResultsScreen : MonoBehaviour
 	private string GetXPText(int pos, string userId, int viewId)
 	{
 		var car = PhotonView.Find(viewId);
+		if (car == null)
+		{
+			return "-";
+		}
 		var carData = car.GetComponent<CarData>();
 		var revenue = raceResultsProcessor.CalculateRevenue(pos, carData.Car);
 		

@@ -47,6 +47,10 @@ public class Route : Photon.MonoBehaviour {
 	public void RequestFreeSpawnpoint(PhotonPlayer player) {
 		if (PhotonNetwork.offlineMode) {
 			var spawnPoint = GetFreeSpawnpoint();
+			if (spawnPoint == null) {
+				ActionsUtil.TryCall(OnNoPositionsLeft);
+				return;
+			}
 			ActionsUtil.TryCall(OnPositionReady, spawnPoint.transform.position, spawnPoint.transform.rotation);
 		} else {
 			photonView.RPC("DoRequestFreeSpawnpoint", PhotonTargets.MasterClient, new object[] {player});
@@ -119,10 +123,12 @@ public class Route : Photon.MonoBehaviour {
 				}
 			}
 		} else {
-			// Tries up to MaxClients random picks; each pick comes only from unused slots among
-			// the first four.
+			// Tries up to MaxClients random picks; each pick comes only from unused slots.
 			for (int i = MatchMaking.MaxClients - 1; i >= 0 ; i--) {
 				var freePoint = GetFreeRandomPoint();
+				if (freePoint == null) {
+					break;
+				}
 				var spawnPoint = ProcessSpawnPoint(freePoint, startPositions.IndexOf(freePoint));
 				if (spawnPoint != null) {
 					return spawnPoint;
@@ -137,13 +143,13 @@ public class Route : Photon.MonoBehaviour {
 	private RouteSpawnPoint GetFreeRandomPoint() {
 		var spawnPoints = new List<RouteSpawnPoint>();
 
-		for (var i = 0; i < startPositions.Count() && i < 4 ; i++) {
+		for (var i = 0; i < startPositions.Count(); i++) {
 			if (!startPositions[i].used) {
 				spawnPoints.Add(startPositions[i]);
 			}
 		}
 
-		// Picks one of the first four grid slots that are still free.
+		// Picks one of the grid slots that are still free, or null when none is.
 		return spawnPoints.PickRandom();
 	}
 

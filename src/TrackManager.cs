@@ -45,7 +45,7 @@ public class TrackManager : MonoBehaviour
 	    if (replays.Count > 0)
 	    {
 	    	// Only the first returned replay is kept as the stored opponent.
-	    	tracks.Add(replays[0]);
+	    	tracks.Insert(0, replays[0]);
 	        trackPlayer.Track = replays[0];
 		}
 	}
