@@ -163,7 +163,7 @@ public class SimpleNavigation : MonoBehaviour
 			wp.trigger.transform.parent = wp.transform;
 		}
 		
-		wp.name = "wp_" + idx;
+		wp.name = wp == start ? "start" : "wp_" + idx;
 		
 		// Warns once every 10 consecutive waypoints go by without a restore point.
 		if (wp.restorePoint == null)

@@ -62,7 +62,7 @@ public class TrackRecorder : MonoBehaviour
 				var lostTime = currentTrackTime - lastFactTime;
         		// A factor below 1 moves from the previous sample toward the current pose; with
         		// 0.2 s due and 0.25 s elapsed, k = 0.8.
-        		var k = sampleRate/lostTime;
+        		var k = sampleRate/(sampleRate + lostTime);
 
 	        	WriteSample(	Vector3.Lerp(lastSample.position, target.position, k), 
 	        					Quaternion.Lerp(lastSample.rotation, target.rotation, k));

@@ -305,8 +305,6 @@ public class WaypointAgent : Photon.MonoBehaviour {
             return;
         }
 
-        lastVisitedWaypoint = restorePoint;
-
         Transform t = restorePoint.restorePoint.cachedTransform;
         if (t == null) {
             RacingLog.Log("Failed to restore WaypointAgent position");
@@ -315,6 +313,7 @@ public class WaypointAgent : Photon.MonoBehaviour {
             return;
         }
 
+        lastVisitedWaypoint = restorePoint;
         transform.position = t.position;
         transform.rotation = t.rotation;
         // Clears momentum so the car does not carry its old speed into the restored position.

@@ -14,6 +14,7 @@ public class WheelsRotation : MonoBehaviour
   /// </summary>
   private void Start()
   {
+    enabled = false;
     if (customizator.IsAllPartsLoaded())
     {
       InitWheelsTransform();
@@ -22,7 +23,6 @@ public class WheelsRotation : MonoBehaviour
     {
       customizator.OnAllPartsLoaded += InitWheelsTransform;
     }
-    enabled = false;
   }
 
   /// <summary>
