@@ -45,6 +45,10 @@ public class DragRaceTests : GameTest
 		hud.OnPressNitro();
 		Assert.Equal((nitroInStock > 0, nitroInStock > 0, Mathf.Max(0, nitroInStock - 1)),
 			(hud.IsHaveNitro, main.player.GetComponent<CarNitro>().IsActive, (int)Global.UserProfile.player.nitroAmount));
+		// The nitro fire burns at the body's turbo light, turned as it is.
+		Transform turboLight = main.player.GetComponentInChildren<CarPrefab>().turboLights[0];
+		EngineLoop.Step();
+		Assert.Equal((nitroInStock > 0, turboLight.rotation), (turboLight.GetChild(0).GetComponent<MeshRenderer>().enabled, turboLight.GetChild(0).rotation));
 		Assert.True(EngineLoop.RunUntil(() => !main.raceController.IsInRace, 2000));
 		EngineLoop.Step(10);
 		Assert.True(main.resultsScreen.gameObject.activeSelf);

@@ -66,7 +66,6 @@ public class RaceTests : GameTest
 		durability.carTuningMng = car.AddComponent<CarTuningManager>();
 		car.AddComponent<CarPickupProcess>();
 		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
-		driving.enabled = false;
 		PlayerInputHandler input = car.AddComponent<PlayerInputHandler>();
 		CarNitro nitro = input.nitro = car.AddComponent<CarNitro>();
 		SyncronizeInput syncInput = car.AddComponent<SyncronizeInput>();
@@ -96,6 +95,7 @@ public class RaceTests : GameTest
 		driving.FrontRightWheel = bot.FrontRightWheel;
 		driving.BackLeftWheel = Ui<WheelCollider>("BackLeftWheel", car.transform);
 		driving.BackRightWheel = Ui<WheelCollider>("BackRightWheel", car.transform);
+		driving.GearRatio = new[] { 4.2f, 2.5f, 1.7f, 1.3f, 1f };
 		driving.TorqueCoeffCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		driving.SteeringSpeedVal = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
 		nitro.carMode = modeSwitcher;
@@ -126,7 +126,10 @@ public class RaceTests : GameTest
 		PaintCustomization paint = constructor.colors = Customization<PaintCustomization>(constructor);
 		paint.garageCubemapGloss = paint.garageCubemapMat = paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
 		Customization<CarVisualPartsCustomization>(constructor).textMaterial = (Material)Resources.Load("car_part_text", typeof(Material));
-		car.AddComponent<NitroEffectToggle>();
+		GameObject fire = (GameObject)Resources.Load("NitroFire", typeof(GameObject));
+		fire.AddComponent<MeshRenderer>().enabled = false;
+		fire.AddComponent<NitroEffect>();
+		car.AddComponent<NitroEffectToggle>().firePrefab = fire;
 		return car;
 	}
 
@@ -154,7 +157,8 @@ public class RaceTests : GameTest
 			body.cameraList = new CarPrefab.CamerasList();
 			body.wheelsList = new CarPrefab.WheelsList { fl = Child("fl", prefab.transform), fr = Child("fr", prefab.transform), rl = Child("rl", prefab.transform), rr = Child("rr", prefab.transform) };
 			body.rearFlares = new[] { Child("rearFlare", prefab.transform) };
-			body.turboLights = new Transform[0];
+			body.turboLights = new[] { Child("turboLight", prefab.transform) };
+			body.turboLights[0].localRotation = Quaternion.Euler(0f, 180f, 0f);
 			prefab.AddComponent<CarTuningSetup>().carModel = model;
 		}
 	}
@@ -329,6 +333,11 @@ public class RaceTests : GameTest
 		RaceController raceController = Main.instance.raceController;
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
+		// A car sliding to its right has its centre of mass shifted to that side.
+		player.rigidbody.velocity = player.transform.right * 3f;
+		EngineLoop.Step();
+		Assert.True(player.rigidbody.centerOfMass.x > 0f);
+		player.rigidbody.velocity = Vector3.zero;
 		Drive(player, 1 + 8 * 3);
 		Assert.Equal(3, player.CurrentLap);
 		Assert.False(raceController.IsInRace);
@@ -339,6 +348,11 @@ public class RaceTests : GameTest
 		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
 		// The race wore the car.
 		Assert.True(player.GetComponent<CarDurabilityModel>().GetDamagePercent() > 0f);
+
+		// The phone's back key on the results screen leaves for the menu, which runs on.
+		Input.PressKey(KeyCode.Escape);
+		EngineLoop.Step();
+		Assert.Equal(("menu_01", 1f), (Application.loadedLevelName, Time.timeScale));
 	}
 
 	[Fact]
