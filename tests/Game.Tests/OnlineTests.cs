@@ -212,9 +212,15 @@ public class OnlineTests : GameTest, IDisposable
 		Application.LoadLevel(Global.instance.loadedLevelName);
 		EngineLoop.Step();
 
+		// The next race's lap starts before the server's reply comes, and its end shows that lap's time.
 		TrackManager next = ReplayRace();
+		next.playerCar.OnReachStart(next.playerCar);
+		TrackData driven = next.trackRecorder.currentTrack;
 		EngineLoop.Step(2);
 		Assert.NotNull(next.trackPlayer.Track);
 		Assert.Equal((lap.userId, lap.totalTimeMsec, lap.samples.Count), (next.trackPlayer.Track.userId, next.trackPlayer.Track.totalTimeMsec, next.trackPlayer.Track.samples.Count));
+		EngineLoop.Step(50);
+		next.playerCar.OnReachFinish(next.playerCar);
+		Assert.StartsWith(driven.totalTime.ToString("f2") + " ", next.playerCar.GetComponent<Widget3dSpawner>().widgetGameObj.GetComponent<UnityEngine.UI.Text>().text);
 	}
 }

@@ -432,6 +432,24 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void TheRouteHandsEachPlayerAFreeStartPlaceAndTellsTheOneTooManyThatNoneIsLeft()
+	{
+		BootPastTutorial(this.dataPath);
+		PhotonNetwork.offlineMode = true;
+		Route route = BuildRoute();
+		List<Vector3> places = new List<Vector3>();
+		int noneLeft = 0;
+		route.OnPositionReady += (position, rotation) => places.Add(position);
+		route.OnNoPositionsLeft += () => noneLeft++;
+		for (int i = 0; i <= MatchMaking.MaxClients; i++)
+		{
+			route.RequestFreeSpawnpoint(null);
+		}
+		Assert.Equal(route.startPositions.Select(x => x.transform.position).OrderBy(x => x.x), places.OrderBy(x => x.x));
+		Assert.Equal(1, noneLeft);
+	}
+
+	[Fact]
 	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
 	{
 		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
@@ -498,8 +516,8 @@ public class RaceTests : GameTest
 		Assert.True(manager.tracks[1].totalTime > lap.totalTime);
 	}
 
-	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
-	// the PickupsManager that the master spawns with the given kinds of items.
+	// A race scene as far as the pickups read it: Main with its RaceController and pickup log, spawn
+	// points, and the PickupsManager that the master spawns with the given kinds of items.
 	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
 	{
 		PhotonNetwork.offlineMode = true;
@@ -511,6 +529,10 @@ public class RaceTests : GameTest
 		main.raceController = mainObject.AddComponent<RaceController>();
 		main.raceController.startLight = mainObject.AddComponent<StartLight>();
 		main.raceController.startLight.lights = new List<GameObject>();
+		main.pickupsLog = Ui<PickupLog>("PickupLog", mainObject.transform);
+		main.pickupsLog.pickupLabelPrefab = (GameObject)Resources.Load("PickupLabel", typeof(GameObject));
+		main.pickupsLog.pickupLabelPrefab.AddComponent<Text>();
+		main.pickupsLog.pickupLabelPrefab.AddComponent<PickupLogItem>();
 		mainObject.SetActive(true);
 		for (int i = 0; i < points; i++)
 		{
@@ -543,21 +565,33 @@ public class RaceTests : GameTest
 	{
 		Assert.True(GamePlayer.Boot(this.dataPath));
 		MoneyPickup money = new GameObject("Money").AddComponent<MoneyPickup>();
-		money.moneyToAdd = 150f;
-		PickupScene(1, Kind(PICKUP_TYPE.MONEY_MED, money));
+		money.moneyToAdd = 75f;
+		PickupScene(1, Kind(PICKUP_TYPE.MONEY_MED, money)).itemRespawnDelay = 3;
 		Main.instance.raceController.OnRaceBegin();
 		GameObject item = Assert.Single(Spawned());
 
+		// The player's car.
 		GameObject car = new GameObject("Car");
-		car.AddComponent<CarModeSwitcher>();
+		car.AddComponent<Rigidbody>();
 		Collider body = car.AddComponent<BoxCollider>();
+		car.AddComponent<CarData>().Car = Global.Server.GetOrCreatePlayerCar();
+		CarModeSwitcher mode = car.AddComponent<CarModeSwitcher>();
+		mode.playerPvpMineComponents = new List<Behaviour>();
+		mode.Init(CarMode.PLAYER_PVP_MINE);
 		CarPickupProcess pickups = car.AddComponent<CarPickupProcess>();
 		item.SendMessage("OnTriggerEnter", body);
 		item.SendMessage("OnTriggerEnter", body);
-		Assert.Equal(150, pickups.GetCollectedMoney());
+		Assert.Equal(75, pickups.GetCollectedMoney());
 		EngineLoop.Step();
 		Assert.Empty(Spawned());
 		Assert.True(GameObject.FindGameObjectWithTag("ItemSpawnPoint").GetComponent<PickupSpawnPoint>().IsFree());
+
+		// The item comes back and is picked again: the log's older line moves up above the new one.
+		Assert.True(EngineLoop.RunUntil(() => Spawned().Length == 1, 1000));
+		Spawned()[0].SendMessage("OnTriggerEnter", body);
+		EngineLoop.Step(20);
+		Transform log = Main.instance.pickupsLog.transform;
+		Assert.Equal(new[] { (float)Main.instance.pickupsLog.heightOffset, 0f }, Enumerable.Range(0, log.childCount).Select(i => log.GetChild(i).localPosition.y));
 	}
 
 	[Fact]
