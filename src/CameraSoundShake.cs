@@ -19,8 +19,8 @@ public class CameraSoundShake : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		Global.CallAfterInit(Init);
 		enabled = false;
+		Global.CallAfterInit(Init);
 	}
 
 	void Init()

@@ -450,6 +450,44 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void ASoundNearTheCameraShakesItUntilItsSourceIsGone()
+	{
+		QuickRace(this.dataPath, "track_nascar");
+		// The car camera is the main camera, with the listener and the shake presets.
+		GameObject cameraObject = Main.instance.carCamera.gameObject;
+		cameraObject.AddComponent<Camera>().tag = "MainCamera";
+		cameraObject.AddComponent<AudioListener>();
+		CameraShake shake = cameraObject.AddComponent<CameraShake>();
+		shake.presets = new[] { new CameraShakePreset { id = "engine" } };
+		// A loud thing on the track, next to the camera.
+		GameObject source = new GameObject("Plane");
+		source.transform.position = cameraObject.transform.position;
+		CameraSoundShake soundShake = source.AddComponent<CameraSoundShake>();
+		soundShake.soundSource = source.AddComponent<AudioSource>();
+		soundShake.soundSource.maxDistance = 100f;
+		soundShake.shakePreset = "engine";
+		EngineLoop.Step(2);
+		Assert.NotNull(shake.Intensity);
+		UnityEngine.Object.Destroy(source);
+		EngineLoop.Step(2);
+		Assert.Null(shake.Intensity);
+	}
+
+	[Fact]
+	public void TheNavigationTargetLeadsACarOnTheRouteLineByItsDistance()
+	{
+		Waypoint start = BuildRoute().startWaypoints[0];
+		Transform car = new GameObject("Car").transform;
+		car.position = Vector3.Lerp(start.Position, start.next.Position, 0.25f);
+		NavigationTarget target = new GameObject("NavigationTarget").AddComponent<NavigationTarget>();
+		target.currentWaypoint = start;
+		target.observable = car;
+		target.targetDistance = 20f;
+		EngineLoop.Step();
+		Assert.Equal(20f, Vector3.Distance(car.position, target.transform.position), 3);
+	}
+
+	[Fact]
 	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
 	{
 		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
