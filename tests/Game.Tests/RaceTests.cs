@@ -98,6 +98,7 @@ public class RaceTests : GameTest
 		driving.GearRatio = new[] { 4.2f, 2.5f, 1.7f, 1.3f, 1f };
 		driving.TorqueCoeffCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		driving.SteeringSpeedVal = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
+		driving.SteeringSensCurve = driving.AbsoluteSpeed2Steering = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		nitro.carMode = modeSwitcher;
 		nitro.carSyncData = bot.carSyncData;
 		// The parts the nitro sets flags on; their own work is not run here.
