@@ -70,7 +70,6 @@ public class RaceTests : GameTest
 		durability.carTuningMng = car.AddComponent<CarTuningManager>();
 		car.AddComponent<CarPickupProcess>();
 		PlayerCar2 driving = car.AddComponent<PlayerCar2>();
-		driving.enabled = false;
 		PlayerInputHandler input = car.AddComponent<PlayerInputHandler>();
 		CarNitro nitro = input.nitro = car.AddComponent<CarNitro>();
 		SyncronizeInput syncInput = car.AddComponent<SyncronizeInput>();
@@ -100,8 +99,10 @@ public class RaceTests : GameTest
 		driving.FrontRightWheel = bot.FrontRightWheel;
 		driving.BackLeftWheel = Ui<WheelCollider>("BackLeftWheel", car.transform);
 		driving.BackRightWheel = Ui<WheelCollider>("BackRightWheel", car.transform);
+		driving.GearRatio = new[] { 4.2f, 2.5f, 1.7f, 1.3f, 1f };
 		driving.TorqueCoeffCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		driving.SteeringSpeedVal = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
+		driving.SteeringSensCurve = driving.AbsoluteSpeed2Steering = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 		nitro.carMode = modeSwitcher;
 		nitro.carSyncData = bot.carSyncData;
 		// The parts the nitro sets flags on; their own work is not run here.
@@ -130,7 +131,10 @@ public class RaceTests : GameTest
 		PaintCustomization paint = constructor.colors = Customization<PaintCustomization>(constructor);
 		paint.garageCubemapGloss = paint.garageCubemapMat = paint.raceCubemapGloss = paint.raceCubemapMat = constructor.cubemapLoader;
 		Customization<CarVisualPartsCustomization>(constructor).textMaterial = (Material)Resources.Load("car_part_text", typeof(Material));
-		car.AddComponent<NitroEffectToggle>();
+		GameObject fire = (GameObject)Resources.Load("NitroFire", typeof(GameObject));
+		fire.AddComponent<MeshRenderer>().enabled = false;
+		fire.AddComponent<NitroEffect>();
+		car.AddComponent<NitroEffectToggle>().firePrefab = fire;
 		return car;
 	}
 
@@ -158,7 +162,8 @@ public class RaceTests : GameTest
 			body.cameraList = new CarPrefab.CamerasList();
 			body.wheelsList = new CarPrefab.WheelsList { fl = Child("fl", prefab.transform), fr = Child("fr", prefab.transform), rl = Child("rl", prefab.transform), rr = Child("rr", prefab.transform) };
 			body.rearFlares = new[] { Child("rearFlare", prefab.transform) };
-			body.turboLights = new Transform[0];
+			body.turboLights = new[] { Child("turboLight", prefab.transform) };
+			body.turboLights[0].localRotation = Quaternion.Euler(0f, 180f, 0f);
 			prefab.AddComponent<CarTuningSetup>().carModel = model;
 		}
 	}
@@ -333,6 +338,11 @@ public class RaceTests : GameTest
 		RaceController raceController = Main.instance.raceController;
 		// A Newbie car on track_nascar: one lap for the class and two for the track.
 		Assert.Equal(3, raceController.TotalLaps);
+		// A car sliding to its right has its centre of mass shifted to that side.
+		player.rigidbody.velocity = player.transform.right * 3f;
+		EngineLoop.Step();
+		Assert.True(player.rigidbody.centerOfMass.x > 0f);
+		player.rigidbody.velocity = Vector3.zero;
 		Drive(player, 1 + 8 * 3);
 		Assert.Equal(3, player.CurrentLap);
 		Assert.False(raceController.IsInRace);
@@ -343,6 +353,11 @@ public class RaceTests : GameTest
 		Assert.Equal(("track_nascar", 2), (time.trackName, time.raceCount));
 		// The race wore the car.
 		Assert.True(player.GetComponent<CarDurabilityModel>().GetDamagePercent() > 0f);
+
+		// The phone's back key on the results screen leaves for the menu, which runs on.
+		Input.PressKey(KeyCode.Escape);
+		EngineLoop.Step();
+		Assert.Equal(("menu_01", 1f), (Application.loadedLevelName, Time.timeScale));
 	}
 
 	[Fact]
@@ -422,6 +437,62 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void TheRouteHandsEachPlayerAFreeStartPlaceAndTellsTheOneTooManyThatNoneIsLeft()
+	{
+		BootPastTutorial(this.dataPath);
+		PhotonNetwork.offlineMode = true;
+		Route route = BuildRoute();
+		List<Vector3> places = new List<Vector3>();
+		int noneLeft = 0;
+		route.OnPositionReady += (position, rotation) => places.Add(position);
+		route.OnNoPositionsLeft += () => noneLeft++;
+		for (int i = 0; i <= MatchMaking.MaxClients; i++)
+		{
+			route.RequestFreeSpawnpoint(null);
+		}
+		Assert.Equal(route.startPositions.Select(x => x.transform.position).OrderBy(x => x.x), places.OrderBy(x => x.x));
+		Assert.Equal(1, noneLeft);
+	}
+
+	[Fact]
+	public void ASoundNearTheCameraShakesItUntilItsSourceIsGone()
+	{
+		QuickRace(this.dataPath, "track_nascar");
+		// The car camera is the main camera, with the listener and the shake presets.
+		GameObject cameraObject = Main.instance.carCamera.gameObject;
+		cameraObject.AddComponent<Camera>().tag = "MainCamera";
+		cameraObject.AddComponent<AudioListener>();
+		CameraShake shake = cameraObject.AddComponent<CameraShake>();
+		shake.presets = new[] { new CameraShakePreset { id = "engine" } };
+		// A loud thing on the track, next to the camera.
+		GameObject source = new GameObject("Plane");
+		source.transform.position = cameraObject.transform.position;
+		CameraSoundShake soundShake = source.AddComponent<CameraSoundShake>();
+		soundShake.soundSource = source.AddComponent<AudioSource>();
+		soundShake.soundSource.maxDistance = 100f;
+		soundShake.shakePreset = "engine";
+		EngineLoop.Step(2);
+		Assert.NotNull(shake.Intensity);
+		UnityEngine.Object.Destroy(source);
+		EngineLoop.Step(2);
+		Assert.Null(shake.Intensity);
+	}
+
+	[Fact]
+	public void TheNavigationTargetLeadsACarOnTheRouteLineByItsDistance()
+	{
+		Waypoint start = BuildRoute().startWaypoints[0];
+		Transform car = new GameObject("Car").transform;
+		car.position = Vector3.Lerp(start.Position, start.next.Position, 0.25f);
+		NavigationTarget target = new GameObject("NavigationTarget").AddComponent<NavigationTarget>();
+		target.currentWaypoint = start;
+		target.observable = car;
+		target.targetDistance = 20f;
+		EngineLoop.Step();
+		Assert.Equal(20f, Vector3.Distance(car.position, target.transform.position), 3);
+	}
+
+	[Fact]
 	public void TheResetKeyPutsTheCarBackOnItsLastRestorePoint()
 	{
 		WaypointAgent player = QuickRace(this.dataPath, "track_nascar");
@@ -488,8 +559,8 @@ public class RaceTests : GameTest
 		Assert.True(manager.tracks[1].totalTime > lap.totalTime);
 	}
 
-	// A race scene as far as the pickups read it: Main with its RaceController, spawn points, and
-	// the PickupsManager that the master spawns with the given kinds of items.
+	// A race scene as far as the pickups read it: Main with its RaceController and pickup log, spawn
+	// points, and the PickupsManager that the master spawns with the given kinds of items.
 	static PickupsManager PickupScene(int points, params PickupDesc[] descriptors)
 	{
 		PhotonNetwork.offlineMode = true;
@@ -501,6 +572,10 @@ public class RaceTests : GameTest
 		main.raceController = mainObject.AddComponent<RaceController>();
 		main.raceController.startLight = mainObject.AddComponent<StartLight>();
 		main.raceController.startLight.lights = new List<GameObject>();
+		main.pickupsLog = Ui<PickupLog>("PickupLog", mainObject.transform);
+		main.pickupsLog.pickupLabelPrefab = (GameObject)Resources.Load("PickupLabel", typeof(GameObject));
+		main.pickupsLog.pickupLabelPrefab.AddComponent<Text>();
+		main.pickupsLog.pickupLabelPrefab.AddComponent<PickupLogItem>();
 		mainObject.SetActive(true);
 		for (int i = 0; i < points; i++)
 		{
@@ -533,21 +608,33 @@ public class RaceTests : GameTest
 	{
 		Assert.True(GamePlayer.Boot(this.dataPath));
 		MoneyPickup money = new GameObject("Money").AddComponent<MoneyPickup>();
-		money.moneyToAdd = 150f;
-		PickupScene(1, Kind(PICKUP_TYPE.MONEY_MED, money));
+		money.moneyToAdd = 75f;
+		PickupScene(1, Kind(PICKUP_TYPE.MONEY_MED, money)).itemRespawnDelay = 3;
 		Main.instance.raceController.OnRaceBegin();
 		GameObject item = Assert.Single(Spawned());
 
+		// The player's car.
 		GameObject car = new GameObject("Car");
-		car.AddComponent<CarModeSwitcher>();
+		car.AddComponent<Rigidbody>();
 		Collider body = car.AddComponent<BoxCollider>();
+		car.AddComponent<CarData>().Car = Global.Server.GetOrCreatePlayerCar();
+		CarModeSwitcher mode = car.AddComponent<CarModeSwitcher>();
+		mode.playerPvpMineComponents = new List<Behaviour>();
+		mode.Init(CarMode.PLAYER_PVP_MINE);
 		CarPickupProcess pickups = car.AddComponent<CarPickupProcess>();
 		item.SendMessage("OnTriggerEnter", body);
 		item.SendMessage("OnTriggerEnter", body);
-		Assert.Equal(150, pickups.GetCollectedMoney());
+		Assert.Equal(75, pickups.GetCollectedMoney());
 		EngineLoop.Step();
 		Assert.Empty(Spawned());
 		Assert.True(GameObject.FindGameObjectWithTag("ItemSpawnPoint").GetComponent<PickupSpawnPoint>().IsFree());
+
+		// The item comes back and is picked again: the log's older line moves up above the new one.
+		Assert.True(EngineLoop.RunUntil(() => Spawned().Length == 1, 1000));
+		Spawned()[0].SendMessage("OnTriggerEnter", body);
+		EngineLoop.Step(20);
+		Transform log = Main.instance.pickupsLog.transform;
+		Assert.Equal(new[] { (float)Main.instance.pickupsLog.heightOffset, 0f }, Enumerable.Range(0, log.childCount).Select(i => log.GetChild(i).localPosition.y));
 	}
 
 	[Fact]
