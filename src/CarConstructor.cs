@@ -411,8 +411,11 @@ public class CarConstructor : MonoBehaviour
 
 	private void SetFlares ()
 	{
-		SetFlareToCar (carBodySetup.frontFlares, frontFlare);
-		SetFlareToCar (carBodySetup.rearFlares, rearFlare);
+		// The flares are made once for each body; each later reveal of that body keeps them.
+		if (flares == null || flares.Count == 0) {
+			SetFlareToCar (carBodySetup.frontFlares, frontFlare);
+			SetFlareToCar (carBodySetup.rearFlares, rearFlare);
+		}
 		// Flares are collected after they are created, one FlareScaler per locator, front ones
 		// first.
 		flares = new List<FlareScaler> ();

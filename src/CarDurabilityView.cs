@@ -240,14 +240,14 @@ public class CarDurabilityView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Disabling here stops per-frame updates even if a repair is still running.
+	/// Per-frame updates stop here unless a repair is still running, whose end they read.
 	/// </summary>
 	void ResetPopupWindow()
 	{
 		if (popUpWnd)
 		{
 			popUpWnd = null;
-			enabled = false;
+			enabled = model.IsRepairInProgress();
 		}
 	}
 

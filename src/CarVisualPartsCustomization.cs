@@ -111,6 +111,10 @@ public class CarVisualPartsCustomization : BaseVisualCustomization
 		VisualElementSlot.Log ("inLoadSlotsCount add slot. Part " + partName);
 		// Turns the component on so LateUpdate can report completion, then it turns itself off.
 		enabled = true;
+		// The start is reported once, as the first part of a batch begins loading.
+		if (!isLoadingNow) {
+			ActionsUtil.TryCall (OnStartLoading);
+		}
 		isLoadingNow = true;
 	}
 
@@ -180,8 +184,8 @@ public class CarVisualPartsCustomization : BaseVisualCustomization
 
     void LateUpdate()
 	{
-		// OnStartLoading fires every frame while parts load and isLoadingNow is false;
-		// SetSlotDownloading sets the flag at once, so this rarely fires.
+		// SetSlotDownloading reports the start and sets the flag at once, so this does not fire
+		// again while parts load.
 		if (partsNowLoading.Count > 0 && !isLoadingNow) {
 			ActionsUtil.TryCall (OnStartLoading);
 		}

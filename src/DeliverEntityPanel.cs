@@ -36,9 +36,8 @@ public class DeliverEntityPanel : BaseBuyPanel
         if (activeElement != null && activeElement.IsInDeliver())
         {
             System.TimeSpan remainTime = activeElement.GetDeliverTimeRemain();
-            // Only hours, minutes and seconds are shown, so a delivery more than a day away drops
-            // the whole days.
-            labelInfo.text = string.Format(Localization.instance.Get("UI_INFO_DELIVER"), remainTime.Hours, remainTime.Minutes, remainTime.Seconds);
+            // Whole hours, days included, then minutes and seconds.
+            labelInfo.text = string.Format(Localization.instance.Get("UI_INFO_DELIVER"), (int)remainTime.TotalHours, remainTime.Minutes, remainTime.Seconds);
         }
         else if (activeElement != null && !activeElement.IsInDeliver())
         {

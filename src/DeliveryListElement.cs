@@ -60,9 +60,9 @@ public class DeliveryListElement : MonoBehaviour
 		TimeSpan ts = TimeUtils.ConvertFromUnixTimestamp(element.deliverTimeStamp) - Global.Server.ServerTime;
 		if (ts >= TimeSpan.Zero) 
 		{
-			// Hours is the 0-23 part of the TimeSpan, so a wait of 25h shows as 01:00:00.
+			// Whole hours, days included, so a wait of 25h shows as 25:00:00.
 			deliveryTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}",
-			                                  ts.Hours,
+			                                  (int)ts.TotalHours,
 			                                  ts.Minutes,
 			                                  ts.Seconds);
 			// Example: 30 min left of 120 gives 1 - 30/120 = 0.75. A timeToDeliver of 0 divides by

@@ -146,7 +146,7 @@ public class GaragePhoto : RenderToTextureBase {
         res.SetPixels( currentTexture.GetPixels() );
            // add image
         for (int j = 0; j < logo.height; j++) {
-            for (int i = logo.width; i >= Mathf.Abs(markOffset.x); i--) {
+            for (int i = logo.width - 1; i >= 0; i--) {
                 int texX = i + (int)markOffset.x;
                 int texY = j + (int)markOffset.y;
                 Color addCol = logo.GetPixel(i, j) * logo.GetPixel(i, j).a;

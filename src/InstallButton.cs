@@ -77,13 +77,10 @@ public class InstallButton : MonoBehaviour
 
     public void Enable( bool isEnable )
     {
+        // A disabled button stays shown; only enabling shows a hidden one.
         if( isEnable )
         {
             Activate(true);
-        }
-        else
-        {
-            Activate(false);
         }
 
         // The collider is toggled too, so a disabled button ignores clicks even if still visible.

@@ -47,9 +47,8 @@ public class PartsPurchaseView : BasePurchaseView {
         if (timeToDeliver == TimeSpan.Zero || moneyType == MONEY_TYPE.REAL) {
             deliveryStr = GetLocal("UI_INFO_BUY_PART_NO_DELIVER");
         } else {
-            // Only the Hours and Minutes parts of the TimeSpan are shown. Whole days are dropped,
-            // so 1 day 2 hours shows as 2 h 0 min.
-            deliveryStr = string.Format(GetLocal("UI_INFO_BUY_PART_DELIVER"), timeToDeliver.Hours, timeToDeliver.Minutes);
+            // Whole hours, days included, and the minutes past them: 1 day 2 hours shows as 26 h 0 min.
+            deliveryStr = string.Format(GetLocal("UI_INFO_BUY_PART_DELIVER"), (int)timeToDeliver.TotalHours, timeToDeliver.Minutes);
         }
 
         // The level number is shown only for elements that have more than one level.

@@ -100,9 +100,8 @@ public class ProgressPanel : MonoBehaviour {
             {
                 RacingLog.LogWarning("No max value for " + param.GetParameter());
                 progBar.SetValue(1, 1);
-                // Returns from the whole method, so parameters after this one in the list keep the
-                // zero set just above.
-                return;
+                // Only this parameter is skipped; the ones after it in the list are still shown.
+                continue;
             }
 
 

@@ -15,16 +15,18 @@ public class ProgressPanelManager : MonoBehaviour {
     private CarParametersStorage allCarsParameters;
     public void Init(CarTuningManager newCar)
     {
-        // Subscribes only on the first call; later cars passed in get no damage listener, and
-        // OnDestroy unsubscribes from the latest car.
+        // The car changes are heard from the first call on; the damage listener moves to each car
+        // passed in, so OnDestroy unsubscribes the one that holds it.
         if(car == null)
         {
             carPurchaseMng = MainMenuManager.instance.GetComponent<CarPurchaseManager>();
             allCarsParameters = Global.CarParametersStorage;
 
             carPurchaseMng.OnCarChanged += OnCarChanged;
-            newCar.GetComponent<CarDurabilityModel>().OnDamageLevelChanged += UpdateDamageLevel;
         }
+        else
+            car.GetComponent<CarDurabilityModel>().OnDamageLevelChanged -= UpdateDamageLevel;
+        newCar.GetComponent<CarDurabilityModel>().OnDamageLevelChanged += UpdateDamageLevel;
         car = newCar;
         InitProgressPanel(ProgressPanel.PROGRESS_MODE.CURRENT);
     }
@@ -50,10 +52,13 @@ public class ProgressPanelManager : MonoBehaviour {
     /// </summary>
     public void UpdateProgressPanel(ProgressPanel.PROGRESS_MODE mode)
     {
-        // Calls InitProgressPanel, which calls back here; while progressPanel stays null this
-        // recurses with no end.
+        // An unassigned panel is looked up under the UI panel, then InitProgressPanel calls back
+        // here; without one there is nothing to update.
         if (progressPanel == null)
         {
+            progressPanel = progressUiPanel.GetComponentInChildren<ProgressPanel>();
+            if (progressPanel == null)
+                return;
             InitProgressPanel(mode);
             return;
         }

@@ -81,10 +81,13 @@ public class VisualElementSlot
 	}
 
 	/// <summary>
-	/// Resetting the name lets a later SetElement load the same prefab again.
+	/// Resetting the name lets a later SetElement load the same prefab again. A load still running
+	/// is cancelled first, so its callbacks build nothing on the cleared slot.
 	/// </summary>
 	public void ClearElement()
 	{
+		this.CancelCurrentLoading();
+		this.isSlotLoadingElement = false;
 		this.DeleteAssets();
 		this.currentPrefabName = null;
 		this.textureName = null;

@@ -136,7 +136,7 @@ public class VisualGridManager : GeneratedSideSelectManager
                         TimeSpan delivery = part.GetTimeToDeliver(lvl);
                         if (delivery > TimeSpan.Zero)
                         {
-                            s += " " + String.Format(UIHelper.GetLocal("UI_INFO_BUY_PART_DELIVER_SHORT"), delivery.Hours, delivery.Minutes);
+                            s += " " + String.Format(UIHelper.GetLocal("UI_INFO_BUY_PART_DELIVER_SHORT"), (int)delivery.TotalHours, delivery.Minutes);
                         }
                     }
                     else
