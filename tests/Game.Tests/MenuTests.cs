@@ -642,6 +642,10 @@ public class MenuTests : GameTest
 		Pick(S.CarModel.NUM1_PLAYER_CLASS1);
 		owned.changeButtonObj.SendMessage("OnClick");
 		Assert.Equal(S.CarModel.NUM1_PLAYER_CLASS1, Global.UserProfile.activeCar);
+		// The active car's change button stays shown, disabled.
+		Pick(S.CarModel.NUM1_PLAYER_CLASS1);
+		Assert.True(owned.changeButtonObj.activeSelf);
+		Assert.False(owned.changeButtonObj.GetComponent<Collider>().enabled);
 		Pick(S.CarModel.MERCEDES_S65_AMG_COUPE);
 		owned.sellButtonObj.SendMessage("OnClick");
 		Assert.Equal(new[] { "switched NUM1_PLAYER_CLASS1", "sell MERCEDES_S65_AMG_COUPE for 4500" }, said);
@@ -661,12 +665,21 @@ public class MenuTests : GameTest
 		Assert.Equal((0, 0), (Global.MoneySystem.GetMoney().Ingame, Global.MoneySystem.GetMoney().Real));
 	}
 
-	// The garage car as the menu scene holds it: the car prefab in the garage's mode, hidden as the
-	// menu keeps it at first; the models' bodies and the prefabs and textures of their parts (a wheel
-	// holds its brake's locator). The cloth that covers a car change sleeps.
+	// The garage car as the menu scene holds it: the car prefab in the garage's mode with its light
+	// flares, hidden as the menu keeps it at first; the models' bodies and the prefabs and textures
+	// of their parts (a wheel holds its brake's locator). The cloth that covers a car change sleeps,
+	// its renderer under it and the main camera's overlay beside.
 	static CarConstructor GarageCar()
 	{
 		GameObject prefab = RaceTests.PlayerCarPrefab();
+		CarConstructor constructor = prefab.GetComponent<CarConstructor>();
+		constructor.frontFlare = (GameObject)Resources.Load("FrontFlare", typeof(GameObject));
+		constructor.rearFlare = (GameObject)Resources.Load("RearFlare", typeof(GameObject));
+		foreach (GameObject flare in new[] { constructor.frontFlare, constructor.rearFlare })
+		{
+			flare.AddComponent<LensFlare>();
+			flare.AddComponent<FlareScaler>();
+		}
 		RaceTests.CarBodies();
 		foreach (string part in new[] { "Wheel_01", "Spoiler_01", "Brake" })
 		{
@@ -678,6 +691,10 @@ public class MenuTests : GameTest
 		GameObject cloth = new GameObject("Cloth");
 		cloth.SetActive(false);
 		new GameObject("MainMenuSingletons").AddComponent<MainMenuSingletons>().carCloth = cloth.AddComponent<CarChangeAnimator>();
+		cloth.AddComponent<Animation>();
+		RaceTests.Child("ClothMesh", cloth.transform).gameObject.AddComponent<MeshRenderer>();
+		cloth.GetComponent<CarChangeAnimator>().mainCamera = new GameObject("MainCamera").AddComponent<Camera>();
+		cloth.GetComponent<CarChangeAnimator>().mainCamera.gameObject.AddComponent<ScreenOverlay>();
 
 		GameObject car = (GameObject)Object.Instantiate(prefab);
 		car.GetComponent<CarModeSwitcher>().garageComponents = new List<Behaviour>();
@@ -693,15 +710,37 @@ public class MenuTests : GameTest
 		GamePlayer.Boot(this.dataPath);
 		CarShop(Shop(new List<string>()));
 		CarConstructor car = GarageCar();
+		// The menu shows its loading screen as the parts start loading and hides it once all are in.
+		List<string> loading = new List<string>();
+		CarVisualPartsCustomization parts = car.GetComponent<CarVisualPartsCustomization>();
+		parts.OnStartLoading += () => loading.Add("start");
+		parts.OnAllPartsLoaded += () => loading.Add("loaded");
 		foreach (S.CarModel model in new[] { S.CarModel.NUM1_PLAYER_CLASS1, S.CarModel.NUM2_PLAYER_CLASS1, S.CarModel.NUM1_PLAYER_CLASS1 })
 		{
 			Pick(model);
 			// The car's loading screen closes once the car is ready.
 			Assert.True(EngineLoop.RunUntil(() => !car.isLoadCarInProgress, 5));
+			EngineLoop.Step();
+			Assert.Equal(new[] { "start", "loaded" }, loading);
+			loading.Clear();
 		}
 		Assert.Equal(1, car.bodyParent.childCount);
 		Assert.All(car.wheelsLoc, wheel => Assert.Equal("Wheel_01(Clone)", wheel.GetChild(0).name));
 		Assert.Equal("Spoiler_01(Clone)", car.spoilerLoc.GetChild(0).name);
+
+		// The menu covers the car with the cloth and takes it off once the car is ready, twice; the
+		// cloth's fade clip shows the car at its middle. Each light keeps one flare.
+		CarChangeAnimator cloth = MainMenuSingletons.instance.carCloth;
+		cloth.gameObject.SetActive(true);
+		EngineLoop.Step();
+		for (int i = 0; i < 2; i++)
+		{
+			cloth.Show();
+			cloth.Hide();
+			cloth.SendMessage("UpdateRenderer");
+		}
+		CarPrefab body = car.bodyParent.GetComponentInChildren<CarPrefab>();
+		Assert.All(body.frontFlares.Concat(body.rearFlares), light => Assert.Single(light.GetComponentsInChildren<LensFlare>()));
 	}
 
 	// The menu scene's view model, which builds the panels' models once the game's init is done; they

@@ -153,6 +153,7 @@ public class RaceTests : GameTest
 			body.spoiler = Child("spoiler", prefab.transform);
 			body.cameraList = new CarPrefab.CamerasList();
 			body.wheelsList = new CarPrefab.WheelsList { fl = Child("fl", prefab.transform), fr = Child("fr", prefab.transform), rl = Child("rl", prefab.transform), rr = Child("rr", prefab.transform) };
+			body.frontFlares = new[] { Child("frontFlare", prefab.transform), Child("frontFlare", prefab.transform) };
 			body.rearFlares = new[] { Child("rearFlare", prefab.transform) };
 			body.turboLights = new Transform[0];
 			prefab.AddComponent<CarTuningSetup>().carModel = model;
