@@ -888,6 +888,52 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void ATimedRepairLeftUnwatchedAfterARefusedInstantRepairEndsWithTheCarRepaired()
+	{
+		GamePlayer.Boot(this.dataPath);
+		Own(S.CarModel.NUM1_PLAYER_CLASS1);
+		CarDurabilityModel durability = GarageDurability();
+		// The durability window as its prefab holds it, and the garage's durability bar with its button.
+		DurabilityWindow window = TutorialWindow<DurabilityWindow>(Ui(), ScreensManager.SCREEN.DURABILITY_INFO);
+		window.statusLabel = NGUITools.AddWidget<UILabel>(window.gameObject);
+		window.timeToRepair = NGUITools.AddWidget<UILabel>(window.gameObject);
+		window.slider = NGUITools.AddWidget<UISprite>(window.gameObject).gameObject.AddComponent<UISlider>();
+		window.sliderLabel = NGUITools.AddWidget<UILabel>(window.gameObject);
+		GameObject bar = new GameObject("DurabilityBar");
+		bar.SetActive(false);
+		CarDurabilityView view = bar.AddComponent<CarDurabilityView>();
+		view.model = durability;
+		view.durabilityIcon = NGUITools.AddWidget<UISprite>(bar);
+		view.progressBar = NGUITools.AddWidget<UISprite>(bar).gameObject.AddComponent<UISlider>();
+		view.progressBar.foreground = view.progressBar.transform;
+		view.durabilityLabel = NGUITools.AddWidget<UILabel>(bar);
+		view.button = UIEventListener.Get(RaceTests.Child("Button", bar.transform).gameObject);
+		bar.SetActive(true);
+		EngineLoop.Step();
+
+		// The bar's button opens the window, whose button starts a repair of 3 seconds, then offers
+		// the instant repair, with no real money to pay it. The repair's end is on the server's clock.
+		durability.DamageCar(3f);
+		Global.MoneySystem.AddIngame(3);
+		for (int i = 0; i < 2; i++)
+		{
+			view.button.SendMessage("OnClick");
+			EngineLoop.Step();
+			ScreensManager.instance.centerAnchor.GetComponentInChildren<DurabilityWindow>().okButton.SendMessage("OnClick");
+			EngineLoop.Step();
+		}
+		Assert.True(durability.IsRepairInProgress());
+		while (durability.IsRepairInProgress())
+		{
+			EngineLoop.Step();
+			System.Threading.Thread.Sleep(20);
+		}
+		EngineLoop.Step();
+		Assert.Equal(0f, durability.CurDamage);
+		Assert.Equal("100%", view.durabilityLabel.text);
+	}
+
+	[Fact]
 	public void TheMenuLoadedAfterARaceTriesAnAdAndTheMusicFollowsTheScenes()
 	{
 		Application.platform = RuntimePlatform.Android;
