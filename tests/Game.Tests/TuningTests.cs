@@ -280,12 +280,14 @@ public class TuningTests : GameTest
 		ScreensManager.instance.ShowScreen(ScreensManager.SCREEN.DECALS);
 		EngineLoop.Step(2);
 
-		// The placement stepper goes to the side, where DECAL_3 is bought; then to the roof, where DECAL_2 is tried.
+		// The placement stepper goes to the side, where DECAL_3 is bought; then to the roof, where DECAL_2 is
+		// tried; then to the hood, which holds none.
 		grid.SendMessage("OnDecalStepper", (int)S.DecalType.SIDE);
 		manager.SelectTuningElement(S.TuningCat.DECAL_3);
 		manager.TryBuyPart(S.TuningCat.DECAL_3, MONEY_TYPE.INGAME, 1);
 		grid.SendMessage("OnDecalStepper", (int)S.DecalType.ROOF);
 		manager.SelectTuningElement(S.TuningCat.DECAL_2);
+		grid.SendMessage("OnDecalStepper", (object)(int)S.DecalType.HOOD);
 
 		// The back button asks first, as DECAL_2 is only tried; OK takes it off and leaves the screen.
 		ScreensManager.instance.OnHideButtonClick(null);
@@ -298,5 +300,6 @@ public class TuningTests : GameTest
 		DecalTuningElement side = manager.GetTuningData().GetDecalByTextureID(decals.GetCurrentDecal(S.DecalType.SIDE).TextureID, S.DecalType.SIDE);
 		Assert.Equal(S.TuningCat.DECAL_3, side.GetPartType());
 		Assert.Equal(0, decals.GetCurrentDecal(S.DecalType.ROOF).TextureID);
+		Assert.Null(decals.GetCurrentDecal(S.DecalType.HOOD));
 	}
 }
