@@ -117,8 +117,8 @@ public class CardButton : MonoBehaviour
 	
 	private void OnClick()
     {
-        // Only a card in the default state, with the value 0, forwards clicks to the manager.
-        if (state == 0)
+        // Only a card in the default state forwards clicks to the manager.
+        if (state == CARD_STATE.IDLE)
         {
 			mng.ChooseCard(this);
         }

@@ -17,7 +17,7 @@ public class CardPrizeBankOffer : CardPrizeBase
 
 	long GetBankOfferTimestamp ()
 	{
-		DateTime timeStamp = Global.Server.ServerTime + TimeSpan.FromMinutes (180);
+		DateTime timeStamp = Global.Server.ServerTime + TimeSpan.FromMinutes (GameplaySettings.minutesBankOfferActive);
 		return  TimeUtils.ConvertToUnixTimestamp (timeStamp);
 	}
 

@@ -14,7 +14,7 @@ public class CardsManager : CardsManagerBase
 		ScreensManager.instance.ToggleBackButton (false);
 		DiscardCards ();
 		// Discarded cards open after 0.15 s, then the chosen one 2 s later.
-		Invoke ("OpenDiscarded", 0.15f);
+		Invoke ("OpenDiscarded", GameplaySettings.openCardAwaitTime);
 	}
 
 	protected override CARD_TYPE GetCardsType()

@@ -193,8 +193,8 @@ public class GasModel : MonoBehaviour
 		DebugConsole.RegisterCommand("set_gas", SetGas);
 
 		minGas = new S.SecuredInt(0);
-		maxGas = new S.SecuredInt(6);
-		secondsToRefillOneGas = new S.SecuredInt(1200);
+		maxGas = new S.SecuredInt(GameplaySettings.maxGas);
+		secondsToRefillOneGas = new S.SecuredInt(GameplaySettings.secondsToRefillOneGas);
 
 		// A zero timestamp means the player has no fuel history, so they start with a full tank.
 		if (LastFuelRefillTimestamp == 0)
@@ -252,7 +252,7 @@ public class GasModel : MonoBehaviour
 		if (Global.instance.mode != RacingMode.DAILY_RACE &&
 		    Global.instance.mode != RacingMode.TUTORIAL_RACE)
 		{
-			SpentGas(1);
+			SpentGas(GameplaySettings.gasRequireForRace);
 		}
 	}
 }

@@ -21,7 +21,7 @@ public class OptionsModel : BaseNDataModel {
       
         // Applies the stored volume to the listener before the change handler is attached.
         OnChangeVolume();
-        OnChangeQualityInManager((QualityLevel)(byte)qualitySettingsManager.CurrentQuality);
+        OnChangeQualityInManager((QualityLevel)qualitySettingsManager.CurrentQuality);
         
         context.Model = this;
         MusicPlayer.muteMusic = context.MuteMusic;
@@ -51,7 +51,7 @@ public class OptionsModel : BaseNDataModel {
     }
     
     void OnChangeQualityInManager(QualityLevel quality) {
-        context.IsMobileHighQuality = (byte)quality > (byte)QualityLevel.Fastest;
+        context.IsMobileHighQuality = quality > QualityLevel.Fastest;
     }
 
     void OnChangeVolume() {
@@ -85,10 +85,10 @@ public class OptionsModel : BaseNDataModel {
 
     void OnChangeQuality() {
         if (context.IsMobileHighQuality) {
-            qualitySettingsManager.SetQualityByUserChoice(2);
+            qualitySettingsManager.SetQualityByUserChoice((int)QualityLevel.Simple);
         }
         else {
-            qualitySettingsManager.SetQualityByUserChoice(0);
+            qualitySettingsManager.SetQualityByUserChoice((int)QualityLevel.Fastest);
         }
     }
 

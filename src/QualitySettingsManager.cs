@@ -30,7 +30,7 @@ public partial class QualitySettingsManager : MonoBehaviour {
             {
                 if (!Global.UserProfile.isQualityOverrided)
                 {
-                    Global.UserProfile.qualityLevel = 2;
+                    Global.UserProfile.qualityLevel = (int)QualityLevel.Simple;
                     Global.UserProfile.isQualityOverrided = true;
                 }
                 return Global.UserProfile.qualityLevel;
