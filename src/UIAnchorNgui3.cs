@@ -83,33 +83,33 @@ public class UIAnchorNgui3 : MonoBehaviour
         {
             return;
         }
-        bool flag = false;
-        UIWidget uIWidget = (this.container != null) ? this.container.GetComponent<UIWidget>() : null;
+        bool isScreenRect = false;
+        UIWidget widget = (this.container != null) ? this.container.GetComponent<UIWidget>() : null;
         // When the container is set but has no widget, this still looks up a panel on it; the null
         // check on container guards the access.
-        UIPanel uIPanel = (this.container == null && uIWidget == null) ? null : this.container.GetComponent<UIPanel>();
+        UIPanel panel = (this.container == null && widget == null) ? null : this.container.GetComponent<UIPanel>();
         // A widget container leaves mRect exactly as the previous frame set it.
-        if (uIWidget != null)
+        if (widget != null)
         {
         }
         else
         {
-            if (uIPanel != null)
+            if (panel != null)
             {
-                if (uIPanel.clipping == UIDrawCall.Clipping.None)
+                if (panel.clipping == UIDrawCall.Clipping.None)
                 {
                     // Unclipped panels cover the whole screen in UIRoot units. For example, with
                     // manualHeight 720 and a screen 1440 tall, the scale is 0.25, so a 2560-wide
                     // screen gives xMin -640 and xMax 640.
-                    float num = (this.mRoot != null) ? ((float)this.mRoot.manualHeight / (float)Screen.height * 0.5f) : 0.5f;
-                    this.mRect.xMin = (float)(-(float)Screen.width) * num;
-                    this.mRect.yMin = (float)(-(float)Screen.height) * num;
+                    float halfScale = (this.mRoot != null) ? ((float)this.mRoot.manualHeight / Screen.height * 0.5f) : 0.5f;
+                    this.mRect.xMin = -Screen.width * halfScale;
+                    this.mRect.yMin = -Screen.height * halfScale;
                     this.mRect.xMax = -this.mRect.xMin;
                     this.mRect.yMax = -this.mRect.yMin;
                 }
                 else
                 {
-                    Vector4 clipRange = uIPanel.clipRange;
+                    Vector4 clipRange = panel.clipRange;
                     // clipRange holds a centre and a size; this turns it into a rect that starts
                     // at the lower-left corner.
                     this.mRect.x = clipRange.x - clipRange.z * 0.5f;
@@ -137,16 +137,16 @@ public class UIAnchorNgui3 : MonoBehaviour
                     {
                         return;
                     }
-                    // The flag marks that mRect is in screen pixels, so the point must later go
+                    // isScreenRect marks that mRect is in screen pixels, so the point must later go
                     // through the camera rather than through a transform.
-                    flag = true;
+                    isScreenRect = true;
                     this.mRect = this.uiCamera.pixelRect;
                 }
             }
         }
-        float num2 = (this.mRect.xMin + this.mRect.xMax) * 0.5f;
-        float num3 = (this.mRect.yMin + this.mRect.yMax) * 0.5f;
-        Vector3 vector = new Vector3(num2, num3, 0f);
+        float centerX = (this.mRect.xMin + this.mRect.xMax) * 0.5f;
+        float centerY = (this.mRect.yMin + this.mRect.yMax) * 0.5f;
+        Vector3 vector = new Vector3(centerX, centerY, 0f);
         if (this.side != UIAnchorNgui3.Side.Center)
         {
             if (this.side == UIAnchorNgui3.Side.Right || this.side == UIAnchorNgui3.Side.TopRight || this.side == UIAnchorNgui3.Side.BottomRight)
@@ -159,7 +159,7 @@ public class UIAnchorNgui3 : MonoBehaviour
                 // horizontal midpoint.
                 if (this.side == UIAnchorNgui3.Side.Top || this.side == UIAnchorNgui3.Side.Center || this.side == UIAnchorNgui3.Side.Bottom)
                 {
-                    vector.x = num2;
+                    vector.x = centerX;
                 }
                 else
                 {
@@ -174,7 +174,7 @@ public class UIAnchorNgui3 : MonoBehaviour
             {
                 if (this.side == UIAnchorNgui3.Side.Left || this.side == UIAnchorNgui3.Side.Center || this.side == UIAnchorNgui3.Side.Right)
                 {
-                    vector.y = num3;
+                    vector.y = centerY;
                 }
                 else
                 {
@@ -188,7 +188,7 @@ public class UIAnchorNgui3 : MonoBehaviour
         // 80 to the pixel offset.
         vector.x += this.pixelOffset.x + this.relativeOffset.x * width;
         vector.y += this.pixelOffset.y + this.relativeOffset.y * height;
-        if (flag)
+        if (isScreenRect)
         {
             // Rounding to whole pixels is done only for orthographic cameras, where screen pixels
             // map directly onto the UI.
@@ -211,9 +211,9 @@ public class UIAnchorNgui3 : MonoBehaviour
         {
             vector.x = Mathf.Round(vector.x);
             vector.y = Mathf.Round(vector.y);
-            if (uIPanel != null)
+            if (panel != null)
             {
-                vector = uIPanel.cachedTransform.TransformPoint(vector);
+                vector = panel.cachedTransform.TransformPoint(vector);
             }
             else
             {

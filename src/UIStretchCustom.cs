@@ -54,15 +54,15 @@ public class UIStretchCustom : MonoBehaviour
                 this.mTrans = base.transform;
             }
             Rect pixelRect = this.uiCamera.pixelRect;
-            float num = pixelRect.width;
+            float width = pixelRect.width;
             float height = pixelRect.height;
             // With a fixed-height UIRoot, the pixel size is converted to root units. For example,
             // a 1080-tall screen with manualHeight 720 scales 1920×1080 down to 1280×720.
             if (this.mRoot != null && !this.mRoot.automatic && height > 1f)
             {
-                float num2 = (float)this.mRoot.manualHeight / height;
-                num *= num2;
-                height *= num2;
+                float rootScale = (float)this.mRoot.manualHeight / height;
+                width *= rootScale;
+                height *= rootScale;
             }
             Vector3 localScale = this.mTrans.localScale;
             if (this.style == UIStretchCustom.Style.BasedOnHeight)
@@ -77,14 +77,14 @@ public class UIStretchCustom : MonoBehaviour
                 {
                     // Keeps the current x:y ratio, so a y scale of zero would make this ratio
                     // undefined.
-                    float num3 = localScale.x / localScale.y;
-                    localScale.x = this.relativeSize.x * num * this.uiCamera.orthographicSize;
-                    localScale.y = localScale.x / num3;
+                    float aspect = localScale.x / localScale.y;
+                    localScale.x = this.relativeSize.x * width * this.uiCamera.orthographicSize;
+                    localScale.y = localScale.x / aspect;
                     // Re-snaps a sprite to pixel-perfect only on the frame the camera size
                     // changes.
                     if (this.lastCamSize != this.uiCamera.orthographicSize)
                     {
-                        RacingLog.Log("CamSize changed. Recalculating: relativeSize.x (" + this.relativeSize.x + ") * screenWidth (" + num + ") * camSize (" + this.uiCamera.orthographicSize + ") = " + localScale.x);
+                        RacingLog.Log("CamSize changed. Recalculating: relativeSize.x (" + this.relativeSize.x + ") * screenWidth (" + width + ") * camSize (" + this.uiCamera.orthographicSize + ") = " + localScale.x);
                         if (base.GetComponent<UISprite>() != null)
                         {
                             base.GetComponent<UISprite>().MakePixelPerfect();
@@ -96,7 +96,7 @@ public class UIStretchCustom : MonoBehaviour
                 {
                     if (this.style == UIStretchCustom.Style.Both || this.style == UIStretchCustom.Style.Horizontal)
                     {
-                        localScale.x = this.relativeSize.x * num * this.uiCamera.orthographicSize;
+                        localScale.x = this.relativeSize.x * width * this.uiCamera.orthographicSize;
                     }
                     if (this.style == UIStretchCustom.Style.Both || this.style == UIStretchCustom.Style.Vertical)
                     {

@@ -43,10 +43,10 @@ public class UIStretchWindow : MonoBehaviour
         // that tag; if that object has no UIWindow, the reference becomes null.
         if (this.uiWindowTag != string.Empty)
         {
-            GameObject gameObject = GameObject.FindGameObjectWithTag(this.uiWindowTag);
-            if (gameObject != null)
+            GameObject taggedObject = GameObject.FindGameObjectWithTag(this.uiWindowTag);
+            if (taggedObject != null)
             {
-                this.uiWindow = gameObject.GetComponent<UIWindow>();
+                this.uiWindow = taggedObject.GetComponent<UIWindow>();
             }
         }
     }
@@ -75,13 +75,13 @@ public class UIStretchWindow : MonoBehaviour
             {
                 // Fits the relativeSize aspect inside the rect. For example, aspect 2 in a 300×200
                 // rect first gives 400×200, which is too wide, so it becomes 300×150.
-                float num = this.relativeSize.x / this.relativeSize.y;
+                float aspect = this.relativeSize.x / this.relativeSize.y;
                 localScale.y = height;
-                localScale.x = localScale.y * num;
+                localScale.x = localScale.y * aspect;
                 if (width < localScale.x)
                 {
                     localScale.x = width;
-                    localScale.y = localScale.x / num;
+                    localScale.y = localScale.x / aspect;
                 }
             }
             else
@@ -90,13 +90,13 @@ public class UIStretchWindow : MonoBehaviour
                 {
                     // Covers the rect instead. For example, aspect 2 in a 500×200 rect first gives
                     // 400×200, which is too narrow, so it becomes 500×250.
-                    float num2 = this.relativeSize.x / this.relativeSize.y;
+                    float aspect = this.relativeSize.x / this.relativeSize.y;
                     localScale.y = height;
-                    localScale.x = localScale.y * num2;
+                    localScale.x = localScale.y * aspect;
                     if (width > localScale.x)
                     {
                         localScale.x = width;
-                        localScale.y = localScale.x / num2;
+                        localScale.y = localScale.x / aspect;
                     }
                 }
                 else

@@ -71,8 +71,8 @@ public class UIWindow : MonoBehaviour
             if (parent != null)
             {
                 // Without a UICamera above the window, the camera that draws its layer is used.
-                UICamera uICamera = NGUITools.FindInParents<UICamera>(parent.gameObject);
-                this.uiCamera = uICamera != null ? uICamera.camera : NGUITools.FindCameraForLayer(base.gameObject.layer);
+                UICamera parentCamera = NGUITools.FindInParents<UICamera>(parent.gameObject);
+                this.uiCamera = parentCamera != null ? parentCamera.camera : NGUITools.FindCameraForLayer(base.gameObject.layer);
             }
             else
             {
@@ -112,10 +112,10 @@ public class UIWindow : MonoBehaviour
         // into this object's local space.
         if (!Mathf.Approximately(this.uiCamera.pixelRect.width, 0f))
         {
-            Vector3 vector = this.uiCamera.ScreenToWorldPoint(this.uiCamera.pixelRect.min);
-            Vector3 vector2 = this.uiCamera.ScreenToWorldPoint(this.uiCamera.pixelRect.max);
-            cameraRect.min = base.transform.InverseTransformPoint(vector);
-            cameraRect.max = base.transform.InverseTransformPoint(vector2);
+            Vector3 worldMin = this.uiCamera.ScreenToWorldPoint(this.uiCamera.pixelRect.min);
+            Vector3 worldMax = this.uiCamera.ScreenToWorldPoint(this.uiCamera.pixelRect.max);
+            cameraRect.min = base.transform.InverseTransformPoint(worldMin);
+            cameraRect.max = base.transform.InverseTransformPoint(worldMax);
         }
         return cameraRect;
     }
@@ -127,15 +127,15 @@ public class UIWindow : MonoBehaviour
         {
             // Fits the size aspect inside the parent rect minus the offsets. For example, size
             // 16:9 in an area of 1000×400 gives 711×400.
-            float num = this.size.x / this.size.y;
-            float num2 = this.rect.width - (float)(this.leftOffset + this.rightOffset);
-            float num3 = this.rect.height - (float)(this.downOffset + this.upOffset);
-            this.rect.height = num3;
-            this.rect.width = this.rect.height * num;
-            if (num2 < this.rect.width)
+            float aspect = this.size.x / this.size.y;
+            float freeWidth = this.rect.width - (this.leftOffset + this.rightOffset);
+            float freeHeight = this.rect.height - (this.downOffset + this.upOffset);
+            this.rect.height = freeHeight;
+            this.rect.width = this.rect.height * aspect;
+            if (freeWidth < this.rect.width)
             {
-                this.rect.width = num2;
-                this.rect.height = this.rect.width / num;
+                this.rect.width = freeWidth;
+                this.rect.height = this.rect.width / aspect;
             }
         }
         else
@@ -148,8 +148,8 @@ public class UIWindow : MonoBehaviour
             {
                 // A relative size is a fraction of the parent's space after offsets. For example,
                 // 0.5 of (800 - 100) gives 350.
-                float num4 = this.rect.width - (float)(this.leftOffset + this.rightOffset);
-                this.rect.width = this.size.x * num4;
+                float freeWidth = this.rect.width - (this.leftOffset + this.rightOffset);
+                this.rect.width = this.size.x * freeWidth;
             }
             if (this.verticalSizeAbsolute)
             {
@@ -157,8 +157,8 @@ public class UIWindow : MonoBehaviour
             }
             else
             {
-                float num5 = this.rect.height - (float)(this.downOffset + this.upOffset);
-                this.rect.height = this.size.y * num5;
+                float freeHeight = this.rect.height - (this.downOffset + this.upOffset);
+                this.rect.height = this.size.y * freeHeight;
             }
         }
         // Alignment rules apply in order, and a later rule overwrites an earlier one on the same
@@ -183,24 +183,24 @@ public class UIWindow : MonoBehaviour
         // have no effect on position.
         if (this.side == UIWindow.Side.Bottom || this.side == UIWindow.Side.BottomLeft || this.side == UIWindow.Side.BottomRight)
         {
-            this.rect.y += (float)this.downOffset;
+            this.rect.y += this.downOffset;
         }
         else
         {
             if (this.side == UIWindow.Side.Top || this.side == UIWindow.Side.TopLeft || this.side == UIWindow.Side.TopRight)
             {
-                this.rect.y -= (float)this.upOffset;
+                this.rect.y -= this.upOffset;
             }
         }
         if (this.side == UIWindow.Side.TopLeft || this.side == UIWindow.Side.Left || this.side == UIWindow.Side.BottomLeft)
         {
-            this.rect.x += (float)this.leftOffset;
+            this.rect.x += this.leftOffset;
         }
         else
         {
             if (this.side == UIWindow.Side.TopRight || this.side == UIWindow.Side.Right || this.side == UIWindow.Side.BottomRight)
             {
-                this.rect.x -= (float)this.rightOffset;
+                this.rect.x -= this.rightOffset;
             }
         }
         this.isRectValid = true;
