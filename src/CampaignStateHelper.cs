@@ -19,12 +19,12 @@ public static class CampaignStateHelper
 	{
 		get
 		{
-			int num = 0;
+			int stars = 0;
 			foreach (S.CampaignRaceState campaign in Global.UserProfile.campaign)
 			{
-				num += campaign.stars;
+				stars += campaign.stars;
 			}
-			return num;
+			return stars;
 		}
 	}
 
@@ -34,8 +34,8 @@ public static class CampaignStateHelper
 	/// </summary>
 	public static int GetRaceStarsByPosition(CampaignData campaignData, int playerPosition)
 	{
-		int num = playerPosition - 1;
-		return Mathf.Clamp(3 - num, 0, 3);
+		int placesBehindFirst = playerPosition - 1;
+		return Mathf.Clamp(3 - placesBehindFirst, 0, 3);
 	}
 
 	public static void SetRaceStars(CampaignData campaignData, int stars)
@@ -57,9 +57,9 @@ public static class CampaignStateHelper
 			return _states[campaignData.id];
 		}
 		S.CampaignRaceState campaignRaceState = Global.UserProfile.campaign.Where((S.CampaignRaceState state) => state.id == campaignData.id).FirstOrDefault();
-		S.CampaignRaceState campaignRaceState2 = campaignRaceState ?? GetDefaultState(campaignData);
-		_states[campaignData.id] = campaignRaceState2;
-		return campaignRaceState2;
+		S.CampaignRaceState raceState = campaignRaceState ?? GetDefaultState(campaignData);
+		_states[campaignData.id] = raceState;
+		return raceState;
 	}
 
 	public static void SetRaceState(CampaignData campaignData, S.CampaignRaceState newState)

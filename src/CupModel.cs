@@ -15,13 +15,13 @@ public class CupModel
 		viewModel = new CupContext();
 		// The cup must exist in settings for this class; a missing entry gives null and the next
 		// lines throw.
-		CampaignCups campaignCups = GameSettings.instance.CampaignCups.Where((CampaignCups cup) => cup.carClass == carClass).FirstOrDefault();
+		CampaignCups cupSettings = GameSettings.instance.CampaignCups.Where((CampaignCups cup) => cup.carClass == carClass).FirstOrDefault();
 		viewModel.CarClass = carClass;
-		viewModel.Name = Localization.instance.Get(campaignCups.name);
-		viewModel.LockStars = campaignCups.lockStars;
+		viewModel.Name = Localization.instance.Get(cupSettings.name);
+		viewModel.LockStars = cupSettings.lockStars;
 		// Races keep their order from settings.
-		IEnumerable<CampaignData> enumerable = GameSettings.instance.CampaignData.Where((CampaignData race) => race.carClass == carClass);
-		foreach (CampaignData data in enumerable)
+		IEnumerable<CampaignData> races = GameSettings.instance.CampaignData.Where((CampaignData race) => race.carClass == carClass);
+		foreach (CampaignData data in races)
 		{
 			viewModel.Races.Add(new RaceContext
 			{

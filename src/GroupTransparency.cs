@@ -11,18 +11,18 @@ public class GroupTransparency : MonoBehaviour
 
   void Update()
   {
-    for (int ictr = 0; ictr < renderers.Length; ictr++)
+    for (int i = 0; i < renderers.Length; i++)
     {
-      Renderer renderer = (Renderer) renderers[ictr];
-      for (int jctr = 0; jctr < renderer.sharedMaterials.Length; jctr++)
+      Renderer renderer = renderers[i];
+      for (int j = 0; j < renderer.sharedMaterials.Length; j++)
       {
         Material material;
         // In play mode, renderer.materials gives per-renderer copies. In the editor, the shared
         // assets are edited directly.
         if (Application.isPlaying)
-          material = renderer.materials[jctr];
+          material = renderer.materials[j];
         else
-          material = renderer.sharedMaterials[jctr];
+          material = renderer.sharedMaterials[j];
         
         // Empty material slots are skipped.
         if (material != null)

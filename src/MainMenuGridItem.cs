@@ -39,10 +39,10 @@ public class MainMenuGridItem : BaseButton
 
 	void SetLocalizationKey()
 	{
-        UILabel text = GetComponentInChildren<UILabel>();
+        UILabel label = GetComponentInChildren<UILabel>();
 
         // A fresh UILocalize is added on every call, so this must run only once for each item.
-        UILocalize localize = text.gameObject.AddComponent<UILocalize>();
+        UILocalize localize = label.gameObject.AddComponent<UILocalize>();
         if (localize == null)
         {
             RacingLog.Log("Cannot find UILocalize in " + name);

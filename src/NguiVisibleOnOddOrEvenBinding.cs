@@ -39,18 +39,18 @@ public class NguiVisibleOnOddOrEvenBinding : NguiNumericBinding, IVisibilityBind
 		_nvc.Awake(this.gameObject);
 	}
 
-	protected override void ApplyNewValue(double num)
+	protected override void ApplyNewValue(double value)
     {
 		bool visible = false;
 		switch (operation)
 		{
 			case Operation.Even:
 				// A fractional value such as 2.5 matches neither operation and stays hidden.
-				visible = num % 2 == 0;
+				visible = value % 2 == 0;
 				break;
 			case Operation.Odd:
 				// In C#, -3 % 2 is -1, so Odd matches only non-negative odd values.
-				visible = num % 2 == 1;
+				visible = value % 2 == 1;
 				break;
 
 			default:

@@ -21,12 +21,12 @@ public class UIDragPanelContentsStepper : MonoBehaviour
     {
         if (this.draggablePanel != null)
         {
-            CustomStepper component = this.draggablePanel.GetComponent<CustomStepper>();
+            CustomStepper stepper = this.draggablePanel.GetComponent<CustomStepper>();
             // Dynamic steppers are not wired here; they must call SetStepper themselves once
             // ready.
-            if (!component.isDynamic)
+            if (!stepper.isDynamic)
             {
-                this.SetStepper(component);
+                this.SetStepper(stepper);
             }
         }
     }
