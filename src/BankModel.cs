@@ -103,8 +103,8 @@ public class BankModel : BaseNDataModel
 	{
 		get
 		{
-			DateTime offerstart = TimeUtils.ConvertFromUnixTimestamp(Global.UserProfile.player.bankSpecialOfferTimeStamp);
-			return offerstart - Global.Server.ServerTime;
+			DateTime offerEnd = TimeUtils.ConvertFromUnixTimestamp(Global.UserProfile.player.bankSpecialOfferTimeStamp);
+			return offerEnd - Global.Server.ServerTime;
 		}
 	}
 

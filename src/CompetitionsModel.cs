@@ -110,7 +110,7 @@ public class CompetitionsModel : BaseNDataModel
 
 #region Event handling
 
-	string	GetRandomRaceBonusTest(RacingRevenueData revenue)
+	string	GetRandomRaceBonusText(RacingRevenueData revenue)
 	{
 		string	info	= string.Empty;
 
@@ -189,7 +189,7 @@ public class CompetitionsModel : BaseNDataModel
 		IProcessRace	processor		= ProcessResults.GetProcessor(RacingMode.NETWORK);
 		var				networkRaceRev	= processor.CalculateRevenue(1, car);
 
-		string	randomRaceBonusString	= GetRandomRaceBonusTest(networkRaceRev);
+		string	randomRaceBonusString	= GetRandomRaceBonusText(networkRaceRev);
 
 		var	networkRace	= new CompetitionModeContext
 		{

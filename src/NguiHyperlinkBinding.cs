@@ -8,7 +8,7 @@ public class NguiHyperlinkBinding : NguiBinding
 {
 	private bool _ignoreChanges;
 
-	private NguiHyperlink _UiLabelReceiver;
+	private NguiHyperlink _hyperlinkReceiver;
 	
 	public string Format = "{0}";
 	
@@ -32,7 +32,7 @@ public class NguiHyperlinkBinding : NguiBinding
 	{
 		base.Awake();
 		
-		_UiLabelReceiver = this.gameObject.GetComponent<NguiHyperlink>();
+		_hyperlinkReceiver = this.gameObject.GetComponent<NguiHyperlink>();
 	}
 
     protected override void Unbind()
@@ -90,7 +90,7 @@ public class NguiHyperlinkBinding : NguiBinding
     protected virtual void ApplyNewValue(string newValue)
     {
         // Without an NguiHyperlink on this object, the value only reaches OnValueChange.
-        if (_UiLabelReceiver != null)
-            _UiLabelReceiver.link = newValue;
+        if (_hyperlinkReceiver != null)
+            _hyperlinkReceiver.link = newValue;
     }
 }

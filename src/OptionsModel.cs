@@ -10,7 +10,7 @@ public class OptionsModel : BaseNDataModel {
     /// <summary>
     /// Frame number of the last toggle, used to drop repeat calls within one frame.
     /// </summary>
-    int _frameHack;
+    int _lastToggleFrame;
     
     public OptionsModel() {
         qualitySettingsManager = Global.instance.qualitySettingsManager;
@@ -60,22 +60,22 @@ public class OptionsModel : BaseNDataModel {
 
     public void ToggleMusic() {
         // A second toggle in the same frame is ignored, otherwise it would undo the first.
-        if (Time.frameCount == _frameHack) {
+        if (Time.frameCount == _lastToggleFrame) {
             return;
         }
 
-        _frameHack = Time.frameCount;
+        _lastToggleFrame = Time.frameCount;
 
         context.MuteMusic = !context.MuteMusic;
         MusicPlayer.muteMusic = context.MuteMusic;
     }
 
     public void ToggleMobileQuality() {
-        if (Time.frameCount == _frameHack) {
+        if (Time.frameCount == _lastToggleFrame) {
             return;
         }
 
-        _frameHack = Time.frameCount;
+        _lastToggleFrame = Time.frameCount;
 
         context.IsMobileHighQuality = !context.IsMobileHighQuality;
         // Called directly because this toggle changes IsMobileHighQuality, not the Quality
