@@ -46,10 +46,8 @@ public class DailyBonusModel : MonoBehaviour
 	{
 		get
 		{
-			DateTime lastGetDateTime = TimeUtils.ConvertFromUnixTimestamp(Global.UserProfile.player.dailyBonusTimestamp);
-			TimeSpan timeFromLastLogin = Global.Server.ServerTime - lastGetDateTime;
-
-			return timeFromLastLogin;
+			DateTime lastBonusDateTime = TimeUtils.ConvertFromUnixTimestamp(Global.UserProfile.player.dailyBonusTimestamp);
+			return Global.Server.ServerTime - lastBonusDateTime;
 		}
 	}
 

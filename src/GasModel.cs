@@ -144,8 +144,7 @@ public class GasModel : MonoBehaviour
 	{
 		get
 		{
-			System.TimeSpan timeFromLastLogin = Global.Server.ServerTime - LastFuelRefillDateTime;
-			return timeFromLastLogin;
+			return Global.Server.ServerTime - LastFuelRefillDateTime;
 		}
 	}
 

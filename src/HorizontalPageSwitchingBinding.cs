@@ -33,7 +33,7 @@ public class HorizontalPageSwitchingBinding : NguiNumericBinding
     protected override void ApplyNewValue(double val)
     {
         // Rounds the value to a page index; 1.6 with width 800 tweens x to -1600 over 0.5 s.
-        int localCenter = (int)Mathf.RoundToInt((float)val);
+        int localCenter = Mathf.RoundToInt((float)val);
 		TweenPosition.Begin(this.gameObject, 0.5f, new Vector3(-localCenter * grid.cellWidth, 
             mTransform.localPosition.y, mTransform.localPosition.z));
     }

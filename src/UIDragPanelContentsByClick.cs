@@ -21,7 +21,7 @@ public class UIDragPanelContentsByClick : MonoBehaviour
                 this.draggablePanel = this.panel.GetComponent<UIDraggablePanel>();
                 if (this.draggablePanel == null)
                 {
-                    this.draggablePanel = (this.panel.gameObject.AddComponent<UIDraggablePanel>() as UIDraggablePanel);
+                    this.draggablePanel = this.panel.gameObject.AddComponent<UIDraggablePanel>();
                 }
             }
             this.panel = null;
