@@ -19,7 +19,7 @@ public class FPSCounter : MonoBehaviour
 		this.timePassed += Time.deltaTime;
 		if (this.timePassed >= INTERVAL)
 		{
-			this.fps = (float)this.frames / this.timePassed;
+			this.fps = this.frames / this.timePassed;
 			this.frames = 0;
 			this.timePassed = 0f;
 		}
