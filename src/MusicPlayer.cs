@@ -84,8 +84,7 @@ public class MusicPlayer : MonoBehaviour {
 
         // Removes a four-character extension such as ".ogg", because Resources.Load takes a path
         // without one.
-        Object clip = Resources.Load("music/" + activeTrack.filename.Remove(activeTrack.filename.Length - 4));
-        audio.clip = (AudioClip)clip;
+        audio.clip = (AudioClip)Resources.Load("music/" + activeTrack.filename.Remove(activeTrack.filename.Length - 4));
 
         changeVolumeSpeed = 1;
         musicVolume = 1;

@@ -68,8 +68,7 @@ public class NguiHyperlinkBinding : NguiBinding
 	protected virtual string GetValue()
 	{
 		// Format is localized first; with "{0}" and a raw value of 42 the link becomes "42".
-		string output = string.Format(LocalizedFormat, GetRawValue());
-		return output;
+		return string.Format(LocalizedFormat, GetRawValue());
 	}
 
     protected override void OnChange()
@@ -79,12 +78,12 @@ public class NguiHyperlinkBinding : NguiBinding
         if (_ignoreChanges)
             return;
 
-        var p = GetValue();
+        var link = GetValue();
         // Listeners receive the formatted string before it is applied to the hyperlink.
         if (OnValueChange != null)
-            OnValueChange(p);
+            OnValueChange(link);
 
-        ApplyNewValue(p);
+        ApplyNewValue(link);
     }
 
     protected virtual void ApplyNewValue(string newValue)
