@@ -24,9 +24,9 @@ public class BotCarController : MonoBehaviour
 	private float predictionMeters = 9;
 	public float tutorialSpeedCoeff = 0.5f;
 	public float minRestoreDelay = 3.0f;
-	private const float CORNERS_SPEED_COEFF = 20f;
-	private const float MAX_BRAKE_DISTANCE = 40.0f;
-	private const float MAX_SPEED_DELTA_COEFF = 0.2f;
+	private const float AVOIDANCE_STEER_ANGLE = 20f;
+	private const float SHARP_TURN_ANGLE = 40.0f;
+	private const float NITRO_USE_CHANCE = 0.2f;
 	
 	
 	
@@ -88,7 +88,7 @@ public class BotCarController : MonoBehaviour
 		currentSpeedCoeff = targetSpeedCoeff;
 		// The nitro roll chance shrinks with race length, e.g. 0.2 / 3 laps is about 0.067 per
 		// nitro-on waypoint.
-		nitroUseChance   = MAX_SPEED_DELTA_COEFF / raceController.TotalLaps;
+		nitroUseChance   = NITRO_USE_CHANCE / raceController.TotalLaps;
 		
 		// Index 1 selects the first alternativeNext branch at forks; index 0 would select the main
 		// next link.
@@ -177,9 +177,9 @@ public class BotCarController : MonoBehaviour
 		
 		// Avoidance only overrides steering when the route's own turn is within 40 degrees; the
 		// steer becomes ±20 degrees toward the side with more room.
-		if (obstacleDetector.IsAnyObstacleFound && Mathf.Abs(targetSteerAngle) < MAX_BRAKE_DISTANCE)
+		if (obstacleDetector.IsAnyObstacleFound && Mathf.Abs(targetSteerAngle) < SHARP_TURN_ANGLE)
 		{
-			targetSteerAngle = obstacleDetector.PrefferedDirection * CORNERS_SPEED_COEFF;
+			targetSteerAngle = obstacleDetector.PrefferedDirection * AVOIDANCE_STEER_ANGLE;
 		}
 		
 		// While touching a player car, the steering is clamped to ±steerConstraint and keeps its
@@ -207,7 +207,7 @@ public class BotCarController : MonoBehaviour
 		{
 			SetState(STATE.AWAIT_RESTORE);
 		}
-		else if (rigidbody.velocity.magnitude > 12 && Mathf.Abs(targetSteerAngle) > MAX_BRAKE_DISTANCE && !obstacleDetector.IsAnyObstacleFound)
+		else if (rigidbody.velocity.magnitude > 12 && Mathf.Abs(targetSteerAngle) > SHARP_TURN_ANGLE && !obstacleDetector.IsAnyObstacleFound)
 		{
 			SetState(STATE.SHARP_TURN);
 		}
