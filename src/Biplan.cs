@@ -24,8 +24,7 @@ public class Biplan : MonoBehaviour
 		// Update stays off until a flyover starts, so animPlayingTime only counts while one is
 		// running.
 		enabled = false;
-		MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
-		visibleObjects = renderers;
+		visibleObjects = GetComponentsInChildren<MeshRenderer>();
 		Hide();
 	}
 	
@@ -39,15 +38,12 @@ public class Biplan : MonoBehaviour
 		}
 		// Volume fades from 0 to 1 over 0.25 s so the sound does not start abruptly.
 		sound.volume = 0.0f;
-		Hashtable hash;
-		Hashtable tempHash;
-		tempHash = new Hashtable ();
-		tempHash.Add("looptype", iTween.LoopType.none);
-		tempHash.Add("time", 0.25f);
-		tempHash.Add("from", 0.0f);
-		tempHash.Add("to", 1.0f);
-		tempHash.Add("onupdate", "ChangeVolume");
-		hash = tempHash;
+		Hashtable hash = new Hashtable ();
+		hash.Add("looptype", iTween.LoopType.none);
+		hash.Add("time", 0.25f);
+		hash.Add("from", 0.0f);
+		hash.Add("to", 1.0f);
+		hash.Add("onupdate", "ChangeVolume");
 		sound.Play();
 		enabled = true;
 		iTween.ValueTo(gameObject, hash);
@@ -63,16 +59,13 @@ public class Biplan : MonoBehaviour
 		// The sound is stopped right away, so the fade-out tween that follows only changes the
 		// volume of a stopped source.
 		sound.Stop();
-		Hashtable hash;
-		Hashtable tempHash;
-		tempHash = new Hashtable ();
-		tempHash.Add("looptype", iTween.LoopType.none);
-		tempHash.Add("time", 0.25f);
-		tempHash.Add("from", 1.0f);
-		tempHash.Add("to", 0.0f);
-		tempHash.Add("onupdate", "ChangeVolume");
-		tempHash.Add("oncomplete", "StopVolume");
-		hash = tempHash;
+		Hashtable hash = new Hashtable ();
+		hash.Add("looptype", iTween.LoopType.none);
+		hash.Add("time", 0.25f);
+		hash.Add("from", 1.0f);
+		hash.Add("to", 0.0f);
+		hash.Add("onupdate", "ChangeVolume");
+		hash.Add("oncomplete", "StopVolume");
 		iTween.ValueTo(gameObject, hash);
 		enabled = false;
 	}

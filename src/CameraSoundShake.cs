@@ -84,8 +84,6 @@ public class CameraSoundShake : MonoBehaviour
 			sum += (soundSamples[i] * soundSamples[i]);
 		}
 
-		float result = Mathf.Sqrt(sum / samplesAmount);
-
-		return result;
+		return Mathf.Sqrt(sum / samplesAmount);
 	}
 }

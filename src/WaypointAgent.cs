@@ -132,8 +132,6 @@ public class WaypointAgent : Photon.MonoBehaviour {
     {
         get
         {
-            Vector3 ProjectionToLastWp = this.ProjectionToLastWp;
-            Vector3 ProjectionToNextWp = this.ProjectionToNextWp;
             return RacingUtils.ProjectPointToSegment(ProjectionToLastWp, ProjectionToNextWp, base.transform.position);
         }
     }
