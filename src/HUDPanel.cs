@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using H = UnityEngine;
 using UnityEngine.UI;
 
 public class HUDPanel : MonoBehaviour 
@@ -67,7 +66,7 @@ public class HUDPanel : MonoBehaviour
         }
     }
     
-    [H.ContextMenu("Show")]
+    [ContextMenu("Show")]
     void Show() 
     {
         if( !visible ) 
@@ -86,7 +85,7 @@ public class HUDPanel : MonoBehaviour
         }
     }
     
-    [H.ContextMenu("Hide")]
+    [ContextMenu("Hide")]
     void Hide()
     {
         // The visible flag stops repeated events from restarting the tween.
