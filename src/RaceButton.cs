@@ -55,8 +55,8 @@ public class RaceButton : MonoBehaviour
 		{
 			votesCurrent = value;
 			// The formatted text is stored as the key and then localized. The vote denominator is
-			// fixed at 4.
-			votes.key = string.Format(Localization.instance.Get("UI_LABEL_VOTES"), votesCurrent, 4);
+			// MatchMaking.MaxClients.
+			votes.key = string.Format(Localization.instance.Get("UI_LABEL_VOTES"), votesCurrent, MatchMaking.MaxClients);
 			votes.Localize();
 		}
 	}
@@ -70,7 +70,7 @@ public class RaceButton : MonoBehaviour
 		set
 		{
 			votesTotal = value;
-			votes.key = string.Format(Localization.instance.Get("UI_LABEL_VOTES"), votesCurrent, 4);
+			votes.key = string.Format(Localization.instance.Get("UI_LABEL_VOTES"), votesCurrent, MatchMaking.MaxClients);
 			votes.Localize();
 		}
 	}

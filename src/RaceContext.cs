@@ -179,9 +179,9 @@ public class RaceContext : CampaignNode
 		{
 			return;
 		}
-		// With any restriction type other than the default value, switch to car A if owned,
+		// With a car model restriction, switch to car A if owned,
 		// otherwise to car B if owned; if neither is owned the current car is kept.
-		if (data.carRestrictionType != 0)
+		if (data.carRestrictionType != CarRestrictionType.ClassRestriction)
 		{
 			if (Global.UserProfile.cars.Any((S.Car car) => car.model == data.carModelA))
 			{
