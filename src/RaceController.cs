@@ -369,7 +369,7 @@ public class RaceController : MonoBehaviour
 		foreach (WaypointAgent agent in cars)
 		{
 			CarClass agentClass = agent.GetComponent<CarData>().CarClass;
-			if ((int) agentClass < (int) maxCarClass)
+			if (agentClass < maxCarClass)
 			{
 				maxCarClass = agentClass;
 			}

@@ -238,7 +238,7 @@ public class ResultsScreen : MonoBehaviour
 		var carData = car.GetComponent<CarData>();
 		var revenue = raceResultsProcessor.CalculateRevenue(pos, carData.Car);
 		
-		var sum = (int)(revenue.money + revenue.moneyFirstPlayBonus + revenue.moneyTuningBonus + revenue.moneyClassBonus);
+		var sum = revenue.money + revenue.moneyFirstPlayBonus + revenue.moneyTuningBonus + revenue.moneyClassBonus;
 		var moneyText = string.Empty;
 		if (sum > 0)
 		{

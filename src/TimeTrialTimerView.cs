@@ -21,17 +21,17 @@ public class TimeTrialTimerView : MonoBehaviour
 	{
 		// The label exists only while the spawner's widget does, so the view follows the spawn and
 		// destroy events.
-		widgetSpawner.OnWidgetSpawned += new Action(ShowTimer);
-		widgetSpawner.OnWidgetDestroyed += new Action(HideTimer);
-		waypointAgent.OnReachFinish += new Action<WaypointAgent>(FreezeTimer);
+		widgetSpawner.OnWidgetSpawned += ShowTimer;
+		widgetSpawner.OnWidgetDestroyed += HideTimer;
+		waypointAgent.OnReachFinish += FreezeTimer;
 		ShowTimer();		
 	}
 	
 	void OnDestroy()
 	{
-		widgetSpawner.OnWidgetSpawned -= new Action(ShowTimer);
-		widgetSpawner.OnWidgetDestroyed -= new Action(HideTimer);
-		waypointAgent.OnReachFinish -= new Action<WaypointAgent>(FreezeTimer);
+		widgetSpawner.OnWidgetSpawned -= ShowTimer;
+		widgetSpawner.OnWidgetDestroyed -= HideTimer;
+		waypointAgent.OnReachFinish -= FreezeTimer;
 	}
 	
 	/// <summary>
