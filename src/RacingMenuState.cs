@@ -6,10 +6,7 @@ using UnityEngine;
 /// </summary>
 public enum RacingMenuState : byte
 {
-    /// <summary>
-    /// 0X0 is simply zero; every value up to 8 fits the byte base type.
-    /// </summary>
-    MENU_CLOSED = 0X0,
+    MENU_CLOSED = 0,
     SETUP_CONNECTION = 1,
     SETUP_CONNECTION_PROGRESS = 2,
     WAITING_VOTE = 3,
