@@ -17,9 +17,9 @@ public class BaseDashboardHUD : MonoBehaviour
     /// </summary>
     protected void RotatePointer( float val )
     {
-        var temp = Mathf.Lerp( lastValue, val * fakeCoeff, sensitivity );
-        var rotation = Quaternion.Euler( 0, 0, degreeForUnit * temp );
-        lastValue = temp;
+        var easedValue = Mathf.Lerp( lastValue, val * fakeCoeff, sensitivity );
+        var rotation = Quaternion.Euler( 0, 0, degreeForUnit * easedValue );
+        lastValue = easedValue;
         pointer.localRotation = rotation;
     }
 }

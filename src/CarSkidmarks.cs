@@ -25,12 +25,11 @@ public class CarSkidmarks : Photon.MonoBehaviour
 
 	void Start()
 	{
-		GameObject GO;
-		GO = GameObject.FindGameObjectWithTag("Skidmarks");
+		GameObject skidmarksObject = GameObject.FindGameObjectWithTag("Skidmarks");
 
-		if (GO != null)
+		if (skidmarksObject != null)
 		{
-			skidmarks = (Skidmarks)GO.GetComponent(typeof(Skidmarks));
+			skidmarks = (Skidmarks)skidmarksObject.GetComponent(typeof(Skidmarks));
 		}
 	}
 

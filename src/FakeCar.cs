@@ -110,8 +110,8 @@ public class FakeCar : MonoBehaviour, ICar
 		}
 		steering = Mathf.Clamp(steering, -1, 1);
 
-		Vector3 a = transform.InverseTransformDirection(wheel.velocity);
-		float v = Mathf.InverseLerp(0, motor.maxMotorSpeed, a.magnitude);
+		Vector3 wheelVelocity = transform.InverseTransformDirection(wheel.velocity);
+		float v = Mathf.InverseLerp(0, motor.maxMotorSpeed, wheelVelocity.magnitude);
 		// Lerp clamps its factor, so turn speed tops out at steerMaxTurnSpeed from
 		// speedForMaxTurnSpeed upward. At speed 5 with defaults: Lerp(0.5, 3, 0.5) = 1.75, then
 		// scaled by the curve at v.
@@ -145,16 +145,16 @@ public class FakeCar : MonoBehaviour, ICar
 
 		// Difference between the wheel's forward speed and the motor speed. The motor uses it to
 		// stay within slipping range of the wheel.
-		float wheelSlipSpeed = a.z - motorSpeed;
+		float wheelSlipSpeed = wheelVelocity.z - motorSpeed;
 
 		motor.AddForceOnMotor(wheelSlipSpeed);
 
 		if (isOnGround) {
 			// Only applied within 0.4 below the origin. The force is the speed error times 50,
 			// plus a drag of -1 times forward speed.
-			float acc = (motorSpeed - a.z);
+			float acc = (motorSpeed - wheelVelocity.z);
 			float pAcc = acc * 50;
-			float f = -a.z * 1;
+			float f = -wheelVelocity.z * 1;
 
 			float p = pAcc + f;
 

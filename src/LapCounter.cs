@@ -9,7 +9,7 @@ public class LapCounter : MonoBehaviour
 	public Text lapCounter;
 	public Text lastLapLabel;
 	public RaceController raceController;
-	private string text;
+	private string shownLapText;
 	private Vector3 lastLapLabelScale;
 	
 	void Awake()
@@ -35,10 +35,10 @@ public class LapCounter : MonoBehaviour
 			int playerLap = Mathf.Min(raceController.PlayerLap + 1, raceController.TotalLaps);
 			string t = playerLap + " / " + raceController.TotalLaps;
 			// Updates the Text only on change to avoid rebuilding the UI every frame.
-			if (t != text)
+			if (t != shownLapText)
 			{
 				lapCounter.text = t;
-				text = t;
+				shownLapText = t;
 			}
 		}
 	}

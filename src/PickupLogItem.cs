@@ -27,7 +27,7 @@ public class PickupLogItem : MonoBehaviour
 		{
 			if (lifeTimer >= timeLife)
 			{
-				FadeIn();
+				FadeOut();
 			}
 		}
 	}
@@ -58,7 +58,7 @@ public class PickupLogItem : MonoBehaviour
 	/// <summary>
 	/// Starts a 0.5 second fade of the label alpha from 1 to 0, then calls Die on this object.
 	/// </summary>
-	private void FadeIn()
+	private void FadeOut()
 	{
 		if (!isAlive) return;
 		
