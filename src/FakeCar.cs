@@ -137,8 +137,8 @@ public class FakeCar : MonoBehaviour, ICar
 		angleBetweenWheelAndBody = BrasatecMath.AngleBetweenTwoQuaternions(inertiaRotator.TargetRotation, rigidbody.rotation);
 
 		// rotation
-		float ta = -angleBetweenWheelAndBody * rotationSpeed - rigidbody.angularVelocity.y * rotationDamping;
-		rigidbody.AddTorque(0, ta, 0);
+		float torque = -angleBetweenWheelAndBody * rotationSpeed - rigidbody.angularVelocity.y * rotationDamping;
+		rigidbody.AddTorque(0, torque, 0);
 
 
 		float motorSpeed = motor.MotorSpeed;
@@ -228,10 +228,10 @@ public class FakeCar : MonoBehaviour, ICar
 		// Launch skid: 1 at standstill under throttle, falling to 0 at forward speed 15.
 		float st = Accelarate > 0 && localVelocity.z > 0 ? (1 - Mathf.InverseLerp(0, end * 1.5f, localVelocity.z)) : 0;
 
-		float m = Mathf.Max(st, sk, bt);
+		float skidIntensity = Mathf.Max(st, sk, bt);
 		// Intensities of 0.1 or less are sent as zero.
-		if (m > 0.1f) {
-			skidmarks.SetIntensity(m);
+		if (skidIntensity > 0.1f) {
+			skidmarks.SetIntensity(skidIntensity);
 		} else {
 			skidmarks.SetIntensity(0f);
 		}

@@ -17,24 +17,24 @@ public class RotateCycle : MonoBehaviour
 	{
 		// A zero step means a continuous rotation at speed degrees per second. A non-zero step
 		// means discrete jumps of step degrees every 1/speed seconds.
-		float md = (step == 0) ? (speed * Time.deltaTime) : step;
+		float angle = (step == 0) ? (speed * Time.deltaTime) : step;
 
 		switch (rotationAxis)
 		{
 			case Axis.X:
 			{
 				// The X and Y axes rotate around the world origin, not the target's own position.
-				target.RotateAround(Vector3.zero, Vector3.right, md);
+				target.RotateAround(Vector3.zero, Vector3.right, angle);
 				break;
 			}
 			case Axis.Y:
 			{
-				target.RotateAround(Vector3.zero, Vector3.up, md);
+				target.RotateAround(Vector3.zero, Vector3.up, angle);
 				break;
 			}
 			case Axis.Z:
 			{
-				target.Rotate(Vector3.forward, md, Space.World);
+				target.Rotate(Vector3.forward, angle, Space.World);
 				break;
 			}
 
