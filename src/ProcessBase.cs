@@ -110,9 +110,7 @@ public class ProcessBase : IProcessRace
         float mp = data.raceRewardXPMP;
         // The bonus is the multiplied reward minus the base. For example, 100 XP with a multiplier
         // of 1.25 gives 25 bonus.
-        int reward = Mathf.RoundToInt(baseReward * mp) - baseReward;
-		
-        return reward;
+        return Mathf.RoundToInt(baseReward * mp) - baseReward;
 	}
 
     private int GetMoneyTuningBonus(int baseReward, int position, S.Car car)
