@@ -38,7 +38,7 @@ public class CameraNitroShake : MonoBehaviour
 
 	void OnNitroStart()
 	{
-		cameraShake.StartShake("nitro", GetCarSpeed);
+		cameraShake.StartShake("nitro", GetIntensity);
 	}
 
 	void OnNitroStop()
@@ -49,7 +49,7 @@ public class CameraNitroShake : MonoBehaviour
 	/// <summary>
 	/// Constant 1 keeps the nitro shake at full intensity for as long as nitro is on.
 	/// </summary>
-	float GetCarSpeed()
+	float GetIntensity()
 	{
 		return 1;
 	}

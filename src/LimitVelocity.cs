@@ -10,9 +10,9 @@ public class LimitVelocity : MonoBehaviour {
 
 		// Removes sideways local velocity, at most 7.5% of speed per step. At 20 m/s, up to 1.5 is
 		// removed.
-		float a = compensationCoeff * rigidbody.velocity.magnitude;
+		float maxCompensation = compensationCoeff * rigidbody.velocity.magnitude;
 
-		Vector3 accelerationxz = new Vector3(Mathf.Clamp(-localSpeed.x, -a, a), 0f, 0f);
+		Vector3 accelerationxz = new Vector3(Mathf.Clamp(-localSpeed.x, -maxCompensation, maxCompensation), 0f, 0f);
 		accelerationxz = transform.TransformDirection(accelerationxz);
 		rigidbody.AddForce(accelerationxz, ForceMode.VelocityChange);	
 	}	

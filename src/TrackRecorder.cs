@@ -55,11 +55,11 @@ public class TrackRecorder : MonoBehaviour
         	var currentTrackTime = Time.time - trackBeginTimestamp;
         	// Sample count times sampleRate is when the next grid sample is due; at most one
         	// sample is written per frame.
-        	var lastFactTime = currentTrack.samples.Count * sampleRate;
+        	var nextSampleTime = currentTrack.samples.Count * sampleRate;
 
-        	if (currentTrackTime > lastFactTime)
+        	if (currentTrackTime > nextSampleTime)
         	{
-				var lostTime = currentTrackTime - lastFactTime;
+				var lostTime = currentTrackTime - nextSampleTime;
         		// A factor below 1 moves from the previous sample toward the current pose; with
         		// 0.2 s due and 0.25 s elapsed, k = 0.8.
         		var k = sampleRate/(sampleRate + lostTime);
