@@ -5,13 +5,13 @@ using S;
 
 public class SocialNetwork : MonoBehaviour, IInitDependent
 {
-	protected string ga;
+	protected string signatureKey;
 	protected DelayedInit delayedInit = new DelayedInit();
 	protected SocialUser owner = new SocialUser();
 
 	public virtual void Init ()
 	{
-		ga = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
+		signatureKey = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
 	}
 
 	public virtual SocialUser Owner {
@@ -42,7 +42,7 @@ public class SocialNetwork : MonoBehaviour, IInitDependent
 
 	public virtual byte[] AddSignature(byte[] data)
 	{
-		byte[] key = SsiMath.ConvertHexStringToByteArray(ga);
+		byte[] key = SsiMath.ConvertHexStringToByteArray(signatureKey);
 
 		byte[] dataWithKey = new byte[key.Length + data.Length];
 		key.CopyTo(dataWithKey, 0);

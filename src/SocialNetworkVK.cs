@@ -27,7 +27,7 @@ public class SocialNetworkVK : SocialNetwork
 	
 		owner.uid = vkComm.Params["viewer_id"];
 
-		ga = vkComm.Params["auth_key"];
+		signatureKey = vkComm.Params["auth_key"];
 
 		RacingLog.Log("SocialNetworkVK: Init()");
 		VKUsers.UsersGet(owner.uid, fieldsMask, VK.VKApi.NameCase.nom_Default, new ResponseCallback(OnUserProfileReceived));

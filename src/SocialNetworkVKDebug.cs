@@ -11,7 +11,7 @@ public class SocialNetworkVKDebug : SocialNetworkVK
 {
 	public override void Init ()
 	{
-		ga = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
+		signatureKey = System.Environment.GetEnvironmentVariable("GAME_SIGNATURE_KEY");
 		owner = new SocialUser { uid = SystemInfo.deviceName + Application.isEditor, firstname = SystemInfo.deviceName, lastname = Application.isEditor.ToString () };
 
 		string response = "<response>\r\n" +
