@@ -70,9 +70,9 @@ public class VKRequests : MonoBehaviour
 
 
         // Generate md5 hash of user_id + paramString + VK.ApplicationAPISecret
-        string str = GetMD5(Viewer_id + RequestKVPairedString + Secret);
+        string signature = GetMD5(Viewer_id + RequestKVPairedString + Secret);
         RequestForm.AddField("sid", Sid);
-        RequestForm.AddField("sig", str);
+        RequestForm.AddField("sig", signature);
         StartCoroutine(CallbackOnResponse(ApiURL, RequestForm, callback));
     }
 
@@ -105,8 +105,8 @@ public class VKRequests : MonoBehaviour
 
 
         // Generate md5 hash of paramString + API_Secret
-        string str = GetMD5(RequestKVPairedString + API_Secret);
-        RequestForm.AddField("sig", str);
+        string signature = GetMD5(RequestKVPairedString + API_Secret);
+        RequestForm.AddField("sig", signature);
         StartCoroutine(CallbackOnResponse(ApiURL, RequestForm, callback));
     }
 
@@ -148,34 +148,34 @@ public class VKRequests : MonoBehaviour
     public Dictionary<string, string> DecodeJSON(string JSONstring)
     {
         Dictionary<string, string> ret = new Dictionary<string, string>();
-        string str = JSONstring.Remove(0, 1);
+        string rest = JSONstring.Remove(0, 1);
 
-        int indOfSeper01 = str.IndexOf(':');
-        int indOfSeper02 = -1;
-        while (indOfSeper01 != -1)
+        int colonIndex = rest.IndexOf(':');
+        int valueEnd = -1;
+        while (colonIndex != -1)
         {
             string Value = string.Empty;
-            string KeyDec = str.Substring(0, indOfSeper01).Trim(' ', '\t', '\r', '\n', ',', '"');
-            str = str.Remove(0, indOfSeper01 + 1).TrimStart();
+            string KeyDec = rest.Substring(0, colonIndex).Trim(' ', '\t', '\r', '\n', ',', '"');
+            rest = rest.Remove(0, colonIndex + 1).TrimStart();
 
 
             // A quoted value ends at its closing quote (escaped ones skipped), any other at the next ',' or '}'
-            if (str.StartsWith("\""))
+            if (rest.StartsWith("\""))
             {
-                indOfSeper02 = 1;
-                while (str[indOfSeper02] != '"')
-                    indOfSeper02 += str[indOfSeper02] == '\\' ? 2 : 1;
-                Value = Regex.Unescape(str.Substring(1, indOfSeper02 - 1));
-                str = str.Remove(0, indOfSeper02 + 1);
+                valueEnd = 1;
+                while (rest[valueEnd] != '"')
+                    valueEnd += rest[valueEnd] == '\\' ? 2 : 1;
+                Value = Regex.Unescape(rest.Substring(1, valueEnd - 1));
+                rest = rest.Remove(0, valueEnd + 1);
             }
             else
             {
-                indOfSeper02 = str.IndexOfAny(new[] { ',', '}' });
-                Value = str.Substring(0, indOfSeper02).Trim();
-                str = str.Remove(0, indOfSeper02);
+                valueEnd = rest.IndexOfAny(new[] { ',', '}' });
+                Value = rest.Substring(0, valueEnd).Trim();
+                rest = rest.Remove(0, valueEnd);
             }
             
-            indOfSeper01 = str.IndexOf(':');
+            colonIndex = rest.IndexOf(':');
 
             ret.Add(KeyDec, Value);
         }
