@@ -9,8 +9,8 @@ public class LoadingScreenBase : MonoBehaviour
 	// Use this for initialization
 	protected virtual void Start()
 	{
-		var temp = Instantiate(logoPrefab) as GameObject;
-		var t = temp.transform;
+		var logo = Instantiate(logoPrefab) as GameObject;
+		var t = logo.transform;
 		t.parent = transform;
 		t.localPosition = Vector3.zero;
 		t.localScale = Vector3.one;
