@@ -19,18 +19,18 @@ public class AssetLoader : MonoBehaviour
     /// <summary>
     /// Download errors are only logged; the icon handler does not run then.
     /// </summary>
-    public IEnumerator LoadIconFromWWW(IconToLoad texture)
+    public IEnumerator LoadIconFromWWW(IconToLoad icon)
     {
-        var www = new WWW(AssetBundleManager.url + "icons/" + texture.name);
+        var www = new WWW(AssetBundleManager.url + "icons/" + icon.name);
         yield return www;
 
         if (www.error != null)
         {
-            RacingLog.LogError(texture.name + " error:" + www.error);
+            RacingLog.LogError(icon.name + " error:" + www.error);
         }
         else
         {
-            texture.OnTextureLoaded(www.texture);
+            icon.OnTextureLoaded(www.texture);
         }
     }
 
