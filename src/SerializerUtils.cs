@@ -7,11 +7,11 @@ using ProtoBuf;
 /// </summary>
 public static class SerializerUtils
 {
-	public static byte[] Serialize<T>(T obj)
+	public static byte[] Serialize<T>(T value)
 	{
 		using (MemoryStream stream = new MemoryStream())
 		{
-			Serializer.Serialize(stream, obj);
+			Serializer.Serialize(stream, value);
 			return stream.ToArray();
 		}
 	}
@@ -29,8 +29,8 @@ public static class SerializerUtils
 		return Serializer.Deserialize<T>(stream);
 	}
 
-	public static T DeepClone<T>(T obj)
+	public static T DeepClone<T>(T value)
 	{
-		return Serializer.DeepClone(obj);
+		return Serializer.DeepClone(value);
 	}
 }
