@@ -410,8 +410,7 @@ public class Global : MonoBehaviour
 	{
 		get
 		{
-			bool result = false;
-			return result;
+			return false;
 		}
 	}
 
