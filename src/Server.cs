@@ -772,9 +772,8 @@ public class ServerOnline : Server
     byte[] EncodeAndSignMessage<T>(T body)
     {
         byte[] encodedMessage = EncodeMessage(body);
-        byte[] sendMessage = socialNetwork.AddSignature(encodedMessage);
 
-        return sendMessage;
+        return socialNetwork.AddSignature(encodedMessage);
     }
 
 
