@@ -18,8 +18,7 @@ public class SocialUser
 
 	public string GetClampedFullName (int length)
 	{
-		string fullname = string.Empty;
-		fullname = FullName;
+		string fullname = FullName;
 		if (fullname.Length > length) {
 			fullname = fullname.Substring (0, length);
 		}
