@@ -193,8 +193,8 @@ public class SocialNetworkVK : SocialNetwork
 
 		XmlDocument xdoc = new XmlDocument();
 		xdoc.LoadXml(xml);
-		XmlNode id = xdoc.DocumentElement.ChildNodes[0];
-		string photo_id = id.Attributes["id"].Value;
+		XmlNode photoNode = xdoc.DocumentElement.ChildNodes[0];
+		string photo_id = photoNode.Attributes["id"].Value;
 
 		string message = Localization.instance.Get("UI_LABEL_VK_PHOTO_POST_MESSAGE");
 		string carName = Localization.instance.Get("UI_CAR_MODEL_" + Global.UserProfile.activeCar);
