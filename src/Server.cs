@@ -547,9 +547,7 @@ public class ServerOnline : Server
 	{
 		// The init request has a null body, so only the header identifies the user.
 		byte[] requestData = EncodeAndSignMessage<object>(null);
-		WWW loadRequest = null;
-
-		loadRequest = new WWW(Global.instance.dynamicServerUrl + "initdata", requestData);
+		WWW loadRequest = new WWW(Global.instance.dynamicServerUrl + "initdata", requestData);
 
 		yield return loadRequest;
 
