@@ -547,9 +547,7 @@ public class ServerOnline : Server
 	{
 		// The init request has a null body, so only the header identifies the user.
 		byte[] requestData = EncodeAndSignMessage<object>(null);
-		WWW loadRequest = null;
-
-		loadRequest = new WWW(Global.instance.dynamicServerUrl + "initdata", requestData);
+		WWW loadRequest = new WWW(Global.instance.dynamicServerUrl + "initdata", requestData);
 
 		yield return loadRequest;
 
@@ -772,9 +770,8 @@ public class ServerOnline : Server
     byte[] EncodeAndSignMessage<T>(T body)
     {
         byte[] encodedMessage = EncodeMessage(body);
-        byte[] sendMessage = socialNetwork.AddSignature(encodedMessage);
 
-        return sendMessage;
+        return socialNetwork.AddSignature(encodedMessage);
     }
 
 

@@ -27,7 +27,7 @@ public class SocialNetworkVK : SocialNetwork
 	
 		owner.uid = vkComm.Params["viewer_id"];
 
-		ga = vkComm.Params["auth_key"];
+		signatureKey = vkComm.Params["auth_key"];
 
 		RacingLog.Log("SocialNetworkVK: Init()");
 		VKUsers.UsersGet(owner.uid, fieldsMask, VK.VKApi.NameCase.nom_Default, new ResponseCallback(OnUserProfileReceived));
@@ -193,8 +193,8 @@ public class SocialNetworkVK : SocialNetwork
 
 		XmlDocument xdoc = new XmlDocument();
 		xdoc.LoadXml(xml);
-		XmlNode id = xdoc.DocumentElement.ChildNodes[0];
-		string photo_id = id.Attributes["id"].Value;
+		XmlNode photoNode = xdoc.DocumentElement.ChildNodes[0];
+		string photo_id = photoNode.Attributes["id"].Value;
 
 		string message = Localization.instance.Get("UI_LABEL_VK_PHOTO_POST_MESSAGE");
 		string carName = Localization.instance.Get("UI_CAR_MODEL_" + Global.UserProfile.activeCar);
