@@ -27,8 +27,7 @@ public class BodyTuningElement : VisualTuningElement
     public override void InstallLevel(int lvl)
     {
         BodyTuningElement[] bodyParts = this.tuningManager.GetBodyParts();
-        BodyTuningElement[] array = bodyParts;
-        foreach (BodyTuningElement bodyTuningElement in array)
+        foreach (BodyTuningElement bodyTuningElement in bodyParts)
         {
             if (bodyTuningElement != this && this.bodyType == bodyTuningElement.bodyType && (bodyTuningElement.IsInstalled() || bodyTuningElement.IsDemoInstalled()))
             {

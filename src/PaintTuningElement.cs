@@ -33,8 +33,7 @@ public class PaintTuningElement : VisualTuningElement
     public override void InstallLevel(int lvl)
     {
         PaintTuningElement[] paintParts = this.tuningManager.GetPaintParts();
-        PaintTuningElement[] array = paintParts;
-        foreach (PaintTuningElement paintTuningElement in array)
+        foreach (PaintTuningElement paintTuningElement in paintParts)
         {
             if (paintTuningElement != this && (paintTuningElement.IsInstalled() || paintTuningElement.IsDemoInstalled()))
             {
