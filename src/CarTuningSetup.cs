@@ -168,20 +168,20 @@ public class CarTuningSetup : MonoBehaviour
 
     public float GetProgress(TuningCat part)
     {
-        float num = 0f;
+        float progress = 0f;
         // Bumpers always report 0 progress, whatever level is installed.
         if (part == TuningCat.ET_BUMPER)
         {
-            return num;
+            return progress;
         }
         SellingTuningElement tuningElement = GetTuningElement(part);
         // A missing element gives 0; NaN can come from GetProgress dividing by a zero level count.
-        num = ((!(tuningElement == null)) ? tuningElement.GetProgress() : 0f);
-        if (float.IsNaN(num))
+        progress = ((!(tuningElement == null)) ? tuningElement.GetProgress() : 0f);
+        if (float.IsNaN(progress))
         {
             RacingLog.LogError("Progress is NaN");
         }
-        return num;
+        return progress;
     }
 
     /// <summary>
@@ -283,28 +283,28 @@ public class CarTuningSetup : MonoBehaviour
     {
         tuningData = new List<SellingTuningElement>();
         LoadTechTuningElements();
-        foreach (TechTuningElement current in techTuningData)
+        foreach (TechTuningElement techElement in techTuningData)
         {
-            current.Init(carData, this);
-            tuningData.Add(current);
+            techElement.Init(carData, this);
+            tuningData.Add(techElement);
         }
         LoadDecalTuningElements();
-        foreach (DecalTuningElement current2 in decalsTuningData)
+        foreach (DecalTuningElement decalElement in decalsTuningData)
         {
-            current2.Init(carData, this);
-            tuningData.Add(current2);
+            decalElement.Init(carData, this);
+            tuningData.Add(decalElement);
         }
         LoadBodyTuningElements();
-        foreach (BodyTuningElement current3 in bodyTuningData)
+        foreach (BodyTuningElement bodyElement in bodyTuningData)
         {
-            current3.Init(carData, this);
-            tuningData.Add(current3);
+            bodyElement.Init(carData, this);
+            tuningData.Add(bodyElement);
         }
         LoadPaintTuningElements();
-        foreach (PaintTuningElement current4 in paintTuningData)
+        foreach (PaintTuningElement paintElement in paintTuningData)
         {
-            current4.Init(carData, this);
-            tuningData.Add(current4);
+            paintElement.Init(carData, this);
+            tuningData.Add(paintElement);
         }
     }
 
@@ -323,19 +323,18 @@ public class CarTuningSetup : MonoBehaviour
                 SellingTuningElement current = enumerator.Current;
                 if (!(isInstalledOnly && !current.IsInstalled()))
                 {
-                    CarParams[] array = (!isInstalledOnly) ? current.GetParamsMultiplier(current.GetMaxLevelRestriction()) : current.GetCurrentParamsMultiplier();
+                    CarParams[] multipliers = (!isInstalledOnly) ? current.GetParamsMultiplier(current.GetMaxLevelRestriction()) : current.GetCurrentParamsMultiplier();
                     // One element without multipliers makes the whole stat null, not a partial
                     // sum.
-                    if (array == null)
+                    if (multipliers == null)
                     {
                         return null;
                     }
-                    CarParams[] array2 = array;
-                    foreach (CarParams carParams2 in array2)
+                    foreach (CarParams multiplier in multipliers)
                     {
-                        if (carParams2.GetParameter() == param)
+                        if (multiplier.GetParameter() == param)
                         {
-                            carParams.AddValue(carParams2.GetValue());
+                            carParams.AddValue(multiplier.GetValue());
                         }
                     }
                 }
@@ -347,8 +346,8 @@ public class CarTuningSetup : MonoBehaviour
     private List<CarParams> GetAllMultipliers(bool isInstalledOnly)
     {
         List<CarParams> list = new List<CarParams>();
-        Array array = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
-        foreach (CAR_PARAMETERS param in array)
+        Array parameters = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
+        foreach (CAR_PARAMETERS param in parameters)
         {
             // The list holds one entry per CAR_PARAMETERS value in enum order, and an entry may be
             // null.
@@ -457,15 +456,15 @@ public class CarTuningSetup : MonoBehaviour
         el.price = new List<Money>();
         el.timeToDeliver = new List<int>();
         el.xpIncome = new List<int>();
-        int num = 0;
-        int num2 = 0;
+        int level = 0;
+        int highestLevel = 0;
         foreach (TuningEntityLevelsData current in enumerable)
         {
             // Levels are numbered 1..n by row order, not by the row's own level field, so index i
             // holds level i+1.
-            num++;
+            level++;
             TuningElementMultipliers tuningElementMultipliers = new TuningElementMultipliers();
-            tuningElementMultipliers.level = num;
+            tuningElementMultipliers.level = level;
             tuningElementMultipliers.parameters = CarParams.GetParamsList(current.speed, current.acceleration, current.handling, current.visual, current.durabilityBonus, current.frontSidewaysStiffness, current.backSidewaysStiffness);
             el.parameters.Add(tuningElementMultipliers);
             Money money = new Money();
@@ -476,14 +475,14 @@ public class CarTuningSetup : MonoBehaviour
             el.xpIncome.Add(current.xpIncome);
             // The last row read decides availability.
             el.isAvailable = current.isAvailable;
-            if (num2 < current.level)
+            if (highestLevel < current.level)
             {
-                num2 = current.level;
+                highestLevel = current.level;
             }
         }
         // The highest level field plus one; with rows at levels 0..2 the restriction is 3. With no
         // rows it is 1.
-        el.maxLevelRestriction = num2 + 1;
+        el.maxLevelRestriction = highestLevel + 1;
     }
 
     #endregion
