@@ -91,10 +91,10 @@ public class BaseTuningEntity
     /// </summary>
     public global::Money GetPrice(int level)
     {
-        int num = level - 1;
-        if (num < this.price.Count && num >= 0)
+        int index = level - 1;
+        if (index < this.price.Count && index >= 0)
         {
-            return this.price[num];
+            return this.price[index];
         }
         return null;
     }

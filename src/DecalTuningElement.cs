@@ -42,11 +42,11 @@ public class DecalTuningElement : VisualTuningElement
         base.Init(carData, tuningManager);
         // TextureID is the offset of partType from the first TuningCat name containing "DECAL",
         // which assumes decal values follow it contiguously in the enum.
-        Array array = grgCar.EnumToArray(typeof(S.TuningCat));
+        Array tuningCats = grgCar.EnumToArray(typeof(S.TuningCat));
         int textureID = 0;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < tuningCats.Length; i++)
         {
-            if (array.GetValue(i).ToString().Contains("DECAL"))
+            if (tuningCats.GetValue(i).ToString().Contains("DECAL"))
             {
                 textureID = i;
                 break;
@@ -177,14 +177,14 @@ public class DecalTuningElement : VisualTuningElement
         if (ownedLevel < grgCar.instance.MAX_UPGRADE_LEVEL)
         {
             S.DecalElementData decalElementData = this.CheckMeInDecalsData(this.attachedToCar.ownedDecals);
-            int num = 0;
+            int ownedDecalLevel = 0;
             if (decalElementData != null)
             {
-                num = decalElementData.tuningData.level;
+                ownedDecalLevel = decalElementData.tuningData.level;
             }
             if (ownedLevel < this.GetMaxLevelRestriction())
             {
-                CarExtensions.BuyDecal(this.carData.Car, this, num + 1);
+                CarExtensions.BuyDecal(this.carData.Car, this, ownedDecalLevel + 1);
                 return;
             }
         }

@@ -53,21 +53,21 @@ public class PartsPurchaseView : BasePurchaseView {
 
         // The level number is shown only for elements that have more than one level.
         string levelStr = element.GetMaxLevelRestriction() > 1 ? level.ToString() : string.Empty;
-        var text = string.Format(GetLocal("UI_INFO_BUY_PART"), GetElementName(element), levelStr, MoneySystem.GetMoneyIcon(moneyType), price.GetByType(moneyType));
+        var info = string.Format(GetLocal("UI_INFO_BUY_PART"), GetElementName(element), levelStr, MoneySystem.GetMoneyIcon(moneyType), price.GetByType(moneyType));
 
         if (element.timeToExpend > 0) {
-            text += "\n" + GetLocal("UI_INFO_BUY_PART_EXPENDABLE") + " [FF9900]" + GetHoursToDaysString(element.timeToExpend) + "[-]";
+            info += "\n" + GetLocal("UI_INFO_BUY_PART_EXPENDABLE") + " [FF9900]" + GetHoursToDaysString(element.timeToExpend) + "[-]";
         }
 
-        text += "\n" + deliveryStr;
+        info += "\n" + deliveryStr;
 
         int xp = element.GetXpIncome(level);
 
         if (xp > 0) {
-           text += "\n\n" + string.Format(UIHelper.GetLocal("UI_INFO_BUY_ADD_XP"), xp);
+           info += "\n\n" + string.Format(UIHelper.GetLocal("UI_INFO_BUY_ADD_XP"), xp);
         }
         
-        curWindow = PopupScreenFactory.ShowBuyScreen("UI_LABEL_BUY_PART", text, price, moneyType, ProcessBuyPart);
+        curWindow = PopupScreenFactory.ShowBuyScreen("UI_LABEL_BUY_PART", info, price, moneyType, ProcessBuyPart);
 
         // The params are stored after the window opens. ProcessBuyPart reads them when the player
         // confirms.
@@ -96,9 +96,9 @@ public class PartsPurchaseView : BasePurchaseView {
         SetActiveParams(element, MONEY_TYPE.NULL, -1);
 
         const int fastDeliverPrice = 2;
-        var text = string.Format(GetLocal("UI_INFO_FAST_DELIVER"), fastDeliverPrice);
+        var info = string.Format(GetLocal("UI_INFO_FAST_DELIVER"), fastDeliverPrice);
         
-        curWindow = PopupScreenFactory.ShowBuyScreen("UI_LABEL_FAST_DELIVER", text, "UI_BUTTON_BUY_PRICE", fastDeliverPrice, ProcessFastDeliver);
+        curWindow = PopupScreenFactory.ShowBuyScreen("UI_LABEL_FAST_DELIVER", info, "UI_BUTTON_BUY_PRICE", fastDeliverPrice, ProcessFastDeliver);
     }
 
     void ProcessFastDeliver() {
@@ -119,19 +119,19 @@ public class PartsPurchaseView : BasePurchaseView {
 
         SetActiveParams(element, MONEY_TYPE.NULL, level);
 
-        string text;
+        string info;
         string title;
 
         // A level of 0 or below is treated as an uninstall request and uses the uninstall text.
         if (level > 0) {
-            text = string.Format(GetLocal("UI_INFO_INSTALL_PART"), GetElementName(element), level.ToString());
+            info = string.Format(GetLocal("UI_INFO_INSTALL_PART"), GetElementName(element), level.ToString());
             title = "UI_LABEL_INSTALL_PART";
         } else {
-            text = string.Format(GetLocal("UI_INFO_UNINSTALL_PART"), GetElementName(element));
+            info = string.Format(GetLocal("UI_INFO_UNINSTALL_PART"), GetElementName(element));
             title = "UI_LABEL_UNINSTALL_PART";
         }
 
-        curWindow = PopupScreenFactory.ShowOkCancelScreen(title, text, ProcessInstallPart);
+        curWindow = PopupScreenFactory.ShowOkCancelScreen(title, info, ProcessInstallPart);
     }
 
     void ProcessInstallPart() {
@@ -144,8 +144,8 @@ public class PartsPurchaseView : BasePurchaseView {
 
         SetActiveParams(element, MONEY_TYPE.NULL, -1);
 
-        var text = string.Format(GetLocal("UI_INFO_UNINSTALL_PART"), GetElementName(element));
-        curWindow = PopupScreenFactory.ShowOkCancelScreen("UI_LABEL_UNINSTALL_PART", text, ProcessUninstallPart);
+        var info = string.Format(GetLocal("UI_INFO_UNINSTALL_PART"), GetElementName(element));
+        curWindow = PopupScreenFactory.ShowOkCancelScreen("UI_LABEL_UNINSTALL_PART", info, ProcessUninstallPart);
     }
 
     void ProcessUninstallPart() {

@@ -172,18 +172,18 @@ public class PartsShopManager : BaseShopManager
 	void					SetupStepper(int steps)
 	{
 		// One extra entry for the stock slot; e.g. 3 steps gives stock, stage 1, stage 2, stage 3.
-		string[] array = new string[steps + 1];
-		for(int i = 0; i < array.Length; ++i)
+		string[] stepNames = new string[steps + 1];
+		for(int i = 0; i < stepNames.Length; ++i)
 		{
 			if(i == 0)
 			{
-				array[i] = Localization.instance.Get("UI_LABEL_STOCK");
+				stepNames[i] = Localization.instance.Get("UI_LABEL_STOCK");
 			}
 			else
 			{
-				array[i] = Localization.instance.Get("UI_LABEL_STAGE") + " " + i;
+				stepNames[i] = Localization.instance.Get("UI_LABEL_STAGE") + " " + i;
 			}
 		}
-		stageStepper.GetComponentInChildren<CustomStepper>().SetSteps(array);
+		stageStepper.GetComponentInChildren<CustomStepper>().SetSteps(stepNames);
 	}
 }

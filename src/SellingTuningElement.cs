@@ -229,10 +229,10 @@ public class SellingTuningElement : BaseTuningEntity
 
 	public TimeSpan GetTimeToDeliver(int level)
 	{
-		int num = level - 1;
-		if (num < this.timeToDeliver.Count && num >= 0)
+		int index = level - 1;
+		if (index < this.timeToDeliver.Count && index >= 0)
 		{
-			return TimeSpan.FromMinutes(this.timeToDeliver[num]);
+			return TimeSpan.FromMinutes(this.timeToDeliver[index]);
 		}
 		return TimeSpan.Zero;
 	}
@@ -254,10 +254,10 @@ public class SellingTuningElement : BaseTuningEntity
 
 	public int GetXpIncome(int level)
 	{
-		int num = level - 1;
-		if (num < this.xpIncome.Count && num >= 0)
+		int index = level - 1;
+		if (index < this.xpIncome.Count && index >= 0)
 		{
-			return this.xpIncome[num];
+			return this.xpIncome[index];
 		}
 		return 0;
 	}
@@ -307,10 +307,10 @@ public class SellingTuningElement : BaseTuningEntity
 
 	private float GetParamValue(CAR_PARAMETERS param, int level)
 	{
-		CarParams[] array = this.GetParamsMultiplier(level);
-		if (array != null)
+		CarParams[] multipliers = this.GetParamsMultiplier(level);
+		if (multipliers != null)
 		{
-			foreach (CarParams carParams in array)
+			foreach (CarParams carParams in multipliers)
 			{
 				if (carParams.GetParameter() == param)
 				{

@@ -178,14 +178,14 @@ public class SlotView : MonoBehaviour {
         }
 
         string title = "UI_LABEL_BUY_SLOT";        
-        string text = "UI_INFO_BUY_SLOT";
+        string info = "UI_INFO_BUY_SLOT";
 
         if (isCalledFromShop) {
             title = "UI_LABEL_NO_EMPTY_SLOTS";
-            text = "UI_INFO_NO_EMPTY_SLOTS";
+            info = "UI_INFO_NO_EMPTY_SLOTS";
         }
 
-        PopupScreenFactory.ShowBuyScreen( title, text, "UI_BUTTON_BUY_PRICE",
+        PopupScreenFactory.ShowBuyScreen( title, info, "UI_BUTTON_BUY_PRICE",
                                           model.SlotPrice, OnBuySlot );
 
     }

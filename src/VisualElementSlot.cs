@@ -118,23 +118,23 @@ public class VisualElementSlot
 
 	private void CancelCurrentLoading()
 	{
-		bool flag = false;
+		bool isCancelled = false;
 		if (this.textureLoader != null && this.textureLoader.IsLoadingNow())
 		{
 			// A new delegate over the same method and target compares equal to the one passed in
 			// SetElement.
 			this.textureLoader.CancelLoad(new Action<UnityEngine.Object>(this.OnTextureReady));
 			this.textureLoader = null;
-			flag = true;
+			isCancelled = true;
 		}
 		if (this.geometryLoader != null && this.geometryLoader.IsLoadingNow())
 		{
 			this.geometryLoader.CancelLoad(new Action<UnityEngine.Object>(this.OnGeometryReady));
 			this.geometryLoader = null;
-			flag = true;
+			isCancelled = true;
 		}
 		// The owner hears SetSlotCleared only when a load was actually cancelled.
-		if (flag)
+		if (isCancelled)
 		{
 			VisualElementSlot.Log(this.currentPrefabName + " was cancelled");
 			this.owner.SetSlotCleared(this.currentPrefabName, this.slotType);
@@ -203,13 +203,13 @@ public class VisualElementSlot
 		{
 			if (this.partAsset[i] != null)
 			{
-				Material[] array = new Material[this.partAsset[i].renderer.sharedMaterials.Length];
-				array[0] = this.GetMaterial(this.material_1);
-				if (array.Length > 1)
+				Material[] materials = new Material[this.partAsset[i].renderer.sharedMaterials.Length];
+				materials[0] = this.GetMaterial(this.material_1);
+				if (materials.Length > 1)
 				{
-					array[1] = this.GetMaterial(this.material_2);
+					materials[1] = this.GetMaterial(this.material_2);
 				}
-				this.partAsset[i].renderer.sharedMaterials = array;
+				this.partAsset[i].renderer.sharedMaterials = materials;
 			}
 		}
 	}
