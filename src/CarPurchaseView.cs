@@ -115,8 +115,8 @@ public class CarPurchaseView : BasePurchaseView
 
 		// The active car cannot be sold; the player gets an explanation instead.
 		if (mdl != Global.UserProfile.activeCar) {
-			var education = string.Format (GetLocal ("UI_INFO_SELL_CAR"), GetCarName(mdl), reward);
-			curWindow = PopupScreenFactory.ShowOkCancelScreen ("UI_LABEL_SELL_CAR", education, ProcessCarSell);
+			var info = string.Format (GetLocal ("UI_INFO_SELL_CAR"), GetCarName(mdl), reward);
+			curWindow = PopupScreenFactory.ShowOkCancelScreen ("UI_LABEL_SELL_CAR", info, ProcessCarSell);
 		} else {
 			curWindow = PopupScreenFactory.ShowOkScreen ("UI_LABEL_SELL_CAR", "UI_INFO_SELL_ACTIVE_CAR", ProcessCommonWindow);
 		}
@@ -152,7 +152,7 @@ public class CarPurchaseView : BasePurchaseView
 	{
 		base.ResetActiveParams ();
 		// Zero is the reset value for the car model.
-		activeModel = 0;
+		activeModel = S.CarModel.NONE;
 	}
 
 	string GetCarName (S.CarModel mdl)
