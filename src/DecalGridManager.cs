@@ -17,7 +17,7 @@ public class DecalGridManager : GeneratedSideSelectManager
     private GameObject decalCtrlPanel;
     private grgCameraRotate garageCamera;
 
-    private DecalType currentDecalTypement;
+    private DecalType currentDecalPlace;
     private Dictionary<DecalType, DecalData> installedDecalSet;
     private DecalCustomization decalCustomization;
 
@@ -101,11 +101,11 @@ public class DecalGridManager : GeneratedSideSelectManager
 
     public void SetDecalType(DecalType place)
     {
-        currentDecalTypement = place;
+        currentDecalPlace = place;
         car.OnDecalPlaceChanged(place);
         // The camera list is indexed by the DecalType value, so the enum order must match the
         // order of grgCar cameras.
-        Transform cameraTransform = grgCar.instance.cameras[(int)currentDecalTypement];
+        Transform cameraTransform = grgCar.instance.cameras[(int)currentDecalPlace];
         garageCamera.SetFocus(cameraTransform);
         garageCamera.SetFOVMode(grgCameraRotate.FOV_MODE.DECAL);
 
@@ -138,7 +138,7 @@ public class DecalGridManager : GeneratedSideSelectManager
 
     public DecalType GetCurrentDecalPlacement()
     {
-        return currentDecalTypement;
+        return currentDecalPlace;
     }
 
     public void OnDecalStepper(int currentPos)
@@ -211,18 +211,18 @@ public class DecalGridManager : GeneratedSideSelectManager
 
     void OnOffsetChange(Vector2 offset)
     {
-        DecalCustomization patternCAO = car.GetDecalCustomization();
+        DecalCustomization customization = car.GetDecalCustomization();
         Vector2 newOffset = new Vector2(-offset.x * horizontalOffsetSens, -offset.y*verticalOffsetSens);
         
         // Drag direction is inverted and scaled down by 0.2 before it is applied to the decal.
-        patternCAO.SetDecalOffset(currentDecalTypement, newOffset * 0.2f);
+        customization.SetDecalOffset(currentDecalPlace, newOffset * 0.2f);
     }
     
     void OnScaleChange(float val)
     {
-        DecalCustomization patternCAO = car.GetDecalCustomization();
+        DecalCustomization customization = car.GetDecalCustomization();
         
-        patternCAO.SetDecalScale(currentDecalTypement, val);
+        customization.SetDecalScale(currentDecalPlace, val);
     }
 
     void ShowDecalControls()
@@ -268,7 +268,7 @@ public class DecalGridManager : GeneratedSideSelectManager
     
     void OnDecalChanged(DecalData data)
     {
-        if (data.place == this.currentDecalTypement)
+        if (data.place == this.currentDecalPlace)
         {
             this.SetScaleSliderValue(data);
         }
