@@ -28,7 +28,7 @@ public class PaintGridManager : GeneratedSideSelectManager
 			
             // The icon name is built from the paint element itself, and the texture is streamed in
             // and handed to CreateIcon when it is ready.
-            IconToLoad icon = new IconToLoad(PaintIconMaker.ConvertElementToString(element), button, new IconHandler(CreateIcon));
+            IconToLoad icon = new IconToLoad(PaintIconMaker.ConvertElementToString(element), button, CreateIcon);
 			StreamTexture(icon);
 
             buttons.Add(button);

@@ -40,7 +40,7 @@ public class VisPartGeneratedGridManager : GeneratedSideSelectManager
 
 	        string caption = element.GetPartType().ToString().ToLower();
             GameObject button = gridGenerator.CreateTuningGridButton(caption, "UI_UPGRADE_" + caption + "_LABEL", true, garageItem, BaseButton.BUTTON_TYPE.TUNING, element.GetPartType());
-            IconToLoad icon = new IconToLoad("icon_tuning_" + iconNumber, button, new IconHandler(CreateIcon));
+            IconToLoad icon = new IconToLoad("icon_tuning_" + iconNumber, button, CreateIcon);
 			StreamTexture(icon);
 
             buttons.Add(button);
