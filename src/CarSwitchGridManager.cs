@@ -195,16 +195,16 @@ public class CarSwitchGridManager : GeneratedSideSelectManager
     }
 
     int GetButtonIdxByModel(CarModel mdl){
-        int cnt = 0;
+        int index = 0;
         foreach (GameObject button in buttons)
         {
             CarGridButton carButton = button.GetComponent<CarGridButton>();
 
             if (carButton.GetID() == mdl)
             {
-                return cnt;
+                return index;
             }
-            cnt++;
+            index++;
         }
 
         return -1;

@@ -42,9 +42,9 @@ public class ConsumableDataManager : TimeDependentPartsManager
         string   carName = local.Get("UI_CAR_MODEL_" + element.Key.model);
         string   partName = local.Get("UI_UPGRADE_" + element.Value.category.ToString().ToLower() + "_LABEL");
 
-        string   delivInfo = string.Format(local.Get("UI_INFO_ON_CONSUMED"), partName, carName);
+        string   consumedInfo = string.Format(local.Get("UI_INFO_ON_CONSUMED"), partName, carName);
 
-        infoWindow = PopupScreenFactory.ShowOkScreen("UI_LABEL_ON_DELIVERED", delivInfo, OnInfoWindowClosed);
+        infoWindow = PopupScreenFactory.ShowOkScreen("UI_LABEL_ON_DELIVERED", consumedInfo, OnInfoWindowClosed);
     }
 
     protected override bool IsElementTimePassed(TuningElementData element)
@@ -55,8 +55,8 @@ public class ConsumableDataManager : TimeDependentPartsManager
             return true;
         }
 
-        System.DateTime delivTime = TimeUtils.ConvertFromUnixTimestamp(element.expendTimeStamp);
+        System.DateTime expendTime = TimeUtils.ConvertFromUnixTimestamp(element.expendTimeStamp);
         // The timestamp is compared against server time, not device time.
-        return (delivTime < Global.Server.ServerTime);
+        return (expendTime < Global.Server.ServerTime);
     }
 }

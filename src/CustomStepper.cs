@@ -142,21 +142,21 @@ public class CustomStepper : MonoBehaviour
 		}
 
 		// Step drag handles are enabled only while no move is running.
-		foreach( UIDragPanelContentsStepper o in steppers )
-			o.Enable(!enabled);
+		foreach( UIDragPanelContentsStepper step in steppers )
+			step.Enable(!enabled);
     }
     
     /// <summary>
     /// Adds the component on demand, and enabling it starts the move on the next Update.
     /// </summary>
-    public static void Move( GameObject go, Vector3 trk, float speed, bool increasePosition )
+    public static void Move( GameObject go, Vector3 targetPosition, float speed, bool increasePosition )
     {
     	CustomStepper cs = go.GetComponent< CustomStepper >();
         if ( cs == null ) {
             cs = go.AddComponent< CustomStepper >();
         }
 
-        cs.target = trk;
+        cs.target = targetPosition;
         cs.speed = speed;
         cs.enabled = true;
         cs.increasePos = increasePosition;

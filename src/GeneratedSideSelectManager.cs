@@ -127,13 +127,13 @@ public class GeneratedSideSelectManager : BaseSideSelectManager
             return null;
         }
 
-        UISprite[] sps = icon.parent.GetComponentsInChildren<UISprite>();
-        foreach (UISprite wgt in sps)
+        UISprite[] sprites = icon.parent.GetComponentsInChildren<UISprite>();
+        foreach (UISprite sprite in sprites)
         {
             // Removes the placeholder sprite once the real icon has loaded.
-            if (wgt.spriteName == "no_icon")
+            if (sprite.spriteName == "no_icon")
             {
-                Destroy(wgt.gameObject);
+                Destroy(sprite.gameObject);
             }
         }
 

@@ -88,7 +88,7 @@ public class GridGenerator : MonoBehaviour
             
         //centering grid
         UIDraggablePanel panel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-        UIPanel p = panel.GetComponent<UIPanel>();
+        UIPanel clippingPanel = panel.GetComponent<UIPanel>();
         
         Vector3 localPosition = panel.transform.localPosition;
         localPosition.y = y;
@@ -97,6 +97,6 @@ public class GridGenerator : MonoBehaviour
         // The clip range moves opposite to the panel so the visible area stays fixed on screen
         // while the content shifts.
         clipRange.y -= y;
-        p.clipRange = clipRange;
+        clippingPanel.clipRange = clipRange;
     }
 }
