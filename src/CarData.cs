@@ -93,11 +93,10 @@ public class CarData : MonoBehaviour {
     private S.CarClass GetCarClass()
     {
         // First throws if CarParamsBase has no entry for the model.
-        S.CarClass carClass = GameSettings.instance.CarParamsBase
+        return GameSettings.instance.CarParamsBase
                                           .Where(el => el.car == Car.model)
                                           .Select(el => el.carClass)
                                           .First();
-        return carClass;
 	}
 
 	private void WriteSaveData ()

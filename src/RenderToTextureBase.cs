@@ -10,7 +10,7 @@ public class RenderToTextureBase : MonoBehaviour
 
 	protected virtual Vector2 GetSize()
 	{
-		return new Vector2((float)Screen.width, (float)Screen.height);
+		return new Vector2(Screen.width, Screen.height);
 	}
 
 	protected virtual RenderTextureFormat GetRenderTextureFormat()
