@@ -31,10 +31,10 @@ public class ProgressPanel : MonoBehaviour {
     {
         // Bars are matched to parameters by enum position, so bars[i] must sit at the index of the
         // parameter it shows, even if other entries in between are skipped.
-        Array arr = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
-        for (int i = 0; i < arr.Length; i++)
+        Array parameters = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
+        for (int i = 0; i < parameters.Length; i++)
         {
-            if (!IsParameterShownInProgressBars((CAR_PARAMETERS)arr.GetValue(i)))
+            if (!IsParameterShownInProgressBars((CAR_PARAMETERS)parameters.GetValue(i)))
                 continue;
 
             // Stops at the first shown parameter with no bar, leaving every later parameter
@@ -45,8 +45,8 @@ public class ProgressPanel : MonoBehaviour {
                 return;
             }
 
-            TuningProgressBar uiSlider = bars[i].GetComponent<TuningProgressBar>();
-            if (uiSlider == null)
+            TuningProgressBar progressBar = bars[i].GetComponent<TuningProgressBar>();
+            if (progressBar == null)
             {
                 RacingLog.LogError("Can't find UISlider in "+bars[i].name);
                 continue;
@@ -54,7 +54,7 @@ public class ProgressPanel : MonoBehaviour {
 
             // A bar is stored only if it has a TuningProgressBar, so lookups for a parameter whose
             // bar lacked one return null.
-            progressBars.Add(arr.GetValue(i), uiSlider);
+            progressBars.Add(parameters.GetValue(i), progressBar);
         }
     }
 
@@ -197,18 +197,18 @@ public class ProgressPanel : MonoBehaviour {
             
 
             // Values needs to be between 0{min} -> 1{max}
-            float val2 = (val - min) / (max - min);
+            float normalizedValue = (val - min) / (max - min);
             // With damageEffect of 1 both values match; e.g. 0.8 with effect 0.75 shows 0.6
             // against a 0.8 outline.
-            float realValue = val2;
+            float realValue = normalizedValue;
             if (param.GetParameter() == CAR_PARAMETERS.ACCELERATION || param.GetParameter() == CAR_PARAMETERS.SPEED)
             {
                 realValue *= damageEffect;
                 // The warning follows whichever of speed or acceleration comes last in the list.
-                ToggleDurabilityWarning(realValue != val2);
+                ToggleDurabilityWarning(realValue != normalizedValue);
             }
 
-            progBar.SetValue(val2, realValue);
+            progBar.SetValue(normalizedValue, realValue);
             profitLabel.text = string.Format("{0:F1}", profitMultiplier);
 
         }
