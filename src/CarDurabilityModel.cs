@@ -185,11 +185,11 @@ public class CarDurabilityModel : MonoBehaviour
 		InitCarParams();
 		if (RepairStartTimeStamp != 0)
 		{
-			long timeRemain = (long)(TimePassedFromRepairStart.TotalSeconds / SecondsToRepairUnit);
-			Log("Car was in repair. Restoring " + timeRemain);
+			long repairedDamage = (long)(TimePassedFromRepairStart.TotalSeconds / SecondsToRepairUnit);
+			Log("Car was in repair. Restoring " + repairedDamage);
 
 			RepairStartDateTime = Global.Server.ServerTime;
-			RestoreDamage(timeRemain);
+			RestoreDamage(repairedDamage);
 			if (CurDamage > 0)
 			{
 				OnRepairResume.TryCall();

@@ -6,7 +6,7 @@ public class ShopAnimationManager : MonoBehaviour {
     /// model.
     /// </summary>
     void OnClosed() {
-        var cm = MainMenuManager.menuManagerInstance;
-        cm.ChangePreviewCar(cm.GetPreviewCarModel());
+        var menuManager = MainMenuManager.menuManagerInstance;
+        menuManager.ChangePreviewCar(menuManager.GetPreviewCarModel());
     }
 }

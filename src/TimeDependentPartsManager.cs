@@ -25,9 +25,9 @@ public class TimeDependentPartsManager : MonoBehaviour
 
     private void Awake()
     {
-        MatchMaking mmg = GetComponent<MatchMaking>();
+        MatchMaking matchMaking = GetComponent<MatchMaking>();
         // Disabled for races and turned back on only by OnMenuStart.
-        mmg.onRaceStart += OnRaceStart;
+        matchMaking.onRaceStart += OnRaceStart;
     }
 
     private void Start()

@@ -137,15 +137,15 @@ public class VisPartGeneratedGridManager : GeneratedSideSelectManager
             int defaultElementIdx = 0;  
             for (int i = 0; i < buttons.Count; ++i)
             {
-                var grid = buttons[i].GetComponent<TuningGridButton>();
-                if (grid != null)
+                var gridButton = buttons[i].GetComponent<TuningGridButton>();
+                if (gridButton != null)
                 {
-                    if (car.GetTuningData().IsDemoInstalled(grid.GetID()))
+                    if (car.GetTuningData().IsDemoInstalled(gridButton.GetID()))
                     {
                         defaultElementIdx = i;
                         break;
                     }
-                    else if (car.GetTuningData().IsPartOwned(grid.GetID()))
+                    else if (car.GetTuningData().IsPartOwned(gridButton.GetID()))
                     {
                         defaultElementIdx = i;
                     }
