@@ -359,8 +359,8 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadTechTuningElements()
     {
         techTuningData = new List<TechTuningElement>();
-        IEnumerable<TechTuningElementData> enumerable = GameSettings.instance.TechTuningElementData.Where((TechTuningElementData el) => { return el.car == carModel; });
-        foreach (TechTuningElementData current in enumerable)
+        IEnumerable<TechTuningElementData> carRows = GameSettings.instance.TechTuningElementData.Where((TechTuningElementData el) => { return el.car == carModel; });
+        foreach (TechTuningElementData current in carRows)
         {
             TechTuningElement techTuningElement = new TechTuningElement();
             techTuningElement.partType = current.partType;
@@ -375,10 +375,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadDecalTuningElements()
     {
         decalsTuningData = new List<DecalTuningElement>();
-        IEnumerable<DecalTuningElementData> enumerable = from el in GameSettings.instance.DecalTuningElementData
+        IEnumerable<DecalTuningElementData> carRows = from el in GameSettings.instance.DecalTuningElementData
                                                          where el.car == carModel
                                                          select el;
-        foreach (DecalTuningElementData current in enumerable)
+        foreach (DecalTuningElementData current in carRows)
         {
             DecalTuningElement decalTuningElement = new DecalTuningElement();
             decalTuningElement.partType = current.partType;
@@ -394,10 +394,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadBodyTuningElements()
     {
         bodyTuningData = new List<BodyTuningElement>();
-        IEnumerable<BodyTuningElementData> enumerable = from el in GameSettings.instance.BodyTuningElementData
+        IEnumerable<BodyTuningElementData> carRows = from el in GameSettings.instance.BodyTuningElementData
                                                         where el.car == carModel
                                                         select el;
-        foreach (BodyTuningElementData current in enumerable)
+        foreach (BodyTuningElementData current in carRows)
         {
             BodyTuningElement bodyTuningElement = new BodyTuningElement();
             bodyTuningElement.partType = current.partType;
@@ -418,10 +418,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadPaintTuningElements()
     {
         paintTuningData = new List<PaintTuningElement>();
-        IEnumerable<PaintTuningElementData> enumerable = from el in GameSettings.instance.PaintTuningElementData
+        IEnumerable<PaintTuningElementData> carRows = from el in GameSettings.instance.PaintTuningElementData
                                                          where el.car == carModel
                                                          select el;
-        foreach (PaintTuningElementData current in enumerable)
+        foreach (PaintTuningElementData current in carRows)
         {
             PaintTuningElement paintTuningElement = new PaintTuningElement();
             paintTuningElement.partType = current.partType;
@@ -448,7 +448,7 @@ public class CarTuningSetup : MonoBehaviour
     /// </summary>
     private void AddLevelDependentParams(SellingTuningElement el)
     {
-        IEnumerable<TuningEntityLevelsData> enumerable = from tuningEntityLevelsData in GameSettings.instance.TuningEntityLevelsData
+        IEnumerable<TuningEntityLevelsData> levelRows = from tuningEntityLevelsData in GameSettings.instance.TuningEntityLevelsData
                                                          where tuningEntityLevelsData.partType == el.partType &&
                                                          tuningEntityLevelsData.car == carModel
                                                          select tuningEntityLevelsData;
@@ -458,7 +458,7 @@ public class CarTuningSetup : MonoBehaviour
         el.xpIncome = new List<int>();
         int level = 0;
         int highestLevel = 0;
-        foreach (TuningEntityLevelsData current in enumerable)
+        foreach (TuningEntityLevelsData current in levelRows)
         {
             // Levels are numbered 1..n by row order, not by the row's own level field, so index i
             // holds level i+1.
