@@ -60,7 +60,7 @@ public class DecalTuningElement : VisualTuningElement
     {
         ProcessDecalInstall();
         CarExtensions.InstallDecal(this.carData.Car, this, this.GetOwnedLevel());
-        RacingLog.Log((object)(this.partType + " install " + place));
+        RacingLog.Log(this.partType + " install " + place);
     }
 
     public override void InstallLevel(int lvl)
@@ -110,14 +110,14 @@ public class DecalTuningElement : VisualTuningElement
     {
         this.ProcessDecalUninstall();
         CarExtensions.DemoDecal(this.carData.Car, this, 0);
-        RacingLog.Log((object)(this.partType + " uninstallDemo " + place));
+        RacingLog.Log(this.partType + " uninstallDemo " + place);
     }
 
     public override void Uninstall()
     {
         this.ProcessDecalUninstall();
         CarExtensions.InstallDecal(this.carData.Car, this, 0);
-        RacingLog.Log((object)(this.partType + " uninstall " + place));
+        RacingLog.Log(this.partType + " uninstall " + place);
     }
 
     public override bool IsInstalled()
@@ -196,9 +196,9 @@ public class DecalTuningElement : VisualTuningElement
         }));
     }
 
-    public void SetCustomization(DecalCustomization cust)
+    public void SetCustomization(DecalCustomization customization)
     {
-        this.customization = cust;
+        this.customization = customization;
     }
 
     public DecalData GetDecalData()
