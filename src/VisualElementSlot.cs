@@ -144,8 +144,7 @@ public class VisualElementSlot
 	private void OnTextureReady(UnityEngine.Object txtObj)
 	{
 		VisualElementSlot.Log("OnTextureReady: " + this.currentPrefabName);
-		Texture texture = txtObj as Texture;
-		this.texture = texture;
+		this.texture = txtObj as Texture;
 		this.UpdateView();
 		this.textureLoader = null;
 	}
