@@ -22,12 +22,12 @@ public class CarVisualPartsCustomization : BaseVisualCustomization
 	public void InitSlots()
 	{
 		Array values = Enum.GetValues (typeof(BodySlotType));
-		foreach (BodySlotType handle in values) {
-			VisualElementSlot.Log("Register slot " + handle);
-			slots [handle] = new VisualElementSlot (GetSlotTransformByType (handle), this, handle);
+		foreach (BodySlotType slotType in values) {
+			VisualElementSlot.Log("Register slot " + slotType);
+			slots [slotType] = new VisualElementSlot (GetSlotTransformByType (slotType), this, slotType);
             // Every slot shares the constructor's main material and the second of its shared
             // materials, so that array needs at least two entries.
-            slots[handle].SetMaterials(constructor.GetCurrentMainSharedMaterial(), constructor.GetCurrentSharedMaterials()[1]);
+            slots[slotType].SetMaterials(constructor.GetCurrentMainSharedMaterial(), constructor.GetCurrentSharedMaterials()[1]);
         }
         UpdateView ();
 	}
