@@ -52,7 +52,7 @@ public class BaseTuningEntity
         int maxLevelRestriction = this.GetMaxLevelRestriction();
         // With level 2 installed of restriction 4 this gives 0.5. A restriction of 0 yields NaN or
         // infinity, and -1 means never loaded.
-        return (float)installedLevel / (float)maxLevelRestriction;
+        return (float)installedLevel / maxLevelRestriction;
     }
 
     public global::S.TuningCat GetPartType()
