@@ -200,8 +200,7 @@ public class CarTuningSetup : MonoBehaviour
 
     public void InstallDemo(TuningCat part)
     {
-        SellingTuningElement tuningElement = GetTuningElement(part);
-        tuningElement.InstallDemo();
+        GetTuningElement(part).InstallDemo();
     }
 
     /// <summary>
@@ -231,20 +230,20 @@ public class CarTuningSetup : MonoBehaviour
 
     public void SetOwnedParts(List<TuningElementData> ownedParts)
     {
-        foreach (SellingTuningElement current in this.tuningData)
+        foreach (SellingTuningElement element in this.tuningData)
         {
-            foreach (TuningElementData current2 in ownedParts)
+            foreach (TuningElementData ownedPart in ownedParts)
             {
-                if (current2.category == current.GetPartType())
+                if (ownedPart.category == element.GetPartType())
                 {
                     // Only logs the owned level the car already holds for each matching part;
                     // nothing is changed here.
                     CarData.CarDataLog(string.Concat(new object[]
                     {
                         "Init own status ",
-                        current.GetPartType(),
+                        element.GetPartType(),
                         " owned ",
-                        current.GetOwnedLevel()
+                        element.GetOwnedLevel()
                     }));
                 }
             }
