@@ -168,20 +168,20 @@ public class CarTuningSetup : MonoBehaviour
 
     public float GetProgress(TuningCat part)
     {
-        float num = 0f;
+        float progress = 0f;
         // Bumpers always report 0 progress, whatever level is installed.
         if (part == TuningCat.ET_BUMPER)
         {
-            return num;
+            return progress;
         }
         SellingTuningElement tuningElement = GetTuningElement(part);
         // A missing element gives 0; NaN can come from GetProgress dividing by a zero level count.
-        num = ((!(tuningElement == null)) ? tuningElement.GetProgress() : 0f);
-        if (float.IsNaN(num))
+        progress = ((!(tuningElement == null)) ? tuningElement.GetProgress() : 0f);
+        if (float.IsNaN(progress))
         {
             RacingLog.LogError("Progress is NaN");
         }
-        return num;
+        return progress;
     }
 
     /// <summary>
@@ -200,8 +200,7 @@ public class CarTuningSetup : MonoBehaviour
 
     public void InstallDemo(TuningCat part)
     {
-        SellingTuningElement tuningElement = GetTuningElement(part);
-        tuningElement.InstallDemo();
+        GetTuningElement(part).InstallDemo();
     }
 
     /// <summary>
@@ -231,20 +230,20 @@ public class CarTuningSetup : MonoBehaviour
 
     public void SetOwnedParts(List<TuningElementData> ownedParts)
     {
-        foreach (SellingTuningElement current in this.tuningData)
+        foreach (SellingTuningElement element in this.tuningData)
         {
-            foreach (TuningElementData current2 in ownedParts)
+            foreach (TuningElementData ownedPart in ownedParts)
             {
-                if (current2.category == current.GetPartType())
+                if (ownedPart.category == element.GetPartType())
                 {
                     // Only logs the owned level the car already holds for each matching part;
                     // nothing is changed here.
                     CarData.CarDataLog(string.Concat(new object[]
                     {
                         "Init own status ",
-                        current.GetPartType(),
+                        element.GetPartType(),
                         " owned ",
-                        current.GetOwnedLevel()
+                        element.GetOwnedLevel()
                     }));
                 }
             }
@@ -283,28 +282,28 @@ public class CarTuningSetup : MonoBehaviour
     {
         tuningData = new List<SellingTuningElement>();
         LoadTechTuningElements();
-        foreach (TechTuningElement current in techTuningData)
+        foreach (TechTuningElement techElement in techTuningData)
         {
-            current.Init(carData, this);
-            tuningData.Add(current);
+            techElement.Init(carData, this);
+            tuningData.Add(techElement);
         }
         LoadDecalTuningElements();
-        foreach (DecalTuningElement current2 in decalsTuningData)
+        foreach (DecalTuningElement decalElement in decalsTuningData)
         {
-            current2.Init(carData, this);
-            tuningData.Add(current2);
+            decalElement.Init(carData, this);
+            tuningData.Add(decalElement);
         }
         LoadBodyTuningElements();
-        foreach (BodyTuningElement current3 in bodyTuningData)
+        foreach (BodyTuningElement bodyElement in bodyTuningData)
         {
-            current3.Init(carData, this);
-            tuningData.Add(current3);
+            bodyElement.Init(carData, this);
+            tuningData.Add(bodyElement);
         }
         LoadPaintTuningElements();
-        foreach (PaintTuningElement current4 in paintTuningData)
+        foreach (PaintTuningElement paintElement in paintTuningData)
         {
-            current4.Init(carData, this);
-            tuningData.Add(current4);
+            paintElement.Init(carData, this);
+            tuningData.Add(paintElement);
         }
     }
 
@@ -323,19 +322,18 @@ public class CarTuningSetup : MonoBehaviour
                 SellingTuningElement current = enumerator.Current;
                 if (!(isInstalledOnly && !current.IsInstalled()))
                 {
-                    CarParams[] array = (!isInstalledOnly) ? current.GetParamsMultiplier(current.GetMaxLevelRestriction()) : current.GetCurrentParamsMultiplier();
+                    CarParams[] multipliers = (!isInstalledOnly) ? current.GetParamsMultiplier(current.GetMaxLevelRestriction()) : current.GetCurrentParamsMultiplier();
                     // One element without multipliers makes the whole stat null, not a partial
                     // sum.
-                    if (array == null)
+                    if (multipliers == null)
                     {
                         return null;
                     }
-                    CarParams[] array2 = array;
-                    foreach (CarParams carParams2 in array2)
+                    foreach (CarParams multiplier in multipliers)
                     {
-                        if (carParams2.GetParameter() == param)
+                        if (multiplier.GetParameter() == param)
                         {
-                            carParams.AddValue(carParams2.GetValue());
+                            carParams.AddValue(multiplier.GetValue());
                         }
                     }
                 }
@@ -347,8 +345,8 @@ public class CarTuningSetup : MonoBehaviour
     private List<CarParams> GetAllMultipliers(bool isInstalledOnly)
     {
         List<CarParams> list = new List<CarParams>();
-        Array array = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
-        foreach (CAR_PARAMETERS param in array)
+        Array parameters = grgCar.EnumToArray(typeof(CAR_PARAMETERS));
+        foreach (CAR_PARAMETERS param in parameters)
         {
             // The list holds one entry per CAR_PARAMETERS value in enum order, and an entry may be
             // null.
@@ -360,8 +358,8 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadTechTuningElements()
     {
         techTuningData = new List<TechTuningElement>();
-        IEnumerable<TechTuningElementData> enumerable = GameSettings.instance.TechTuningElementData.Where((TechTuningElementData el) => { return el.car == carModel; });
-        foreach (TechTuningElementData current in enumerable)
+        IEnumerable<TechTuningElementData> carRows = GameSettings.instance.TechTuningElementData.Where((TechTuningElementData el) => { return el.car == carModel; });
+        foreach (TechTuningElementData current in carRows)
         {
             TechTuningElement techTuningElement = new TechTuningElement();
             techTuningElement.partType = current.partType;
@@ -376,10 +374,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadDecalTuningElements()
     {
         decalsTuningData = new List<DecalTuningElement>();
-        IEnumerable<DecalTuningElementData> enumerable = from el in GameSettings.instance.DecalTuningElementData
+        IEnumerable<DecalTuningElementData> carRows = from el in GameSettings.instance.DecalTuningElementData
                                                          where el.car == carModel
                                                          select el;
-        foreach (DecalTuningElementData current in enumerable)
+        foreach (DecalTuningElementData current in carRows)
         {
             DecalTuningElement decalTuningElement = new DecalTuningElement();
             decalTuningElement.partType = current.partType;
@@ -395,10 +393,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadBodyTuningElements()
     {
         bodyTuningData = new List<BodyTuningElement>();
-        IEnumerable<BodyTuningElementData> enumerable = from el in GameSettings.instance.BodyTuningElementData
+        IEnumerable<BodyTuningElementData> carRows = from el in GameSettings.instance.BodyTuningElementData
                                                         where el.car == carModel
                                                         select el;
-        foreach (BodyTuningElementData current in enumerable)
+        foreach (BodyTuningElementData current in carRows)
         {
             BodyTuningElement bodyTuningElement = new BodyTuningElement();
             bodyTuningElement.partType = current.partType;
@@ -419,10 +417,10 @@ public class CarTuningSetup : MonoBehaviour
     private void LoadPaintTuningElements()
     {
         paintTuningData = new List<PaintTuningElement>();
-        IEnumerable<PaintTuningElementData> enumerable = from el in GameSettings.instance.PaintTuningElementData
+        IEnumerable<PaintTuningElementData> carRows = from el in GameSettings.instance.PaintTuningElementData
                                                          where el.car == carModel
                                                          select el;
-        foreach (PaintTuningElementData current in enumerable)
+        foreach (PaintTuningElementData current in carRows)
         {
             PaintTuningElement paintTuningElement = new PaintTuningElement();
             paintTuningElement.partType = current.partType;
@@ -449,7 +447,7 @@ public class CarTuningSetup : MonoBehaviour
     /// </summary>
     private void AddLevelDependentParams(SellingTuningElement el)
     {
-        IEnumerable<TuningEntityLevelsData> enumerable = from tuningEntityLevelsData in GameSettings.instance.TuningEntityLevelsData
+        IEnumerable<TuningEntityLevelsData> levelRows = from tuningEntityLevelsData in GameSettings.instance.TuningEntityLevelsData
                                                          where tuningEntityLevelsData.partType == el.partType &&
                                                          tuningEntityLevelsData.car == carModel
                                                          select tuningEntityLevelsData;
@@ -457,15 +455,15 @@ public class CarTuningSetup : MonoBehaviour
         el.price = new List<Money>();
         el.timeToDeliver = new List<int>();
         el.xpIncome = new List<int>();
-        int num = 0;
-        int num2 = 0;
-        foreach (TuningEntityLevelsData current in enumerable)
+        int level = 0;
+        int highestLevel = 0;
+        foreach (TuningEntityLevelsData current in levelRows)
         {
             // Levels are numbered 1..n by row order, not by the row's own level field, so index i
             // holds level i+1.
-            num++;
+            level++;
             TuningElementMultipliers tuningElementMultipliers = new TuningElementMultipliers();
-            tuningElementMultipliers.level = num;
+            tuningElementMultipliers.level = level;
             tuningElementMultipliers.parameters = CarParams.GetParamsList(current.speed, current.acceleration, current.handling, current.visual, current.durabilityBonus, current.frontSidewaysStiffness, current.backSidewaysStiffness);
             el.parameters.Add(tuningElementMultipliers);
             Money money = new Money();
@@ -476,14 +474,14 @@ public class CarTuningSetup : MonoBehaviour
             el.xpIncome.Add(current.xpIncome);
             // The last row read decides availability.
             el.isAvailable = current.isAvailable;
-            if (num2 < current.level)
+            if (highestLevel < current.level)
             {
-                num2 = current.level;
+                highestLevel = current.level;
             }
         }
         // The highest level field plus one; with rows at levels 0..2 the restriction is 3. With no
         // rows it is 1.
-        el.maxLevelRestriction = num2 + 1;
+        el.maxLevelRestriction = highestLevel + 1;
     }
 
     #endregion

@@ -42,11 +42,11 @@ public class DecalTuningElement : VisualTuningElement
         base.Init(carData, tuningManager);
         // TextureID is the offset of partType from the first TuningCat name containing "DECAL",
         // which assumes decal values follow it contiguously in the enum.
-        Array array = grgCar.EnumToArray(typeof(S.TuningCat));
+        Array tuningCats = grgCar.EnumToArray(typeof(S.TuningCat));
         int textureID = 0;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < tuningCats.Length; i++)
         {
-            if (array.GetValue(i).ToString().Contains("DECAL"))
+            if (tuningCats.GetValue(i).ToString().Contains("DECAL"))
             {
                 textureID = i;
                 break;
@@ -60,7 +60,7 @@ public class DecalTuningElement : VisualTuningElement
     {
         ProcessDecalInstall();
         CarExtensions.InstallDecal(this.carData.Car, this, this.GetOwnedLevel());
-        RacingLog.Log((object)(this.partType + " install " + place));
+        RacingLog.Log(this.partType + " install " + place);
     }
 
     public override void InstallLevel(int lvl)
@@ -110,14 +110,14 @@ public class DecalTuningElement : VisualTuningElement
     {
         this.ProcessDecalUninstall();
         CarExtensions.DemoDecal(this.carData.Car, this, 0);
-        RacingLog.Log((object)(this.partType + " uninstallDemo " + place));
+        RacingLog.Log(this.partType + " uninstallDemo " + place);
     }
 
     public override void Uninstall()
     {
         this.ProcessDecalUninstall();
         CarExtensions.InstallDecal(this.carData.Car, this, 0);
-        RacingLog.Log((object)(this.partType + " uninstall " + place));
+        RacingLog.Log(this.partType + " uninstall " + place);
     }
 
     public override bool IsInstalled()
@@ -177,14 +177,14 @@ public class DecalTuningElement : VisualTuningElement
         if (ownedLevel < grgCar.instance.MAX_UPGRADE_LEVEL)
         {
             S.DecalElementData decalElementData = this.CheckMeInDecalsData(this.attachedToCar.ownedDecals);
-            int num = 0;
+            int ownedDecalLevel = 0;
             if (decalElementData != null)
             {
-                num = decalElementData.tuningData.level;
+                ownedDecalLevel = decalElementData.tuningData.level;
             }
             if (ownedLevel < this.GetMaxLevelRestriction())
             {
-                CarExtensions.BuyDecal(this.carData.Car, this, num + 1);
+                CarExtensions.BuyDecal(this.carData.Car, this, ownedDecalLevel + 1);
                 return;
             }
         }
@@ -196,9 +196,9 @@ public class DecalTuningElement : VisualTuningElement
         }));
     }
 
-    public void SetCustomization(DecalCustomization cust)
+    public void SetCustomization(DecalCustomization customization)
     {
-        this.customization = cust;
+        this.customization = customization;
     }
 
     public DecalData GetDecalData()

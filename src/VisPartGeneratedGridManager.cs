@@ -40,7 +40,7 @@ public class VisPartGeneratedGridManager : GeneratedSideSelectManager
 
 	        string caption = element.GetPartType().ToString().ToLower();
             GameObject button = gridGenerator.CreateTuningGridButton(caption, "UI_UPGRADE_" + caption + "_LABEL", true, garageItem, BaseButton.BUTTON_TYPE.TUNING, element.GetPartType());
-            IconToLoad icon = new IconToLoad("icon_tuning_" + iconNumber, button, new IconHandler(CreateIcon));
+            IconToLoad icon = new IconToLoad("icon_tuning_" + iconNumber, button, CreateIcon);
 			StreamTexture(icon);
 
             buttons.Add(button);
@@ -137,15 +137,15 @@ public class VisPartGeneratedGridManager : GeneratedSideSelectManager
             int defaultElementIdx = 0;  
             for (int i = 0; i < buttons.Count; ++i)
             {
-                var grid = buttons[i].GetComponent<TuningGridButton>();
-                if (grid != null)
+                var gridButton = buttons[i].GetComponent<TuningGridButton>();
+                if (gridButton != null)
                 {
-                    if (car.GetTuningData().IsDemoInstalled(grid.GetID()))
+                    if (car.GetTuningData().IsDemoInstalled(gridButton.GetID()))
                     {
                         defaultElementIdx = i;
                         break;
                     }
-                    else if (car.GetTuningData().IsPartOwned(grid.GetID()))
+                    else if (car.GetTuningData().IsPartOwned(gridButton.GetID()))
                     {
                         defaultElementIdx = i;
                     }
