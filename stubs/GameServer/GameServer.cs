@@ -53,7 +53,10 @@ public class GameServer
 
 	public void Stop()
 	{
-		this.listener.Close();
+		lock (this)
+		{
+			this.listener.Close();
+		}
 	}
 
 	void Listen()
@@ -69,6 +72,11 @@ public class GameServer
 				byte[] answer;
 				lock (this)
 				{
+					if (!this.listener.IsListening)
+					{
+						// Stopped while the request was read: its body may be cut off.
+						return;
+					}
 					answer = context.Request.HttpMethod == "GET"
 						? (path.StartsWith("/racing/") && path.EndsWith(".unity3d") ? new byte[0] : null)
 						: this.Answer(path.Substring(path.LastIndexOf('/') + 1), request.ToArray());
